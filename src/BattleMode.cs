@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TinyTeam.UI;
 
 
 public class BattleMode : GameMode 
@@ -617,6 +616,13 @@ public class BattleMode : GameMode
 
             // BattleTime counts only while running; it is the value checked against star2.
             mStatistic.BattleTime += Time.deltaTime;
+
+            // 超过场景时限即超时失败
+            if (mTimeEllaps >= mTimeOut)
+            {
+                mState = State.End;
+                FightFailedNotime();
+            }
         }
         else if (mState == State.End)
         {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Runs one stage as a row of sections. Section i uses mTriggers[i], and the section count equals
 /// the trigger count, so the two lists must stay in step.
 /// </summary>
-public class BattleScene :GameScene
+public partial class BattleScene :GameScene
 {
 	MapConfig mMapConfig;
 	int mSectionsMax = 0;
@@ -551,6 +551,7 @@ public class BattleScene :GameScene
     /// </summary>
     public void EnemyDie()
     {
+        mCurDeadCount++;
         mEnemyDieCurWave++;
         if (mEnemyDieCurWave >= mEnemyTotalCurWave)
         {

@@ -1,4 +1,3 @@
-using Com.Mirito.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using strDisType = ProtoTable.UnitTable.eDisType;
 
 /// <summary>
 /// Confirm dialog for strengthening equipment. It works out how many of each material to spend,

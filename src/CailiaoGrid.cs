@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using strDisType = ProtoTable.UnitTable.eDisType;
 
 /// <summary>
 /// One material slot. Clicks are reported to the owner by slot index, and are ignored before Init

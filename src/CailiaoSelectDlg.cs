@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using strDisType = ProtoTable.UnitTable.eDisType;
 
 /// <summary>
 /// Material picker: one grid per unit in the bag, with at most SelectNumMax grids selected.

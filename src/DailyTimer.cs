@@ -7,6 +7,7 @@ public enum SDayGainState
     HasGet,
     CanGet,
     UnGet,
+    None,
 }
 
 public class DailyTimer

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using strDisType = ProtoTable.UnitTable.eDisType;
 
 /// <summary>
 /// Slot for one piece of equipment. Clicks reach mBelongTo only when the slot holds equipment.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using strDisType = ProtoTable.UnitTable.eDisType;
 
 /// <summary>
 /// Pop-up describing one piece of equipment, with a button that hands it to the strengthen screen.

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Object = UnityEngine.Object;
-using effect;
 using Random = UnityEngine.Random;
 
 

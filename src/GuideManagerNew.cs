@@ -55,7 +55,10 @@ public class GuideManagerNew
     public void Init(bool isComplete, int stepId)
     {
         m_GuideStep = stepId;
+        m_GuideComplete = isComplete;
+        m_CurGuide = null;
         m_MainGuides.Clear();
+        m_SingleGuides.Clear();
         m_OtherGuides.Clear();
 
         Dictionary<int, DataGuideNew> guideMap = DataCache.GetGuideMap();

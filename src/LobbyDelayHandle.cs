@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using SGame.Mgrs.UIModule.Dialog;
-using SGame;
-using GameProto;
 using System;
 
 public class LobbyDelayHandle

@@ -335,6 +335,7 @@ public class PlayerSelf
     private void OnDailyUpdate()
     {
         fbManager.OnDailyRefresh();
+        Vip.OnDailyUpdate();
     }
     #region 数据方法
     public int GetPartnersCount()
@@ -574,7 +575,7 @@ public class PlayerSelf
         return ids;
     }
 
-    public List<PartnerInfo> GetPartnersForFight(bool isShiWan)
+    public List<PartnerInfo> GetPartnersForFight(bool isShiWan = false)
     {
         List<PartnerInfo> infos = new List<PartnerInfo>();
         if (!isShiWan)

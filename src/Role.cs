@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ItemSystem;
 using UnityEngine;
 using DG.Tweening;
 

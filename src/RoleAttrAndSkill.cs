@@ -1,5 +1,4 @@
 using UnityEngine;
-using strDisType = ProtoTable.UnitTable.eDisType;
 
 using UnityEngine.UI;
 

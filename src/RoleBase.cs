@@ -1,4 +1,3 @@
-using ItemSystem;
 using UnityEngine;
 
 /// <summary>

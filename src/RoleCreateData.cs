@@ -1,5 +1,4 @@
 using UnityEngine;
-using cmd;
 using System.Collections.Generic;
 
 /// <summary>

@@ -161,6 +161,19 @@ public class RoleManager : RoleSpawner
         return count;
     }
 
+    public List<Role> GetAllAliveEnemy()
+    {
+        List<Role> roles = new List<Role>();
+        foreach (var item in roleMap)
+        {
+            if (item.Value is Partner)
+                continue;
+            if (!item.Value.IsDead)
+                roles.Add(item.Value);
+        }
+        return roles;
+    }
+
     public int GetPartnerAliveCount()
     {
         int count = 0;

@@ -816,8 +816,7 @@ public class UIBattle : MonoBehaviour
                 if (dramaData != null)
                 {
                     FunctionUtility.ShowDrama(new UIWindowManager.Callback(ShowDialogues), dramaData);
-                    // Records fb.startDrama, not fb.endDrama, which was the one checked.
-                    PlayerSelf.Instance.RecordDrama(fb.startDrama);
+                    PlayerSelf.Instance.RecordDrama(fb.endDrama);
                     dramaFlag = true;
                 }
             }

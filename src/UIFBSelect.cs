@@ -387,11 +387,11 @@ public class UIFBSelect : UIWindow
                     if (i <= itemList.Count - 1)
                     {
                         mDropGrids[i].gameObject.SetActive(true);
-                        mDropGrids[i].SetItem(itemList[i], i);
+                        mDropGrids[i].SetItem(itemList[i], i, null);
                     }
                     else
                     {
-                        mDropGrids[i].SetItem(null, i);
+                        mDropGrids[i].SetItem(null, i, null);
                         mDropGrids[i].gameObject.SetActive(false);
                     }
                 }

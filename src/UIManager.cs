@@ -225,6 +225,8 @@ public class UIManager : MonoBehaviour
                 {
                     return;
                 }
+                ui.m_UiId = ue.m_Id;
+                ui.m_UiType = (WindowType)dataUi.type;
 
                 GameObject root = GetUIWindowRoot((WindowType)dataUi.type);
                 // The window is stretched to fill its layer root and drawn above its siblings.
@@ -295,6 +297,12 @@ public class UIManager : MonoBehaviour
         if (ue != null && ue.m_Id == ui.m_UiId)
         {
             ue.m_EventState = UIEventState.End;
+            // 关闭动画结束: 移出列表并销毁
+            if (!isStart)
+            {
+                UiOpenList.Remove(ui);
+                Destroy(ui.gameObject);
+            }
         }
     }
 

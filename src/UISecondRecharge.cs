@@ -13,7 +13,7 @@ public class UISecondRecharge : UIWindow
 
     public override void InitWindowOnAwake()
     {
-        windowId = WindowID.WindowID_BianNv1;
+        windowId = WindowID.WindowID_SecondRecharge;
         windowType = WindowType.Normal;
         EventTriggerListener.Get(m_RechargeBtn.gameObject).onClick = OnRechargeBtnClick;
         EventTriggerListener.Get(m_GainBtn.gameObject).onClick = OnGainBtnClick;

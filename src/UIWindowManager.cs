@@ -268,7 +268,7 @@ public class UIWindowManager {
                 if (animator && !string.IsNullOrEmpty(dataUi.endAni)) {
                     UiAnimationSM ui = animator.GetBehaviour<UiAnimationSM>();
                     ui.OnUiAnimationComplete = win.OnAnimationComplete;
-                    ui.PlayAnimation(dataUi.endAni);
+                    ui.PlayAnimation(dataUi.endAni, false);
                     isPlaySartAni = true;
                 }
             }

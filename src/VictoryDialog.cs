@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using DataTable;
 using System.Linq;
 using Object = UnityEngine.Object;
 public class VictoryDialog : MonoBehaviour {

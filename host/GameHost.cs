@@ -1,0 +1,119 @@
+// The host plays Unity's part for the game (Unity can't run here): it sets the paths, packs the
+// tables as the editor would, loads the first scene with that scene's own scripts, and runs frames
+// on the engine stand-in's frame clock. The tests boot the game through this same class.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class GameHost
+{
+    public const string FirstScene = "Start";
+    public const float FrameTime = 1f / 30f;
+
+    /// <summary>
+    /// What Unity's scenes would hold that nothing in the code creates: per scene, the objects and
+    /// their scripts ("Name" is an object carrying the script of that name, "Name:A,B" an object
+    /// carrying A and B).
+    /// </summary>
+    public static readonly Dictionary<string, string[]> SceneScripts = new Dictionary<string, string[]>
+    {
+        { FirstScene, new[] { "GameSystem", "Scene0Test", "Output" } },
+        { Global.LobbyScene, new[] { "UILobby", "UIManager", "SystemTip" } },
+        { Global.FightScene, new[] { "UIManager", "SystemTip", "Main Camera:Camera,FollowTarget,CameraShake" } },
+    };
+
+    /// <summary>
+    /// Starts the game as Unity would open its first scene. Packs res.db and res1.db from the
+    /// tables when they are missing (the editor's DataSource.zipAllData).
+    /// </summary>
+    public static void Boot()
+    {
+        FrameClock.Reset();
+        if (!File.Exists(Application.streamingAssetsPath + "/res.db"))
+        {
+            Directory.CreateDirectory(Application.streamingAssetsPath);
+            DataSource.zipAllData();
+        }
+        FrameClock.Scenes.Clear();
+        FrameClock.Scenes.AddRange(SceneScripts.Keys);
+        FrameClock.SceneLoaded -= PlaceSceneScripts;
+        FrameClock.SceneLoaded += PlaceSceneScripts;
+        Application.LoadLevel(FirstScene);
+    }
+
+    static void PlaceSceneScripts(string scene, int index)
+    {
+        string[] entries;
+        if (!SceneScripts.TryGetValue(scene, out entries))
+        {
+            return;
+        }
+        foreach (string entry in entries)
+        {
+            string[] parts = entry.Split(':');
+            GameObject go = GameObject.Find(parts[0]);
+            foreach (string script in (parts.Length > 1 ? parts[1] : parts[0]).Split(','))
+            {
+                Type type = FindType(script);
+                if (type == typeof(Camera))
+                {
+                    go.tag = "MainCamera";
+                }
+                go.AddComponent(type);
+            }
+        }
+    }
+
+    static Type FindType(string name)
+    {
+        return typeof(GameSystem).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds or the limit is reached; true when it holds.
+    /// </summary>
+    public static bool RunUntil(Func<bool> done, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (done())
+            {
+                return true;
+            }
+            FrameClock.Step(FrameTime);
+        }
+        return done();
+    }
+
+    public static bool InLobby()
+    {
+        Client client = GameSystem.Instance == null ? null : GameSystem.Instance.mClient;
+        return client != null && client.mCurrentGameMode is LobbyMode && UILobby.Instance != null;
+    }
+
+    /// <summary>
+    /// Enters a stage's battle as the stage window's start button does.
+    /// </summary>
+    public static void EnterStage(int id)
+    {
+        ToolUtility.ChangeScene(id, Global.FightScene, "Loading");
+    }
+
+    /// <summary>
+    /// The battle is over once the mode has ended it (victory or timeout) or no hero is left.
+    /// </summary>
+    public static bool BattleOver()
+    {
+        Client client = GameSystem.Instance.mClient;
+        BattleMode battle = client.mCurrentGameMode as BattleMode;
+        return battle != null && battle.GetGameScene() != null
+            && (battle.mState == BattleMode.State.End || client.mRoleManager.GetPartnerAliveCount() <= 0);
+    }
+
+    public static bool StagePassed(int id)
+    {
+        return ToolUtility.CheckFbIsPassed(id);
+    }
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// 新活动(礼包)弹窗. Offers pop up only while the build shows buy dialogs (Global.ShowBuyDlg) and
+/// the player allows automatic pop-ups (PlayerSelf.CanAutoPopActivity).
+/// </summary>
+public class NewActivityAbout
+{
+    public static bool GetNewActPopAllowed()
+    {
+        return Global.ShowBuyDlg && PlayerSelf.Instance.CanAutoPopActivity;
+    }
+
+    /// <summary>
+    /// 超值礼包: opens the value gifts while any of the three is still unbought.
+    /// </summary>
+    public static void ShowSpecialGift()
+    {
+        PlayerSelf p = PlayerSelf.Instance;
+        if (GetNewActPopAllowed() && !(p.mNewActivityChaoZhiBuy1 && p.mNewActivityChaoZhiBuy2 && p.mNewActivityChaoZhiBuy3))
+        {
+            FunctionUtility.OpenUIChaoZhi();
+        }
+    }
+}

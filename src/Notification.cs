@@ -1,0 +1,6 @@
+/// <summary>
+/// NotificationDelegCenter 派发的事件数据基类
+/// </summary>
+public class Notification
+{
+}

@@ -1,0 +1,14 @@
+// Stands in for UnityEngine.Debug: one line per call, logs to standard output, warnings and errors
+// to standard error.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) { Console.Out.WriteLine(message); }
+        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+        public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
+    }
+}

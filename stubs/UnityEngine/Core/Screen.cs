@@ -1,0 +1,9 @@
+// Stands in for UnityEngine.Screen: a fixed landscape phone screen.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get { return 1280; } }
+        public static int height { get { return 720; } }
+    }
+}
