@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 转盘上的一格奖品（也用于奖励弹窗）
+/// 转盘上的一格奖品
 /// </summary>
 public class UILotteryItem : MonoBehaviour
 {

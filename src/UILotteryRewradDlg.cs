@@ -1,14 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// 抽奖结果弹窗：一次显示全部，或逐个弹出
 /// </summary>
 public class UILotteryRewradDlg : MonoBehaviour
 {
-    public List<UILotteryItem> mItems;
+    public Text mRewardsText;
     public Button mCloseBtn;
     public float mPopInterval = 0.3f;
 
@@ -20,35 +19,27 @@ public class UILotteryRewradDlg : MonoBehaviour
     public void show(DataRoulette[] rewards)
     {
         gameObject.SetActive(true);
-        for (int i = 0; i < mItems.Count; i++)
+        mRewardsText.text = string.Empty;
+        foreach (DataRoulette data in rewards)
         {
-            SetItem(i, rewards);
+            AddReward(data);
         }
     }
 
     public IEnumerator PopShow(DataRoulette[] rewards)
     {
         gameObject.SetActive(true);
-        foreach (UILotteryItem item in mItems)
-        {
-            item.gameObject.SetActive(false);
-        }
-        for (int i = 0; i < mItems.Count && i < rewards.Length; i++)
+        mRewardsText.text = string.Empty;
+        foreach (DataRoulette data in rewards)
         {
             yield return new WaitForSeconds(mPopInterval);
-            SetItem(i, rewards);
+            AddReward(data);
         }
     }
 
-    // 有奖励的格子显示，多余的格子隐藏
-    void SetItem(int index, DataRoulette[] rewards)
+    void AddReward(DataRoulette data)
     {
-        bool has = index < rewards.Length;
-        mItems[index].gameObject.SetActive(has);
-        if (has)
-        {
-            mItems[index].init(rewards[index]);
-        }
+        mRewardsText.text += string.Format("{0} x{1}\n", data.name, data.num);
     }
 
     void OnCloseClick(GameObject go)
