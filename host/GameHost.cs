@@ -111,9 +111,4 @@ public static class GameHost
         return battle != null && battle.GetGameScene() != null
             && (battle.mState == BattleMode.State.End || client.mRoleManager.GetPartnerAliveCount() <= 0);
     }
-
-    public static bool StagePassed(int id)
-    {
-        return ToolUtility.CheckFbIsPassed(id);
-    }
 }

@@ -29,6 +29,12 @@ public static class Program
         if (stage != 0)
         {
             int goldBefore = player.Gold;
+            if (player.GetFightPartnerIds().All(id => id == 0))
+            {
+                // A new player's lineup is empty: take the owned heroes, as tapping them in the
+                // hero select panel before the fight would.
+                player.SetPartnersForFight(player.GetPartnersIdBySort().Take(player.mPForFightNew.Length).ToArray());
+            }
             GameHost.EnterStage(stage);
             Client client = GameSystem.Instance.mClient;
             GameHost.RunUntil(() => client.mCurrentGameMode is BattleMode && client.mCurrentGameMode.GetGameScene() != null && client.mRoleManager.GetAllPartnersInBattle().Count > 0, 30 * 30);
@@ -46,7 +52,7 @@ public static class Program
                 return GameHost.BattleOver();
             }, maxFrames);
             BattleMode battle = client.mCurrentGameMode as BattleMode;
-            string result = !over ? "frame limit reached" : battle.mState == BattleMode.State.End && client.mRoleManager.GetPartnerAliveCount() > 0 && GameHost.StagePassed(stage) ? "victory" : "failure";
+            string result = !over ? "frame limit reached" : battle.mState == BattleMode.State.End && client.mRoleManager.GetPartnerAliveCount() > 0 && ToolUtility.CheckFbIsPassed(stage) ? "victory" : "failure";
             Console.WriteLine(string.Format("[host] battle {0} ended: {1}, time {2:F1}s, gold {3} -> {4}", stage, result, battle.mStatistic.BattleTime, goldBefore, player.Gold));
         }
 

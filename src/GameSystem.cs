@@ -24,6 +24,7 @@ public class GameSystem : MonoBehaviour {
     {
         if (mClient != null)
         {
+            DailyTimer.Instance.Update();
             mClient.Update();
         }
         else if (Scene0Test.Instance != null && Scene0Test.Instance.Complete)

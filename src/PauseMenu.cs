@@ -43,9 +43,6 @@ public class PauseMenu : MonoBehaviour
     {
         Global.TimeScale = 1f;
         Time.timeScale = Global.TimeScale;
-        if (Global.BGMSwitch)
-        {
-            AudioManager.Instance.ResumeBGM();
-        }
+        AudioManager.Instance.ResumeBGM();
     }
 }

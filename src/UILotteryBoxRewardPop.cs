@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 /// <summary>
 /// 宝箱奖励弹窗：显示宝箱奖励，可领取时领取
@@ -27,12 +26,7 @@ public class UILotteryBoxRewardPop : MonoBehaviour
         gameObject.SetActive(true);
         mGoldText.text = data.gainGold.ToString();
         mDiamondText.text = data.gainDiamond.ToString();
-        string str = string.Empty;
-        foreach (Item item in ToolUtility.GetItemsByString(data.gainGoods))
-        {
-            str += string.Format("{0}x{1} ", item.Name, item.Number);
-        }
-        mItemsText.text = str;
+        mItemsText.text = UIGainPopDlg.ItemsText(ToolUtility.GetItemsByString(data.gainGoods));
         mGetBtn.gameObject.SetActive(state == BoxState.CanOpen);
     }
 
