@@ -20,7 +20,7 @@ public static class GameHost
     public static readonly Dictionary<string, string[]> SceneScripts = new Dictionary<string, string[]>
     {
         { FirstScene, new[] { "GameSystem", "Scene0Test", "Output" } },
-        { Global.LobbyScene, new[] { "UILobby", "UIManager", "SystemTip" } },
+        { Global.LobbyScene, new[] { "UILobby", "UIManager", "SystemTip", "WorldTips" } },
         { Global.FightScene, new[] { "UIManager", "SystemTip", "Main Camera:Camera,FollowTarget,CameraShake" } },
     };
 

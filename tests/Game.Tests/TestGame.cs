@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -12,13 +13,13 @@ public static class TestGame
 {
     static TestGame()
     {
-        string root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "Assets", "2dfight")))
-        {
-            root = Path.GetDirectoryName(root.TrimEnd('/'));
-        }
-        Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(root, "Assets"));
+        Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.GetFullPath(Path.Combine(SourceDir(), "../../Assets")));
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+    }
+
+    static string SourceDir([CallerFilePath] string file = null)
+    {
+        return Path.GetDirectoryName(file);
     }
 
     public static Client Client
