@@ -52,7 +52,7 @@ public static class Program
                 return GameHost.BattleOver();
             }, maxFrames);
             BattleMode battle = client.mCurrentGameMode as BattleMode;
-            string result = !over ? "frame limit reached" : battle.mState == BattleMode.State.End && client.mRoleManager.GetPartnerAliveCount() > 0 && ToolUtility.CheckFbIsPassed(stage) ? "victory" : "failure";
+            string result = !over ? "frame limit reached" : battle.mStatistic.Stars > 0 ? "victory, stars " + battle.mStatistic.Stars : "failure";
             Console.WriteLine(string.Format("[host] battle {0} ended: {1}, time {2:F1}s, gold {3} -> {4}", stage, result, battle.mStatistic.BattleTime, goldBefore, player.Gold));
         }
 

@@ -47,6 +47,7 @@ namespace UnityEngine
         {
             // A clip already playing goes on from where it is, as in Unity.
             if (!state.playing) state.time = 0f;
+            state.fresh = true;
             foreach (AnimationState s in mStates.Values) s.enabled = s == state;
             StandInDriver.Add(Advance);
             return true;
@@ -94,6 +95,7 @@ namespace UnityEngine
             foreach (AnimationState s in mStates.Values)
             {
                 if (s.playing) s.time += deltaTime * s.speed;
+                s.fresh = false;
             }
             if (!isPlaying && mQueued != null)
             {
@@ -125,6 +127,8 @@ namespace UnityEngine
         // A clip of length 0 is at its end from the start.
         public float normalizedTime { get { return length > 0f ? time / length : 1f; } }
         internal bool enabled;
+        // Just played and not yet advanced: playing, as in Unity right after Play, even at length 0.
+        internal bool fresh;
 
         public WrapMode wrapMode
         {
@@ -139,7 +143,7 @@ namespace UnityEngine
             {
                 if (!enabled) return false;
                 WrapMode mode = wrapMode;
-                return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length;
+                return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || time < length || fresh;
             }
         }
     }
