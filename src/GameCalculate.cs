@@ -119,8 +119,7 @@ public class GameCalculate
 
     /// <summary>
     /// 战斗伤害, from the battle attributes (buffs included): attack times the chain's factor and
-    /// the skill's own share, lowered by defense and by toughness (免伤) alike: 100 of either halves
-    /// it. At least 1.
+    /// the skill's own share, lowered by defense: 100 halves it. At least 1.
     /// </summary>
     public float GetSkillChainDamageInBattle(Role attacker, Role beAttacker, Skill skill)
     {
@@ -128,12 +127,11 @@ public class GameCalculate
         float factor = sc != null ? GetSkillChainFactor(sc, sc.mLevel) : 1f;
         float damage = attacker.mRoleBattleAttr.Attack * factor * skill.DPercent;
         damage *= 100f / (100f + Mathf.Max(0, beAttacker.mRoleBattleAttr.Defense));
-        damage *= 100f / (100f + Mathf.Max(0, beAttacker.mRoleBattleAttr.Tough));
         return Mathf.Max(1, damage);
     }
 
     /// <summary>
-    /// 命中打断: a crit always breaks; otherwise the skill's beat must reach the target's 霸体.
+    /// 命中打断: a crit always breaks; otherwise the skill's 硬直 must reach the target's 韧性 (buffs included).
     /// </summary>
     public bool GetSkillCanHitBreakState(Role attacker, Role beAttacker, Skill skill, BattleHitResultType hitType)
     {
@@ -141,7 +139,7 @@ public class GameCalculate
         {
             return true;
         }
-        return skill.BeatRate >= beAttacker.mRoleBase.Beat;
+        return skill.BeatRate >= beAttacker.mRoleBattleAttr.Tough;
     }
 
     /// <summary>

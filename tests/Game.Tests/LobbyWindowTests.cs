@@ -1,0 +1,413 @@
+using System.Linq;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class LobbyWindowTests
+{
+    static UIWindowManager Wm
+    {
+        get { return UIWindowManager.Instance; }
+    }
+
+    static PlayerSelf Player
+    {
+        get { return PlayerSelf.Instance; }
+    }
+
+    static void Click(GameObject go)
+    {
+        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+    }
+
+    static void Click(Component c)
+    {
+        Click(c.gameObject);
+    }
+
+    static T Prefab<T>(string name) where T : Component
+    {
+        return Resources.Load<T>(Global.UIPrefabPath + name);
+    }
+
+    static T[] Children<T>(Component owner, string name, int count) where T : Component
+    {
+        T[] items = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            items[i] = owner.transform.Find(name + i).gameObject.GetComponent<T>();
+        }
+        return items;
+    }
+
+    // The window's prefab and the copy the game may already have made of it.
+    static IEnumerable<T> Made<T>(WindowID id) where T : UIWindow
+    {
+        yield return Prefab<T>(typeof(T).Name);
+        T live = Wm.GetUIWindow(id) as T;
+        if (live != null)
+        {
+            yield return live;
+        }
+    }
+
+    /// <summary>
+    /// The lobby after its first pop-ups, with what the windows index wired as the editor's prefabs
+    /// hold it: placeholders leave arrays empty and give a component field a blank script of its
+    /// own, so the strengthen panel's grid would get a second, live equip panel.
+    /// </summary>
+    static void Lobby()
+    {
+        TestGame.Lobby();
+        TestGame.Frames(2);
+        foreach (UIBag w in Made<UIBag>(WindowID.WindowID_Bag))
+        {
+            if (w.mTabs.Length == 0) w.mTabs = Children<TabItem>(w, "mTabs", 3);
+        }
+        foreach (UIRole w in Made<UIRole>(WindowID.WindowID_Role))
+        {
+            if (w.mTabPanel.mEquipStrengthNewScript.mCLGrids.Length == 0) w.mTabPanel.mEquipStrengthNewScript.mCLGrids = Children<GoodsGrid>(w, "mCLGrids", 4);
+            if (w.mTabPanel.mSkillUpgradeScript.mSkillUpItems.Length == 0) w.mTabPanel.mSkillUpgradeScript.mSkillUpItems = Children<SkillUpItem>(w, "mSkillUpItems", 5);
+            RoleEquipJinJie jinJie = w.mTabPanel.mEquipJinJieScript;
+            foreach (UnityEngine.UI.Image icon in new[] { jinJie.mEquipIconSrc, jinJie.mCailiaoIcon, jinJie.mEquipIconDes })
+            {
+                icon.transform.Find("effect");
+            }
+            EquipGrid grid = w.mTabPanel.mEquipStrengthNewScript.mEquipGrid;
+            if (grid.mBelongTo != w.mTabPanel.mEquipScript)
+            {
+                Object.DestroyImmediate(grid.mBelongTo.gameObject);
+                grid.mBelongTo = w.mTabPanel.mEquipScript;
+            }
+        }
+        foreach (UIFBSelect w in Made<UIFBSelect>(WindowID.WindowID_FBSelect))
+        {
+            if (w.mChapterSprites.Length > 0) continue;
+            w.mChapterSprites = new Sprite[1];
+            w.m_Stars = Children<Transform>(w, "m_Stars", 3).Select(t => t.gameObject).ToArray();
+            w.m_StarConditions = Children<UnityEngine.UI.Text>(w, "m_StarConditions", 3);
+            w.mHeroSelect.m_Parent = w.gameObject;
+        }
+        foreach (UIActFbSel w in Made<UIActFbSel>(WindowID.WindowID_ActFbSel))
+        {
+            if (w.m_TitleSprite.Length == 0) w.m_TitleSprite = new Sprite[3];
+        }
+        foreach (UIRecharge w in Made<UIRecharge>(WindowID.WindowID_Recharge))
+        {
+            if (w.mTabItems.Length > 0) continue;
+            w.mTabItems = Children<TabItem>(w, "mTabItems", 2);
+            w.mGoldIcons = new Sprite[5];
+            w.mDiamondIcons = new Sprite[5];
+        }
+        Prefab<SelectItem>("SelectItem").mDegreeSprites = new Sprite[3];
+        Prefab<JiuGuanItem>("JiuGuanItem").flagSprites = new Sprite[2];
+        Prefab<ChuzhanItemNew>("ChuzhanItemNew").mSprites = new Sprite[3];
+        Prefab<ActFbModeSelItem>("FbModeSelItem").m_Sprites = new Sprite[3];
+    }
+
+    [Fact]
+    public void LobbyEntriesOpenTheirWindows()
+    {
+        Lobby();
+        UILobby lobby = UILobby.Instance;
+        var entries = new Dictionary<Component, WindowID>
+        {
+            { lobby.mFunctionBottom.mBagBtn, WindowID.WindowID_Bag },
+            { lobby.mFunctionBottom.mRoleBtn, WindowID.WindowID_Role },
+            { lobby.mFunctionBottom.mJiuGuanBtn, WindowID.WindowID_JiuGuan },
+            { lobby.mFunctionTop.mMallBtn, WindowID.WindowID_Mall },
+            { lobby.mFunctionTop.mRechargeBtn, WindowID.WindowID_Recharge },
+            { lobby.mFbEnter.mNormalFb, WindowID.WindowID_FBSelect },
+        };
+
+        foreach (var entry in entries)
+        {
+            Click(entry.Key);
+            TestGame.Frames(1);
+            Assert.True(Wm.CheckUIIsOpen(entry.Value), entry.Value.ToString());
+        }
+        GameBrain.Instance.AddDiamonds(Global.RolatePriceOnce);
+        Assert.True(lobby.mFunctionTop.mRouleeteEnter.m_TipObj.activeSelf);
+
+        Click(lobby.mFbEnter.m_ActFb);
+        TestGame.Frames(1);
+        Assert.True(Wm.CheckUIIsOpen(NewActivityAbout.GetNewActPopAllowed() ? WindowID.WindowID_ChaoZhiAll : WindowID.WindowID_ActFbModeSel));
+        Wm.HideUIWindow(WindowID.WindowID_ChaoZhiAll);
+        Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
+    }
+
+    [Fact]
+    public void BagTabsUseAndSell()
+    {
+        Lobby();
+        BackPack bag = Player.mBackPack;
+        bag.ItemAddById(10001, 2);
+        bag.ItemAddById(10013, 3);
+        FunctionUtility.OpenUIBag();
+        UIBag win = UIBag.Instance;
+        Assert.Null(win.GetItemObjectById(10013));
+
+        int gold = Player.Gold, diamonds = Player.Diamond, packs = bag.GetTotalNumById(10001);
+        Click(win.GetItemObjectById(10001).GetComponent<GoodsGrid>().mTouch);
+        Assert.Equal("新手礼包", win.mGoodsInfo.mNameText.text);
+        Assert.False(win.mGoodsInfo.mSellBtn.gameObject.activeSelf);
+        Click(win.mGoodsInfo.mUseBtn);
+        Assert.True(win.mUseDialogScript.gameObject.activeSelf);
+        Click(win.mUseDialogScript.mUseBtn);
+        Assert.Equal(packs - 1, bag.GetTotalNumById(10001));
+        Assert.Equal(gold + 5000, Player.Gold);
+        Assert.Equal(diamonds + 50, Player.Diamond);
+
+        Click(win.mTabs[1].touchImg);
+        Assert.Null(win.GetItemObjectById(10001));
+        int potions = bag.GetTotalNumById(10013);
+        gold = Player.Gold;
+        Click(win.GetItemObjectById(10013).GetComponent<GoodsGrid>().mTouch);
+        Click(win.mGoodsInfo.mSellBtn);
+        Click(win.mSellDialogScript.mMaxBtn);
+        Click(win.mSellDialogScript.mSellBtn);
+        int sold = potions - bag.GetTotalNumById(10013);
+        Assert.True(sold > 0);
+        Assert.Equal(gold + 50 * sold, Player.Gold);
+        Wm.HideUIWindow(WindowID.WindowID_Bag);
+    }
+
+    [Fact]
+    public void RoleShowsAttributesAndUpgradesASkill()
+    {
+        Lobby();
+        FunctionUtility.OpenUIRole(FunctionType.Role, null);
+        PartnerInfo hero = UIRole.Instance.GetCurPartner();
+        RoleAttrAndSkill attr = UIRole.Instance.mTabPanel.mAttrAndSkillScript;
+        Assert.Equal(hero.HpMax.ToString(), attr.mAttrHp.text);
+        Assert.Equal(hero.Attack.ToString(), attr.mAttrAttack.text);
+
+        Player.mBackPack.ItemAddById(10014, 1);
+        GameBrain.Instance.EatExpDrag(hero, 10014);
+        GameBrain.Instance.AddGold(100000);
+        FunctionUtility.OpenUISkill();
+        SkillUpItem row = UIRole.Instance.mTabPanel.mSkillUpgradeScript.mSkillUpItems.First(r => r.gameObject.activeSelf && r.GetSkillChain().mUnLocked);
+        SkillChain chain = row.GetSkillChain();
+        int level = chain.mLevel, gold = Player.Gold, cost = GameCalculate.Instance.GetSkillChainUpCost(chain);
+        Assert.True(level < hero.Level);
+        Click(row.mUpgrade);
+        Assert.Equal(level + 1, hero.GetSkillChain(chain.Id).mLevel);
+        Assert.Equal((level + 1).ToString(), row.mLevel.text);
+        Assert.Equal(gold - cost, Player.Gold);
+        Wm.HideUIWindow(WindowID.WindowID_Role);
+    }
+
+    [Fact]
+    public void RoleStrengthensThenAdvancesEquipment()
+    {
+        Lobby();
+        GameBrain.Instance.AddGold(100000);
+        Player.mBackPack.ItemAddById(20004, 3);
+        FunctionUtility.OpenUIStrengthen();
+        UIRole role = UIRole.Instance;
+        PartnerInfo hero = role.GetCurPartner();
+        Equipment weapon = hero.GetDefaultEquipForStrengthen();
+        int level = weapon.Level, gold = Player.Gold, stones = Player.mBackPack.GetTotalNumById(20004);
+
+        Click(role.mTabPanel.mEquipStrengthNewScript.mStrengthenOnce);
+        Assert.True(role.mCailiaoConfirmDlg.gameObject.activeSelf);
+        Click(role.mCailiaoConfirmDlg.mConfirm);
+        weapon = hero.GetDefaultEquipForStrengthen();
+        Assert.True(weapon.Level > level);
+        Assert.True(Player.mBackPack.GetTotalNumById(20004) < stones);
+        Assert.True(Player.Gold < gold);
+
+        Click(role.mTabPanel.mEquipStrengthNewScript.mJinjieBtn);
+        Assert.True(role.mTabPanel.mEquipJinJieScript.gameObject.activeSelf);
+        Player.mBackPack.ItemAddById(weapon.UpToCL, weapon.UpCLNum);
+        int next = weapon.UpToId;
+        Click(role.mTabPanel.mEquipJinJieScript.mJinJieBtn);
+        Assert.Equal(next, hero.GetDefaultEquipForStrengthen().EditId);
+        Assert.Equal(weapon.Level, hero.GetDefaultEquipForStrengthen().Level);
+        TestGame.Frames(75);
+        Assert.Equal(DataCache.GetEquipById(next).name, role.mTabPanel.mEquipJinJieScript.mEquipNameSrc.text);
+        Wm.HideUIWindow(WindowID.WindowID_Role);
+    }
+
+    [Fact]
+    public void TavernRecruitsAHeroForDiamondsAndNotUnpaid()
+    {
+        Lobby();
+        Click(UILobby.Instance.mFunctionBottom.mJiuGuanBtn);
+        UIJiuGuan tavern = UIJiuGuan.Instance;
+        JiuGuanItem item = tavern.mGridRoot.GetComponentsInChildren<JiuGuanItem>().First(i => !i.GetHas());
+        int eid = item.GetEId(), price = DataCache.GetHeroById(eid).price;
+        Click(item.mTouch);
+        Assert.Equal(DataCache.GetHeroById(eid).HeroName, tavern.mPartnerName.text);
+        Assert.True(tavern.mBuyBtn.gameObject.activeSelf);
+
+        if (Player.Diamond < price)
+        {
+            Click(tavern.mBuyBtn);
+            UIMessageBox box = (UIMessageBox)Wm.GetShownUIWindow(WindowID.WindowID_MessageBox);
+            Click(box.mBtnOk);
+            Assert.False(Player.HasTargetPartner(eid));
+        }
+        GameBrain.Instance.AddDiamonds(price);
+        int diamonds = Player.Diamond;
+        Click(tavern.mBuyBtn);
+        Assert.True(Player.HasTargetPartner(eid));
+        Assert.Equal(diamonds - price, Player.Diamond);
+        Assert.True(item.GetHas() && tavern.mDetail.gameObject.activeSelf && !tavern.mBuyBtn.gameObject.activeSelf);
+        Wm.HideUIWindow(WindowID.WindowID_JiuGuan);
+    }
+
+    [Fact]
+    public void LineupChoosesOwnedHeroesAndOffersTheTrialForOthers()
+    {
+        Lobby();
+        FunctionUtility.OpenUIFubenSelect();
+        UIFBSelect win = UIFBSelect.Instance;
+        Click(win.mFightBtn);
+        HeroSelect lineup = win.mHeroSelect;
+        Assert.True(lineup.gameObject.activeSelf);
+        Click(lineup.m_ResetBtn);
+        Assert.Equal(new[] { 0, 0, 0 }, Player.GetFightPartnerIds());
+
+        int owned = Player.GetPartners()[0].EditId;
+        Click(lineup.GetTargetHeroGo(owned));
+        Assert.Equal(owned, Player.GetFightPartnerIds()[0]);
+        Assert.Equal(owned, Player.CtrlEId);
+        Click(lineup.m_Click1);
+        Assert.Equal(0, Player.GetFightPartnerIds()[0]);
+
+        int unowned = DataCache.GetAllHeros().Keys.FirstOrDefault(id => !Player.HasTargetPartner(id));
+        if (unowned > 0)
+        {
+            Click(lineup.GetTargetHeroGo(unowned));
+            Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ShiWanBox));
+            Assert.Equal(0, Player.GetFightPartnerIds()[0]);
+            Wm.HideUIWindow(WindowID.WindowID_ShiWanBox);
+        }
+        Wm.HideUIWindow(WindowID.WindowID_FBSelect);
+    }
+
+    [Fact]
+    public void StageSelectShowsTheCurrentStageRefusesLockedOnesAndStartsTheFight()
+    {
+        Lobby();
+        GameBrain.Instance.PassedFuben(10001);
+        Click(UILobby.Instance.mFbEnter.mNormalFb);
+        TestGame.Frames(1);
+        UIFBSelect win = UIFBSelect.Instance;
+        FubenManagerNew stages = Player.fbManager;
+        Assert.Equal(stages.NormalStepId, win.GetSelectedFbId());
+        Click(win.GetTargetFbObj(10001));
+        Assert.Equal(10001, win.GetSelectedFbId());
+        Assert.Equal(DataCache.GetFubenById(10001).des, win.mFubenDes.text);
+        int locked = DataCache.GetAllFubenIdByChapter(0).FirstOrDefault(id => !stages.CheckFbUnlocked(id));
+        if (locked > 0)
+        {
+            Click(win.GetTargetFbObj(locked));
+            Assert.Equal(10001, win.GetSelectedFbId());
+        }
+
+        Click(win.mFightBtn);
+        Click(win.mHeroSelect.m_ResetBtn);
+        Click(win.mHeroSelect.m_FightBtn);
+        Assert.False(TestGame.Client.mCurrentGameMode is BattleMode);
+        Click(win.mHeroSelect.GetTargetHeroGo(Player.GetPartners()[0].EditId));
+        if (Player.GetPartnersCount() >= 3)
+        {
+            Click(win.mHeroSelect.GetTargetHeroGo(Player.GetPartners()[1].EditId));
+            Click(win.mHeroSelect.GetTargetHeroGo(Player.GetPartners()[2].EditId));
+        }
+        Click(win.mHeroSelect.m_FightBtn);
+        Assert.Equal(10001, ((BattleMode)TestGame.Client.mCurrentGameMode).mSceneId);
+    }
+
+    [Fact]
+    public void ActivityStagesOpenOnceUnlockedAndShowTheirStagesAndCount()
+    {
+        Lobby();
+        FunctionUtility.OpenUIActFbModeSel();
+        ActFbModeSelItem exp = UIActFbModeSel.Instance.m_ItemRoot.GetComponentsInChildren<ActFbModeSelItem>().First(i => i.m_FbType == FBType.Exp);
+        if (!Player.fbManager.CheckActFbActive(FBType.Exp))
+        {
+            Assert.True(exp.m_Cover.activeSelf);
+            Click(exp.m_Touch);
+            Assert.False(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbSel));
+            GameBrain.Instance.PassedFuben(DataCache.GetFubenById(50001).unlockId);
+            FunctionUtility.OpenUIActFbModeSel();
+            exp = UIActFbModeSel.Instance.m_ItemRoot.GetComponentsInChildren<ActFbModeSelItem>().First(i => i.m_FbType == FBType.Exp);
+        }
+        Assert.False(exp.m_Cover.activeSelf);
+
+        Click(exp.m_Touch);
+        UIActFbSel win = (UIActFbSel)Wm.GetShownUIWindow(WindowID.WindowID_ActFbSel);
+        Assert.Equal(new[] { 50001 }, win.m_ItemRoot.GetComponentsInChildren<ActFbSelItem>().Select(i => i.m_FbId));
+        Assert.Equal(Player.fbManager.GetCountByType(FBType.Exp).ToString(), win.m_CountLeft.text);
+        Click(win.m_BuZhengBtn);
+        Assert.True(win.m_HeroSelect.gameObject.activeSelf);
+        Click(win.m_CloseBtn);
+        Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
+        Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
+    }
+
+    [Fact]
+    public void MallBuysThroughTheBuyDialogAndRefusesWhatItCannotPay()
+    {
+        Lobby();
+        GameBrain.Instance.AddGold(1000);
+        Click(UILobby.Instance.mFunctionTop.mMallBtn);
+        MallItem[] rows = UIMall.Instance.mGridRoot.GetComponentsInChildren<MallItem>();
+        Assert.Equal(DataCache.GetAllMallItems().Count, rows.Length);
+
+        Click(rows[0].mBuy);
+        UIBuyDlg dlg = UIBuyDlg.Instance;
+        Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_BuyDlg));
+        Assert.Equal("经验药水", dlg.mName.text);
+        ExecuteEvents.Execute(dlg.mAdd.gameObject, new PointerEventData(null), ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(dlg.mAdd.gameObject, new PointerEventData(null), ExecuteEvents.pointerUpHandler);
+        Assert.Equal("2", dlg.mSellNum.text);
+        int gold = Player.Gold, potions = Player.mBackPack.GetTotalNumById(10013);
+        Click(dlg.mBuyBtn);
+        Assert.Equal(gold - 1000, Player.Gold);
+        Assert.Equal(potions + 2, Player.mBackPack.GetTotalNumById(10013));
+        Assert.False(Wm.CheckUIIsOpen(WindowID.WindowID_BuyDlg));
+
+        FunctionUtility.ShowBuyDlg(10);
+        Click(dlg.mMaxBtn);
+        int diamonds = Player.Diamond, potions2 = Player.mBackPack.GetTotalNumById(10008);
+        Assert.True(diamonds < 99 * 20);
+        Click(dlg.mBuyBtn);
+        Assert.Equal(diamonds, Player.Diamond);
+        Assert.Equal(potions2, Player.mBackPack.GetTotalNumById(10008));
+        Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_BuyDlg));
+        Click(dlg.mClose);
+        Wm.HideUIWindow(WindowID.WindowID_Mall);
+    }
+
+    [Fact]
+    public void RechargeGrantsCoinsOnlyWhenPaid()
+    {
+        Lobby();
+        Click(UILobby.Instance.mFunctionTop.mRechargeBtn);
+        UIRecharge win = UIRecharge.Instance;
+        ChargeItem[] packs = win.mItemRoot.GetComponentsInChildren<ChargeItem>();
+        Assert.Equal(DataCache.GetAllRecharge().Count, packs.Length);
+        ChargeItem pack = packs.First(p => p.mCoinType == CoinType.Gold);
+
+        int gold = Player.Gold, diamonds = Player.Diamond;
+        Click(pack.mBuy);
+        Assert.Equal(gold, Player.Gold);
+        Assert.Equal(diamonds, Player.Diamond);
+        ObvaVikSDK.PayForTests = true;
+        try
+        {
+            Click(pack.mBuy);
+        }
+        finally
+        {
+            ObvaVikSDK.PayForTests = false;
+        }
+        Assert.Equal(gold + pack.mCoinValue, Player.Gold);
+        Wm.HideUIWindow(WindowID.WindowID_Recharge);
+    }
+}
