@@ -35,7 +35,7 @@ public class GuideChainNew
     public bool DoNext()
     {
         m_CurIndex++;
-        return true;
+        return m_CurIndex < m_Items.Count;
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ public class UITimeGiftDetail : UIWindow
         mGoodsText.text = UIGainPopDlg.ItemsText(ToolUtility.GetItemsByString(mData.gainGoods));
         int time = OnlineTimer.instance.getTime();
         mTimeText.text = string.Format("{0:00}:{1:00}", time / 60, time % 60);
-        mGainBtn.gameObject.SetActive(true);
+        mGainBtn.gameObject.SetActive(time <= 0);
     }
 
     void OnGainClick(GameObject go)

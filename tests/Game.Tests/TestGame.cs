@@ -14,7 +14,12 @@ public static class TestGame
     static TestGame()
     {
         Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.GetFullPath(Path.Combine(SourceDir(), "../../Assets")));
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+        string persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        if (Directory.Exists(persistent))
+        {
+            Directory.Delete(persistent, true);
+        }
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_PATH", persistent);
     }
 
     static string SourceDir([CallerFilePath] string file = null)

@@ -56,6 +56,9 @@ public class WindowTests
         acc.toggles = Enumerable.Range(1, 3).Select(i => acc.transform.Find("Toggle" + i).GetComponent<UnityEngine.UI.Toggle>()).ToArray();
         acc.contents = Enumerable.Range(1, 3).Select(i => acc.transform.Find("List" + i + "/Content").gameObject).ToArray();
         Prefab("UIVip").GetComponent<UIVip>().m_StateSprites = Sprites(3);
+        UIRechargeActivity act = Prefab("UIRechargeActivity").GetComponent<UIRechargeActivity>();
+        act.mActivityList = Enumerable.Range(0, 3).Select(i => act.transform.Find(((RActivityType)i).ToString()).GetComponent<RechargeActivityItem>()).ToList();
+        act.mActivityList.ForEach(page => page.mType = (RActivityType)System.Enum.Parse(typeof(RActivityType), page.name));
         UIFBSelect select = Prefab("UIFBSelect").GetComponent<UIFBSelect>();
         if (select.mChapterSprites.Length == 0)
         {
@@ -72,6 +75,7 @@ public class WindowTests
             { WindowID.WindowID_7DaysMark, w => ((UI7DaysMark)w).mDayItems.Length == 0 },
             { WindowID.WindowID_Accomplishment, w => ((UIAccomplishment)w).toggles.Length == 0 },
             { WindowID.WindowID_Vip, w => ((UIVip)w).m_StateSprites.Length == 0 },
+            { WindowID.WindowID_RActivity, w => ((UIRechargeActivity)w).mActivityList.Count == 0 },
             { WindowID.WindowID_FBSelect, w => ((UIFBSelect)w).mChapterSprites.Length == 0 },
         };
         foreach (var pair in made)
@@ -282,6 +286,9 @@ public class WindowTests
         WM.InvokeUIWindow(WindowID.WindowID_Xianshi);
         Click(Win<UIXianshiActivity>(WindowID.WindowID_Xianshi).mRechargeBtn);
         Assert.Equal(before, state());
+        FunctionUtility.OpenUIActivity(null, RActivityType.BuffGift);
+        UIRechargeActivity act = Win<UIRechargeActivity>(WindowID.WindowID_RActivity);
+        Assert.Equal(!(p.mRActivityJueXing && p.mRActivityBuffGift && p.mRActivityEquipGift), act.isShown);
 
         FunctionUtility.OpenUIRechargeAward();
         UIFirstRecharge first = Win<UIFirstRecharge>(WindowID.WindowID_FirstRecharge);
