@@ -25,13 +25,13 @@ public class JiFeiDianAbout
     //战斗强化礼包
     public static bool ShowBuffActivity()
     {
-        return Offer() && !BuyBuffInThisBattle && !PlayerSelf.Instance.mNewActivityBuffBuy;
+        return Offer() && !BuyBuffInThisBattle && !PlayerSelf.Instance.mRActivityBuffGift;
     }
 
     //剑圣装备礼包: 剑圣 fought
     public static bool ShowEquipActivity()
     {
-        return Offer() && !PlayerSelf.Instance.mNewActivityJSEBuy && PlayerSelf.Instance.CheckHeroInLastFight(Global.JSId);
+        return Offer() && !PlayerSelf.Instance.mRActivityEquipGift && PlayerSelf.Instance.CheckHeroInLastFight(Global.JSId);
     }
 
     //剑圣觉醒: owned and not awakened

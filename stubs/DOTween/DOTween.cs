@@ -12,7 +12,6 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear,
         InQuad,
         OutQuad,
         OutQuart,
@@ -26,17 +25,12 @@ namespace DG.Tweening
 
     public enum PathMode
     {
-        Ignore,
         Full3D,
-        TopDown2D,
-        Sidescroller2D,
     }
 
     public enum LogBehaviour
     {
         Default,
-        Verbose,
-        ErrorsOnly,
     }
 
     public static class DOTween

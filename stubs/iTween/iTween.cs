@@ -10,7 +10,6 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear,
         easeOutExpo,
         easeInOutExpo,
     }

@@ -1,6 +1,4 @@
 // Stands in for UnityEngine.TextAsset: a text file asset (empty when it is a placeholder).
-using System.Text;
-
 namespace UnityEngine
 {
     public class TextAsset : Object
@@ -10,6 +8,5 @@ namespace UnityEngine
         internal TextAsset(byte[] bytes) { this.bytes = bytes; }
 
         public byte[] bytes { get; private set; }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 }

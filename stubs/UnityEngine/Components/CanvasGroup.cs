@@ -6,12 +6,10 @@ namespace UnityEngine
         public CanvasGroup()
         {
             alpha = 1f;
-            interactable = true;
             blocksRaycasts = true;
         }
 
         public float alpha { get; set; }
-        public bool interactable { get; set; }
         public bool blocksRaycasts { get; set; }
     }
 

@@ -13,8 +13,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
 
         internal virtual void DestroyNow()
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal bool mDone;
-        public bool isDone { get { return mDone; } }
         // 不允许激活时停在 0.9, 像 Unity 一样
         public float progress { get { return mDone ? 1f : 0.9f; } }
         public bool allowSceneActivation = true;

@@ -15,9 +15,6 @@ namespace UnityEngine
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 
-        public static bool operator ==(Color x, Color y) { return x.Equals(y); }
-        public static bool operator !=(Color x, Color y) { return !x.Equals(y); }
-
         public bool Equals(Color o) { return r == o.r && g == o.g && b == o.b && a == o.a; }
         public override bool Equals(object o) { return o is Color && Equals((Color)o); }
         public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }

@@ -9,10 +9,8 @@ namespace UnityEngine
         public const float Rad2Deg = (float)(180.0 / Math.PI);
 
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int v) { return Math.Abs(v); }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }

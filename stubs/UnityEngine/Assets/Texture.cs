@@ -1,7 +1,0 @@
-// Stands in for UnityEngine.Texture: a blank texture asset (nothing is drawn).
-namespace UnityEngine
-{
-    public class Texture : Object
-    {
-    }
-}
