@@ -10,7 +10,7 @@ public class GuideTests
 
     static void Click(GameObject go)
     {
-        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+        TestGame.Click(go);
         TestGame.Frames(2);
     }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 public class LobbyWindowTests
 {
@@ -14,16 +15,6 @@ public class LobbyWindowTests
     static PlayerSelf Player
     {
         get { return PlayerSelf.Instance; }
-    }
-
-    static void Click(GameObject go)
-    {
-        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
-    }
-
-    static void Click(Component c)
-    {
-        Click(c.gameObject);
     }
 
     static T Prefab<T>(string name) where T : Component

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -40,10 +41,25 @@ public static class TestGame
         }
         if (GameSystem.Instance != null)
         {
+            if (Client != null)
+            {
+                // A test that failed inside a battle leaves it running: release it as leaving would.
+                Client.GameModeChange(null);
+            }
             FrameClock.Quit();
         }
         GameHost.Boot();
         Assert.True(GameHost.RunUntil(GameHost.InLobby, 30 * 120));
+    }
+
+    public static void Click(GameObject go)
+    {
+        ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+    }
+
+    public static void Click(Component c)
+    {
+        Click(c.gameObject);
     }
 
     public static void Frames(int count)

@@ -3,15 +3,11 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 public class UIBattleTests
 {
     static Partner Hero { get { return RoleUtility.GetCurControlPartner(); } }
-
-    static void Click(Component c)
-    {
-        ExecuteEvents.Execute(c.gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
-    }
 
     static T[] Children<T>(Component parent, string name, int n) where T : Component
     {
@@ -95,6 +91,7 @@ public class UIBattleTests
         Assert.Equal(100f * a.Hp / a.HpMax, Width(head.mHpProgress), 1);
         Assert.False(ui.mFightFailed.gameObject.activeSelf);
 
+        GameBrain.Instance.ChangeHpInBattle(hero, 1 - a.Hp);
         Assert.True(Fight(false, 30 * 120, () => hero.IsDead));
         Assert.Equal("0/" + a.HpMax, head.mHpText.text);
         Assert.True(ui.mFightFailed.gameObject.activeSelf);

@@ -3,15 +3,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestGame;
 
 public class WindowTests
 {
     static UIWindowManager WM { get { return UIWindowManager.Instance; } }
-
-    static void Click(Component c)
-    {
-        ExecuteEvents.Execute(c.gameObject, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
-    }
 
     static GameObject Prefab(string name)
     {
