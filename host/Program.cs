@@ -9,11 +9,9 @@ public static class Program
     public static int Main(string[] args)
     {
         int stage = 0;
-        int maxFrames = 30 * 600;
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--stage") stage = int.Parse(args[i + 1]);
-            if (args[i] == "--frames") maxFrames = int.Parse(args[i + 1]);
         }
 
         GameHost.Boot();
@@ -50,7 +48,7 @@ public static class Program
                     enemies = alive;
                 }
                 return GameHost.BattleOver();
-            }, maxFrames);
+            }, 30 * 600);
             BattleMode battle = client.mCurrentGameMode as BattleMode;
             string result = !over ? "frame limit reached" : battle.mStatistic.Stars > 0 ? "victory, stars " + battle.mStatistic.Stars : "failure";
             Console.WriteLine(string.Format("[host] battle {0} ended: {1}, time {2:F1}s, gold {3} -> {4}", stage, result, battle.mStatistic.BattleTime, goldBefore, player.Gold));
