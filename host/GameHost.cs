@@ -20,8 +20,21 @@ public static class GameHost
     public static readonly Dictionary<string, string[]> SceneScripts = new Dictionary<string, string[]>
     {
         { FirstScene, new[] { "GameSystem", "Scene0Test", "Output" } },
-        { Global.LobbyScene, new[] { "UILobby", "UIManager", "SystemTip", "WorldTips" } },
+        { Global.LobbyScene, new[] { "UILobby", "UIManager", "SystemTip", "WorldTips", "UIOnlineSumTime" } },
         { Global.FightScene, new[] { "UIManager", "SystemTip", "Main Camera:Camera,FollowTarget,CameraShake" } },
+    };
+
+    /// <summary>
+    /// What the prefabs hold that the code depends on and no placeholder rule gives (DESIGN.md,
+    /// "Placeholders"), keyed "Type.field": the length of an array or list that the code indexes or
+    /// counts on, or its elements' paths; the path of the object that a field points at; a value by
+    /// object name; for a field that the code fills itself from children, those children's paths.
+    /// </summary>
+    public static readonly Dictionary<string, string> PrefabLayout = new Dictionary<string, string>
+    {
+        { "UIVip.m_StateSprites", "3" },
+        { "UIAccomplishment.toggles", "3" },
+        { "UIAccomplishment.contents", "List1/Content,List2/Content,List3/Content" },
     };
 
     /// <summary>
@@ -31,6 +44,10 @@ public static class GameHost
     public static void Boot()
     {
         FrameClock.Reset();
+        foreach (var item in PrefabLayout)
+        {
+            Placeholders.Layout[item.Key] = item.Value;
+        }
         if (!File.Exists(Application.streamingAssetsPath + "/res.db"))
         {
             Directory.CreateDirectory(Application.streamingAssetsPath);

@@ -148,6 +148,10 @@ public class Client
         {
             mCurrentGameMode.GetGameScene().OnLevelWasLoaded(level);
         }
+        else if (mCurrentGameMode is LobbyMode && UILobby.Instance != null)
+        {
+            mCurrentGameMode.OnSceneComplete();
+        }
     }
 
     public void Exit()

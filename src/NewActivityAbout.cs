@@ -9,14 +9,18 @@ public class NewActivityAbout
         return Global.ShowBuyDlg && PlayerSelf.Instance.CanAutoPopActivity;
     }
 
+    static bool sSpecialGiftShown = false;
+
     /// <summary>
-    /// 超值礼包: opens the value gifts while any of the three is still unbought.
+    /// 超值礼包: opens the value gifts while any of the three is still unbought, at most once per
+    /// start, so that the window the player asked for is reached afterwards.
     /// </summary>
     public static void ShowSpecialGift()
     {
         PlayerSelf p = PlayerSelf.Instance;
-        if (GetNewActPopAllowed() && !(p.mNewActivityChaoZhiBuy1 && p.mNewActivityChaoZhiBuy2 && p.mNewActivityChaoZhiBuy3))
+        if (!sSpecialGiftShown && GetNewActPopAllowed() && !(p.mNewActivityChaoZhiBuy1 && p.mNewActivityChaoZhiBuy2 && p.mNewActivityChaoZhiBuy3))
         {
+            sSpecialGiftShown = true;
             FunctionUtility.OpenUIChaoZhi();
         }
     }

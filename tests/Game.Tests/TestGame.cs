@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -33,12 +35,47 @@ public static class TestGame
         get { return GameSystem.Instance.mClient; }
     }
 
+    /// <summary>
+    /// The lobby with nothing shown over it: what pops up at the lobby's start (the welcome tip,
+    /// the notice, the guide question, answered no, the sign-in, VIP ...) or a test left open is
+    /// closed, one window after another.
+    /// </summary>
     public static void Lobby()
     {
-        if (GameHost.InLobby())
+        if (!GameHost.InLobby())
         {
-            return;
+            Restart(false);
         }
+        UIWindowManager wm = UIWindowManager.Instance;
+        for (int i = 0; i < 20; i++)
+        {
+            Frames(2);
+            WindowID shown = ((WindowID[])Enum.GetValues(typeof(WindowID))).FirstOrDefault(wm.CheckUIIsOpen);
+            if (shown == WindowID.WindowID_GuideSwitch)
+            {
+                Click(((UIGuideSwitch)wm.GetUIWindow(shown)).mNoBtn);
+            }
+            else if (wm.CheckUIIsOpen(shown))
+            {
+                wm.HideUIWindow(shown);
+            }
+            else
+            {
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A new user's start: the archive and the player are gone before the game boots again.
+    /// </summary>
+    public static void NewPlayer()
+    {
+        Restart(true);
+    }
+
+    static void Restart(bool newPlayer)
+    {
         if (GameSystem.Instance != null)
         {
             if (Client != null)
@@ -47,6 +84,14 @@ public static class TestGame
                 Client.GameModeChange(null);
             }
             FrameClock.Quit();
+        }
+        if (newPlayer)
+        {
+            File.Delete(Path.Combine(Application.persistentDataPath, "PlayerSelf.json"));
+            foreach (Type t in new[] { typeof(PlayerSelf), typeof(LocalData) })
+            {
+                t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
         }
         GameHost.Boot();
         Assert.True(GameHost.RunUntil(GameHost.InLobby, 30 * 120));

@@ -187,11 +187,6 @@ public class WindowTests
         PlayerSelf p = PlayerSelf.Instance;
         DatatimeGift first = DataCache.timeGiftMap[1];
         Assert.Equal(1, p.mNewActivityOnlineGiftStep);
-        // 在线时长倒计时在大厅预设的在线礼包按钮上
-        if (UIOnlineSumTime.Instance == null)
-        {
-            UILobby.Instance.transform.Find("onlineGiftTime").gameObject.AddComponent<UIOnlineSumTime>();
-        }
         OnlineTimer.instance.Stop();
         UIOnlineSumTime.Instance.fresh();
         int gold = p.Gold;
