@@ -617,8 +617,8 @@ public class BattleMode : GameMode
             // BattleTime counts only while running; it is the value checked against star2.
             mStatistic.BattleTime += Time.deltaTime;
 
-            // 超过场景时限即超时失败
-            if (mTimeEllaps >= mTimeOut)
+            // 超过场景时限即超时失败; 英雄全死时已按阵亡失败, 等复活
+            if (mTimeEllaps >= mTimeOut && GameSystem.Instance.mClient.mRoleManager.GetPartnerAliveCount() > 0)
             {
                 mState = State.End;
                 FightFailedNotime();

@@ -2,17 +2,29 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 战斗失败面板：再来一次或回到大厅
+/// 战斗失败面板：花钻石复活、再来一次或回到大厅
 /// </summary>
 public class FightFailed : MonoBehaviour
 {
     public Button mAgainBtn;
     public Button mExitBtn;
+    public Button mReviveBtn;
 
     void Awake()
     {
         EventTriggerListener.Get(mAgainBtn.gameObject).onClick = OnAgainClick;
         EventTriggerListener.Get(mExitBtn.gameObject).onClick = OnExitClick;
+        EventTriggerListener.Get(mReviveBtn.gameObject).onClick = OnReviveClick;
+    }
+
+    void OnEnable()
+    {
+        DelegateEventHandle.OnReviveResult += OnReviveResult;
+    }
+
+    void OnDisable()
+    {
+        DelegateEventHandle.OnReviveResult -= OnReviveResult;
     }
 
     public void Display()
@@ -45,5 +57,19 @@ public class FightFailed : MonoBehaviour
     void OnExitClick(GameObject go)
     {
         ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+    }
+
+    void OnReviveClick(GameObject go)
+    {
+        GameBrain.Instance.Revive();
+    }
+
+    // 钻石不够时复活被拒, 面板留着; 复活成功则关掉面板, 战斗继续
+    void OnReviveResult(bool success)
+    {
+        if (success)
+        {
+            gameObject.SetActive(false);
+        }
     }
 }

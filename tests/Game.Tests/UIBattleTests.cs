@@ -27,7 +27,7 @@ public class UIBattleTests
     }
 
     // 玩家不做新手引导 (引导中英雄无敌, 也没有暂停键), 带审判进 10001
-    static UIBattle Enter()
+    internal static UIBattle Enter()
     {
         TestGame.Lobby();
         FunctionUtility.OpenGuideSwitch();
@@ -44,7 +44,7 @@ public class UIBattleTests
     static BattleStatistic Stat { get { return ToolUtility.GetBattleMode().mStatistic; } }
 
     // 走向最近的怪, 到跟前时 attack 决定是否按住攻击键
-    static bool Fight(bool attack, int maxFrames, System.Func<bool> done)
+    internal static bool Fight(bool attack, int maxFrames, System.Func<bool> done)
     {
         return GameHost.RunUntil(() =>
         {
