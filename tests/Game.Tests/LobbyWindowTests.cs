@@ -121,10 +121,14 @@ public class LobbyWindowTests
         GameBrain.Instance.AddDiamonds(Global.RolatePriceOnce);
         Assert.True(lobby.mFunctionTop.mRouleeteEnter.m_TipObj.activeSelf);
 
-        Click(lobby.mFbEnter.m_ActFb);
-        TestGame.Frames(1);
-        Assert.True(Wm.CheckUIIsOpen(NewActivityAbout.GetNewActPopAllowed() ? WindowID.WindowID_ChaoZhiAll : WindowID.WindowID_ActFbModeSel));
-        Wm.HideUIWindow(WindowID.WindowID_ChaoZhiAll);
+        // 超值礼包每次启动最多弹一次
+        for (int i = 0; i < 2; i++)
+        {
+            Click(lobby.mFbEnter.m_ActFb);
+            TestGame.Frames(1);
+            Wm.HideUIWindow(WindowID.WindowID_ChaoZhiAll);
+        }
+        Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
         Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
     }
 

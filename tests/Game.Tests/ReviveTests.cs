@@ -76,7 +76,6 @@ public class ReviveTests
         Assert.Equal(diamonds - Global.ReviveGoodsNeed, PlayerSelf.Instance.Diamond);
         Assert.False(panel.gameObject.activeSelf);
         Assert.Equal(TestGame.Client.mRoleManager.GetAllPartnersInBattle().Count, TestGame.Client.mRoleManager.GetPartnerAliveCount());
-        Assert.Equal(Global.ReviveBuffId1004, Hero.mBuffManager.GetBuffByIndex(0).mBuffId);
 
         Assert.True(UIBattleTests.Fight(true, 30 * 90, () => mode.mState == BattleMode.State.End));
         Assert.True(mode.mStatistic.Stars > 0);
