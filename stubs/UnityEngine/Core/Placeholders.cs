@@ -3,7 +3,8 @@
 // the game's script of that name; a component added to a placeholder gets its serialized references
 // as the editor leaves a wired prefab. Layout holds what a prefab holds beyond that (the host fills
 // it, keyed "Type.field"): an array's or list's length ("3") or its elements' paths ("a,b"), the path
-// of the object a field points at ("BuffBtn", ".." for the parent), a value by object name
+// of the object a field points at ("BuffBtn"; the nearest that the prefab already holds, from the
+// object up; ".." for the parent), a value by object name
 // ("Box1=1,Box2=2") or for all, and for a field that the code fills itself, the children it reads.
 using System;
 using System.Collections;
@@ -85,13 +86,26 @@ namespace UnityEngine
             {
                 string path = paths[i] ?? f.Name + i;
                 if (!typeof(Component).IsAssignableFrom(et) && et != typeof(GameObject)) { items.Add(Activator.CreateInstance(et)); continue; }
-                GameObject go = path == ".." ? c.transform.parent.mGameObject : c.transform.Find(path).mGameObject;
+                GameObject go = path == ".." ? c.transform.parent.mGameObject : (many ? c.transform.Find(path) : Held(c.transform, path)).mGameObject;
                 items.Add(et == typeof(GameObject) ? go : (object)go.GetComponent(et));
             }
             if (!Cloner.Serialized(f)) return;
             if (!many) f.SetValue(c, items[0]);
             else if (ft.IsArray) { var arr = Array.CreateInstance(et, items.Count); for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i); f.SetValue(c, arr); }
             else { var list = (IList)Activator.CreateInstance(ft); foreach (var item in items) list.Add(item); f.SetValue(c, list); }
+        }
+
+        // 引用预设里别处已有的部分: 从自己往上, 第一个已有这条路径的; 都没有就是自己下面的空白子物体
+        static Transform Held(Transform from, string path)
+        {
+            for (Transform t = from; t != null; t = t.mParent)
+            {
+                Transform x = t;
+                foreach (string part in path.Split('/'))
+                    x = x?.mChildren.Find(ch => ch.mGameObject.mName == part);
+                if (x != null) return x;
+            }
+            return from.Find(path);
         }
 
         // 自己或上层已有这种游戏脚本时引用它 (预设里子物体指回它的主人), 也挡住循环
