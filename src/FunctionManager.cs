@@ -118,6 +118,15 @@ public class FunctionManager : MainRoleNotifier.Listener
 		tmp = new FunctionItem();
 		tmp.idx = (int)FunctionType.INTENSIFY;
 		tmp.isOpen = false;
+
+		// 底栏的入口 (FunctionBottom 按功能摆放入口, 未开放的隐藏)
+		foreach (FunctionType type in new FunctionType[] { FunctionType.Accomplishment, FunctionType.Role, FunctionType.Skill, FunctionType.EquipStrength, FunctionType.EquipJinjie })
+		{
+			tmp = new FunctionItem();
+			tmp.idx = (int)type;
+			tmp.isOpen = true;
+			funcs.Add(tmp);
+		}
 	}
 
 	/// <summary>

@@ -44,34 +44,13 @@ public class LobbyWindowTests
     }
 
     /// <summary>
-    /// The lobby after its first pop-ups, with what the windows index wired as the editor's prefabs
-    /// hold it: placeholders leave arrays empty and give a component field a blank script of its
-    /// own, so the strengthen panel's grid would get a second, live equip panel.
+    /// The lobby after its first pop-ups, with what the stage windows index wired as the editor's
+    /// prefabs hold it (placeholders leave arrays empty).
     /// </summary>
     static void Lobby()
     {
         TestGame.Lobby();
         TestGame.Frames(2);
-        foreach (UIBag w in Made<UIBag>(WindowID.WindowID_Bag))
-        {
-            if (w.mTabs.Length == 0) w.mTabs = Children<TabItem>(w, "mTabs", 3);
-        }
-        foreach (UIRole w in Made<UIRole>(WindowID.WindowID_Role))
-        {
-            if (w.mTabPanel.mEquipStrengthNewScript.mCLGrids.Length == 0) w.mTabPanel.mEquipStrengthNewScript.mCLGrids = Children<GoodsGrid>(w, "mCLGrids", 4);
-            if (w.mTabPanel.mSkillUpgradeScript.mSkillUpItems.Length == 0) w.mTabPanel.mSkillUpgradeScript.mSkillUpItems = Children<SkillUpItem>(w, "mSkillUpItems", 5);
-            RoleEquipJinJie jinJie = w.mTabPanel.mEquipJinJieScript;
-            foreach (UnityEngine.UI.Image icon in new[] { jinJie.mEquipIconSrc, jinJie.mCailiaoIcon, jinJie.mEquipIconDes })
-            {
-                icon.transform.Find("effect");
-            }
-            EquipGrid grid = w.mTabPanel.mEquipStrengthNewScript.mEquipGrid;
-            if (grid.mBelongTo != w.mTabPanel.mEquipScript)
-            {
-                Object.DestroyImmediate(grid.mBelongTo.gameObject);
-                grid.mBelongTo = w.mTabPanel.mEquipScript;
-            }
-        }
         foreach (UIFBSelect w in Made<UIFBSelect>(WindowID.WindowID_FBSelect))
         {
             if (w.mChapterSprites.Length > 0) continue;
@@ -84,15 +63,7 @@ public class LobbyWindowTests
         {
             if (w.m_TitleSprite.Length == 0) w.m_TitleSprite = new Sprite[3];
         }
-        foreach (UIRecharge w in Made<UIRecharge>(WindowID.WindowID_Recharge))
-        {
-            if (w.mTabItems.Length > 0) continue;
-            w.mTabItems = Children<TabItem>(w, "mTabItems", 2);
-            w.mGoldIcons = new Sprite[5];
-            w.mDiamondIcons = new Sprite[5];
-        }
         Prefab<SelectItem>("SelectItem").mDegreeSprites = new Sprite[3];
-        Prefab<JiuGuanItem>("JiuGuanItem").flagSprites = new Sprite[2];
         Prefab<ChuzhanItemNew>("ChuzhanItemNew").mSprites = new Sprite[3];
         Prefab<ActFbModeSelItem>("FbModeSelItem").m_Sprites = new Sprite[3];
     }
@@ -130,6 +101,58 @@ public class LobbyWindowTests
         }
         Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
         Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
+    }
+
+    [Fact]
+    public void NewPlayersLobbyEntrancesOpenTheirWindowsAndBottomEntriesShowTheirTips()
+    {
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.Console.SetError(errors);
+        try
+        {
+            NewPlayer();
+            TestGame.Lobby();
+            UILobby lobby = UILobby.Instance;
+            FunctionTopLeft left = lobby.m_FunctionTopLeft;
+            var entries = new Dictionary<Component, WindowID>
+            {
+                { lobby.mFunctionBottom.mStrengthBtn, WindowID.WindowID_Role },
+                { lobby.mFunctionBottom.mSkillBtn, WindowID.WindowID_Role },
+                { lobby.mFunctionBottom.mJinJieBtn, WindowID.WindowID_Role },
+                { lobby.mFunctionTop.m7MarkBtn, WindowID.WindowID_7DaysMark },
+                { lobby.mFunctionTop.mRouleeteBtn, WindowID.WindowID_Roulette },
+                { lobby.mFunctionTop.mVipBtn, WindowID.WindowID_Vip },
+                { left.m_ShishiEquipBtn, WindowID.WindowID_JSEquip },
+                { left.m_BianNvBtn, WindowID.WindowID_BianNv2 },
+                { left.m_ZhaoXinBtn, WindowID.WindowID_ZhaoXin2 },
+                { left.m_OneYuanBtn, WindowID.WindowID_OneYuan },
+                { left.m_BuffBtn, WindowID.WindowID_Buff },
+                { left.m_XianshiBtn, WindowID.WindowID_XianshiNew },
+                { left.m_ChaoZhiBtn, WindowID.WindowID_ChaoZhiAll },
+                { left.m_OnlineBtn, WindowID.WindowID_TimeGiftDetail },
+                { left.m_FirstRechargeBtn, WindowID.WindowID_FirstRecharge },
+            };
+            foreach (var entry in entries)
+            {
+                Click(entry.Key);
+                Assert.True(Wm.CheckUIIsOpen(entry.Value), entry.Value.ToString());
+                Wm.HideUIWindow(entry.Value);
+            }
+
+            FuncEnter[] bottom = lobby.mFunctionBottom.enters.Select(e => e.GetComponent<FuncEnter>()).ToArray();
+            Assert.All(bottom, e => Assert.True(e.gameObject.activeSelf));
+            FuncEnter strength = bottom.Single(e => e.mFunctionType == FunctionType.EquipStrength);
+            Assert.False(strength.m_TipObj.activeSelf);
+            Player.mBackPack.ItemAddById(20004, 3);
+            GameBrain.Instance.AddGold(100000);
+            Assert.True(strength.m_TipObj.activeSelf);
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Exception:", errors.ToString());
     }
 
     [Fact]

@@ -35,26 +35,6 @@ public class WindowTests
     // 窗口丢掉, 窗口管理器下次从接好的预设重新加载
     internal static void WirePrefabs()
     {
-        UILottery lottery = Prefab("UILottery").GetComponent<UILottery>();
-        for (int i = 1; i <= 14; i++)
-        {
-            lottery.transform.Find("Item_" + i).GetComponent<UILotteryItem>();
-        }
-        lottery.uiLotteryRewardBoxes = DataCache.RouletteExBoxMap.Keys.Select(id => lottery.transform.Find("Box" + id).GetComponent<UILotteryRewardBox>()).ToList();
-        lottery.uiLotteryRewardBoxes.ForEach(b => b.mBoxId = int.Parse(b.name.Substring(3)));
-        UI7DaysMark mark = Prefab("UI7DaysMark").GetComponent<UI7DaysMark>();
-        mark.mDayItems = Enumerable.Range(1, 7).Select(i => mark.transform.Find("Day" + i).GetComponent<SDaysItem>()).ToArray();
-        foreach (SDaysItem item in mark.mDayItems)
-        {
-            item.mGainStateSprites = item.mGainStateBgSprites = Sprites(3);
-        }
-        UIAccomplishment acc = Prefab("UIAccomplishment").GetComponent<UIAccomplishment>();
-        acc.toggles = Enumerable.Range(1, 3).Select(i => acc.transform.Find("Toggle" + i).GetComponent<UnityEngine.UI.Toggle>()).ToArray();
-        acc.contents = Enumerable.Range(1, 3).Select(i => acc.transform.Find("List" + i + "/Content").gameObject).ToArray();
-        Prefab("UIVip").GetComponent<UIVip>().m_StateSprites = Sprites(3);
-        UIRechargeActivity act = Prefab("UIRechargeActivity").GetComponent<UIRechargeActivity>();
-        act.mActivityList = Enumerable.Range(0, 3).Select(i => act.transform.Find(((RActivityType)i).ToString()).GetComponent<RechargeActivityItem>()).ToList();
-        act.mActivityList.ForEach(page => page.mType = (RActivityType)System.Enum.Parse(typeof(RActivityType), page.name));
         UIFBSelect select = Prefab("UIFBSelect").GetComponent<UIFBSelect>();
         if (select.mChapterSprites.Length == 0)
         {
@@ -67,11 +47,6 @@ public class WindowTests
         }
         var made = new Dictionary<WindowID, System.Func<UIWindow, bool>>
         {
-            { WindowID.WindowID_Roulette, w => ((UILottery)w).uiLotteryRewardBoxes.Count == 0 },
-            { WindowID.WindowID_7DaysMark, w => ((UI7DaysMark)w).mDayItems.Length == 0 },
-            { WindowID.WindowID_Accomplishment, w => ((UIAccomplishment)w).toggles.Length == 0 },
-            { WindowID.WindowID_Vip, w => ((UIVip)w).m_StateSprites.Length == 0 },
-            { WindowID.WindowID_RActivity, w => ((UIRechargeActivity)w).mActivityList.Count == 0 },
             { WindowID.WindowID_FBSelect, w => ((UIFBSelect)w).mChapterSprites.Length == 0 },
         };
         foreach (var pair in made)

@@ -3,8 +3,8 @@
 // the game's script of that name; a component added to a placeholder gets its serialized references
 // as the editor leaves a wired prefab. Layout holds what a prefab holds beyond that (the host fills
 // it, keyed "Type.field"): an array's or list's length ("3") or its elements' paths ("a,b"), the path
-// of the object a field points at ("BuffBtn"; the nearest that the prefab already holds, from the
-// object up; ".." for the parent), a value by object name
+// of the object a field points at ("BuffBtn"; from the object up, the nearest that the prefab already
+// holds, or holds the path's first part; ".." for the parent), a value by object name
 // ("Box1=1,Box2=2") or for all, and for a field that the code fills itself, the children it reads.
 using System;
 using System.Collections;
@@ -95,16 +95,12 @@ namespace UnityEngine
             else { var list = (IList)Activator.CreateInstance(ft); foreach (var item in items) list.Add(item); f.SetValue(c, list); }
         }
 
-        // 引用预设里别处已有的部分: 从自己往上, 第一个已有这条路径的; 都没有就是自己下面的空白子物体
+        // 引用预设里别处已有的部分: 从自己往上, 第一个已有路径首段的 (后段尚未接好时在那里补上); 都没有就是自己下面的空白子物体
         static Transform Held(Transform from, string path)
         {
+            string first = path.Split('/')[0];
             for (Transform t = from; t != null; t = t.mParent)
-            {
-                Transform x = t;
-                foreach (string part in path.Split('/'))
-                    x = x?.mChildren.Find(ch => ch.mGameObject.mName == part);
-                if (x != null) return x;
-            }
+                if (t.mChildren.Exists(ch => ch.mGameObject.mName == first)) return t.Find(path);
             return from.Find(path);
         }
 
