@@ -35,6 +35,32 @@ public static class GameHost
         { "UIVip.m_StateSprites", "3" },
         { "UIAccomplishment.toggles", "3" },
         { "UIAccomplishment.contents", "List1/Content,List2/Content,List3/Content" },
+        // Stage select and lineup: a sprite per chapter (the tables hold chapter 0), degrees 0..2, three
+        // stars, at most two drops a stage; the lineup panel sits under its window and starts the fight there.
+        { "UIFBSelect.mChapterSprites", "1" },
+        { "UIFBSelect.m_Stars", "3" },
+        { "UIFBSelect.m_StarConditions", "3" },
+        { "UIFBSelect.mDropGrids", "2" },
+        { "SelectItem.mDegreeSprites", "3" },
+        { "SelectItem.mStars", "3" },
+        { "SelectItem.mStarSprites", "2" },
+        { "ChuzhanItemNew.mSprites", "3" },
+        { "HeroSelect.m_Parent", ".." },
+        { "ActFbModeSelItem.m_Sprites", "3" },
+        { "UIActFbSel.m_TitleSprite", "3" },
+        { "UIActFbSel.m_DropGrids", "2" },
+        // Battle screen: a button per EnumUKeyMap key, a head per lineup slot, the three battle props, a bar
+        // per boss hp line (three), three stars, the items a stage's monsters drop (at most two kinds).
+        { "BattleUISkill.mSkillBtns", "6" },
+        { "ChoosenBar.mChoosenHead", "3" },
+        { "BuffPanel.mBuffItems", "3" },
+        { "ProgressForBoss.mLineSprites", "3" },
+        { "UIWinStar.fireList", "3" },
+        { "UIWinStar.starList", "3" },
+        { "UIVictory3Stars.m_Stars", "3" },
+        { "UIVictory3Stars.m_StarConditions", "3" },
+        { "UIVictory3Stars.m_HeroDisplays", "3" },
+        { "UIVictory3Stars.m_Grids", "2" },
     };
 
     /// <summary>

@@ -165,6 +165,27 @@ public class BattleTests
     }
 
     [Fact]
+    public void BossDeathHidesItsBarAndEndsItsEscorts()
+    {
+        TestGame.Lobby();
+        PlayerSelf.Instance.RecordDrama(DataCache.GetFubenById(10004).startDrama);
+        BattleMode mode = Enter(10004);
+        // 打完第一波, 第二波的护卫一出生就停手, 等首领出生
+        Assert.True(Fight(30 * 120, () => ToolUtility.GetBattleScene().CurDeadCount == 3 && RM.GetAllAliveEnemy().Count > 0));
+        Stick(0);
+        Assert.True(GameHost.RunUntil(() => RM.GetAllAliveEnemy().Count == 2, 30));
+        Role boss = RM.GetAllAliveEnemy().First(r => r is Boss);
+        Assert.True(mode.mUIBattle.mBossHp.gameObject.activeSelf);
+        Assert.NotNull(mode.mUIBattle.mBossHp.mHpProgress.fillObj.sprite);
+
+        GameBrain.Instance.ChangeHpInBattle(boss, 1 - boss.mRoleBattleAttr.Hp);
+        Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(Hero, boss, Skill0(Hero), Config(Hero)) && boss.IsDead, 30));
+        Assert.False(mode.mUIBattle.mBossHp.gameObject.activeSelf);
+        Assert.Empty(RM.GetAllAliveEnemy());
+        Leave();
+    }
+
+    [Fact]
     public void EnterGameSceneMinusOneReleasesTheRolesAndLoadsTheLobby()
     {
         Enter(10001);

@@ -72,18 +72,6 @@ public class LobbyWindowTests
                 grid.mBelongTo = w.mTabPanel.mEquipScript;
             }
         }
-        foreach (UIFBSelect w in Made<UIFBSelect>(WindowID.WindowID_FBSelect))
-        {
-            if (w.mChapterSprites.Length > 0) continue;
-            w.mChapterSprites = new Sprite[1];
-            w.m_Stars = Children<Transform>(w, "m_Stars", 3).Select(t => t.gameObject).ToArray();
-            w.m_StarConditions = Children<UnityEngine.UI.Text>(w, "m_StarConditions", 3);
-            w.mHeroSelect.m_Parent = w.gameObject;
-        }
-        foreach (UIActFbSel w in Made<UIActFbSel>(WindowID.WindowID_ActFbSel))
-        {
-            if (w.m_TitleSprite.Length == 0) w.m_TitleSprite = new Sprite[3];
-        }
         foreach (UIRecharge w in Made<UIRecharge>(WindowID.WindowID_Recharge))
         {
             if (w.mTabItems.Length > 0) continue;
@@ -91,10 +79,7 @@ public class LobbyWindowTests
             w.mGoldIcons = new Sprite[5];
             w.mDiamondIcons = new Sprite[5];
         }
-        Prefab<SelectItem>("SelectItem").mDegreeSprites = new Sprite[3];
         Prefab<JiuGuanItem>("JiuGuanItem").flagSprites = new Sprite[2];
-        Prefab<ChuzhanItemNew>("ChuzhanItemNew").mSprites = new Sprite[3];
-        Prefab<ActFbModeSelItem>("FbModeSelItem").m_Sprites = new Sprite[3];
     }
 
     [Fact]
@@ -343,6 +328,23 @@ public class LobbyWindowTests
         Click(win.m_CloseBtn);
         Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
         Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
+    }
+
+    [Fact]
+    public void ActivityStagesLineupStartsItsFight()
+    {
+        Lobby();
+        GameBrain.Instance.PassedFuben(DataCache.GetFubenById(50001).unlockId);
+        FunctionUtility.OpenUIActFbSel(FBType.Exp);
+        UIActFbSel win = (UIActFbSel)Wm.GetShownUIWindow(WindowID.WindowID_ActFbSel);
+        Click(win.m_BuZhengBtn);
+        Click(win.m_HeroSelect.m_ResetBtn);
+        foreach (PartnerInfo hero in Player.GetPartners().Take(3))
+        {
+            Click(win.m_HeroSelect.GetTargetHeroGo(hero.EditId));
+        }
+        Click(win.m_HeroSelect.m_FightBtn);
+        Assert.Equal(50001, ((BattleMode)TestGame.Client.mCurrentGameMode).mSceneId);
     }
 
     [Fact]

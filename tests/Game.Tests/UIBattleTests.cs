@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 using static TestGame;
 
@@ -9,35 +8,16 @@ public class UIBattleTests
 {
     static Partner Hero { get { return RoleUtility.GetCurControlPartner(); } }
 
-    static T[] Children<T>(Component parent, string name, int n) where T : Component
-    {
-        return Enumerable.Range(1, n).Select(i => parent.transform.Find(name + i).GetComponent<T>()).ToArray();
-    }
-
-    // 战斗场景里的 UIBattle 预设: 右侧技能条上的六个按钮在它醒来前已接好
-    static void WireSkillBar(string scene, int index)
-    {
-        if (scene == Global.FightScene)
-        {
-            Transform bar = GameObject.Find("UIBattle").transform.Find("mSkillPanelRight");
-            bar.gameObject.SetActive(false);
-            bar.GetComponent<BattleUISkill>().mSkillBtns = Children<BattleUISkillBtn>(bar, "Btn", 6);
-            bar.gameObject.SetActive(true);
-        }
-    }
-
-    // 玩家不做新手引导 (引导中英雄无敌, 也没有暂停键), 带审判进 10001
-    internal static UIBattle Enter()
+    // 玩家不做新手引导 (引导中英雄无敌, 也没有暂停键), 带审判 (和 second) 进 10001
+    internal static UIBattle Enter(int second = 0)
     {
         TestGame.Lobby();
         FunctionUtility.OpenGuideSwitch();
         Click(((UIGuideSwitch)UIWindowManager.Instance.GetUIWindow(WindowID.WindowID_GuideSwitch)).mNoBtn);
-        PlayerSelf.Instance.SetPartnersForFight(new[] { 10002, 0, 0 });
-        FrameClock.SceneLoaded += WireSkillBar;
+        PlayerSelf.Instance.SetPartnersForFight(new[] { 10002, second, 0 });
         ToolUtility.ChangeScene(10001, Global.FightScene, "Loading");
         BattleMode mode = (BattleMode)TestGame.Client.mCurrentGameMode;
         Assert.True(GameHost.RunUntil(() => mode.mState == BattleMode.State.Run && Hero != null, 300));
-        FrameClock.SceneLoaded -= WireSkillBar;
         return mode.mUIBattle;
     }
 
@@ -134,6 +114,26 @@ public class UIBattleTests
     }
 
     [Fact]
+    public void BuffButtonUsesItsPropAndAHeroHeadSwitchesTheHero()
+    {
+        TestGame.Lobby();
+        if (!PlayerSelf.Instance.HasTargetPartner(10001))
+        {
+            PlayerSelf.Instance.AddPartner(10001);
+        }
+        PlayerSelf.Instance.mBackPack.ItemAddById(10007, 1);
+        UIBattle ui = Enter(10001);
+        int props = PlayerSelf.Instance.mBackPack.GetTotalNumById(10007);
+        Click(ui.mBuffPanel.GetBuffItemObj(10007).GetComponent<BuffItem>().mTouch);
+        Assert.Equal(props - 1, PlayerSelf.Instance.mBackPack.GetTotalNumById(10007));
+
+        Assert.True(ui.mChoosenBar.gameObject.activeSelf);
+        Click(ui.GetTargetChoseHeadObj(10001));
+        Assert.True(GameHost.RunUntil(() => Hero.EId == 10001, 30));
+        Leave();
+    }
+
+    [Fact]
     public void PauseStopsTheBattleUntilContinueAndItsExitGivesUpToTheLobby()
     {
         UIBattle ui = Enter();
@@ -165,13 +165,7 @@ public class UIBattleTests
     {
         UIBattle ui = Enter();
         UIWinStar win = ui.mVictoryEffect.GetComponent<UIWinStar>();
-        win.fireList = Children<CanvasGroup>(win, "Fire", 3).Select(c => c.gameObject).ToList();
-        win.starList = Children<CanvasGroup>(win, "Star", 3).Select(c => c.gameObject).ToList();
         UIVictory3Stars dlg = ui.mVictoryDlgNew;
-        dlg.m_Stars = Enumerable.Range(1, 3).Select(i => dlg.transform.Find("Star" + i + "/Star").gameObject).ToArray();
-        dlg.m_StarConditions = Enumerable.Range(1, 3).Select(i => dlg.transform.Find("Star" + i + "/Condition").GetComponent<Text>()).ToArray();
-        dlg.m_HeroDisplays = Children<HeroDisplay>(dlg.transform.Find("Heros"), "Hero", 3);
-        dlg.m_Grids = Children<GoodsGrid>(dlg.transform.Find("Goods"), "Grid", 4);
 
         Assert.True(Fight(true, 30 * 60, () => ToolUtility.GetBattleMode().mState == BattleMode.State.End));
         BattleStatistic stat = Stat;

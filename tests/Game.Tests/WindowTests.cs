@@ -55,16 +55,6 @@ public class WindowTests
         UIRechargeActivity act = Prefab("UIRechargeActivity").GetComponent<UIRechargeActivity>();
         act.mActivityList = Enumerable.Range(0, 3).Select(i => act.transform.Find(((RActivityType)i).ToString()).GetComponent<RechargeActivityItem>()).ToList();
         act.mActivityList.ForEach(page => page.mType = (RActivityType)System.Enum.Parse(typeof(RActivityType), page.name));
-        UIFBSelect select = Prefab("UIFBSelect").GetComponent<UIFBSelect>();
-        if (select.mChapterSprites.Length == 0)
-        {
-            select.mChapterSprites = Sprites(4);
-            select.m_Stars = Enumerable.Range(1, 3).Select(i => select.transform.Find("Star" + i).gameObject).ToArray();
-            select.m_StarConditions = Enumerable.Range(1, 3).Select(i => select.transform.Find("Condition" + i).GetComponent<UnityEngine.UI.Text>()).ToArray();
-            select.mHeroSelect.m_Parent = select.gameObject;
-            Prefab("SelectItem").GetComponent<SelectItem>().mDegreeSprites = Sprites(4);
-            Prefab("ChuzhanItemNew").GetComponent<ChuzhanItemNew>().mSprites = Sprites(3);
-        }
         var made = new Dictionary<WindowID, System.Func<UIWindow, bool>>
         {
             { WindowID.WindowID_Roulette, w => ((UILottery)w).uiLotteryRewardBoxes.Count == 0 },
@@ -72,7 +62,6 @@ public class WindowTests
             { WindowID.WindowID_Accomplishment, w => ((UIAccomplishment)w).toggles.Length == 0 },
             { WindowID.WindowID_Vip, w => ((UIVip)w).m_StateSprites.Length == 0 },
             { WindowID.WindowID_RActivity, w => ((UIRechargeActivity)w).mActivityList.Count == 0 },
-            { WindowID.WindowID_FBSelect, w => ((UIFBSelect)w).mChapterSprites.Length == 0 },
         };
         foreach (var pair in made)
         {
