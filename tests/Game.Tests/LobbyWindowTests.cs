@@ -17,55 +17,13 @@ public class LobbyWindowTests
         get { return PlayerSelf.Instance; }
     }
 
-    static T Prefab<T>(string name) where T : Component
-    {
-        return Resources.Load<T>(Global.UIPrefabPath + name);
-    }
-
-    static T[] Children<T>(Component owner, string name, int count) where T : Component
-    {
-        T[] items = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            items[i] = owner.transform.Find(name + i).gameObject.GetComponent<T>();
-        }
-        return items;
-    }
-
-    // The window's prefab and the copy the game may already have made of it.
-    static IEnumerable<T> Made<T>(WindowID id) where T : UIWindow
-    {
-        yield return Prefab<T>(typeof(T).Name);
-        T live = Wm.GetUIWindow(id) as T;
-        if (live != null)
-        {
-            yield return live;
-        }
-    }
-
     /// <summary>
-    /// The lobby after its first pop-ups, with what the stage windows index wired as the editor's
-    /// prefabs hold it (placeholders leave arrays empty).
+    /// The lobby after its first pop-ups.
     /// </summary>
     static void Lobby()
     {
         TestGame.Lobby();
         TestGame.Frames(2);
-        foreach (UIFBSelect w in Made<UIFBSelect>(WindowID.WindowID_FBSelect))
-        {
-            if (w.mChapterSprites.Length > 0) continue;
-            w.mChapterSprites = new Sprite[1];
-            w.m_Stars = Children<Transform>(w, "m_Stars", 3).Select(t => t.gameObject).ToArray();
-            w.m_StarConditions = Children<UnityEngine.UI.Text>(w, "m_StarConditions", 3);
-            w.mHeroSelect.m_Parent = w.gameObject;
-        }
-        foreach (UIActFbSel w in Made<UIActFbSel>(WindowID.WindowID_ActFbSel))
-        {
-            if (w.m_TitleSprite.Length == 0) w.m_TitleSprite = new Sprite[3];
-        }
-        Prefab<SelectItem>("SelectItem").mDegreeSprites = new Sprite[3];
-        Prefab<ChuzhanItemNew>("ChuzhanItemNew").mSprites = new Sprite[3];
-        Prefab<ActFbModeSelItem>("FbModeSelItem").m_Sprites = new Sprite[3];
     }
 
     [Fact]
@@ -366,6 +324,23 @@ public class LobbyWindowTests
         Click(win.m_CloseBtn);
         Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
         Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
+    }
+
+    [Fact]
+    public void ActivityStagesLineupStartsItsFight()
+    {
+        Lobby();
+        GameBrain.Instance.PassedFuben(DataCache.GetFubenById(50001).unlockId);
+        FunctionUtility.OpenUIActFbSel(FBType.Exp);
+        UIActFbSel win = (UIActFbSel)Wm.GetShownUIWindow(WindowID.WindowID_ActFbSel);
+        Click(win.m_BuZhengBtn);
+        Click(win.m_HeroSelect.m_ResetBtn);
+        foreach (PartnerInfo hero in Player.GetPartners().Take(3))
+        {
+            Click(win.m_HeroSelect.GetTargetHeroGo(hero.EditId));
+        }
+        Click(win.m_HeroSelect.m_FightBtn);
+        Assert.Equal(50001, ((BattleMode)TestGame.Client.mCurrentGameMode).mSceneId);
     }
 
     [Fact]

@@ -9,16 +9,6 @@ public class WindowTests
 {
     static UIWindowManager WM { get { return UIWindowManager.Instance; } }
 
-    static GameObject Prefab(string name)
-    {
-        return Resources.Load(Global.UIPrefabPath + name) as GameObject;
-    }
-
-    static Sprite[] Sprites(int n)
-    {
-        return Enumerable.Range(0, n).Select(i => new Sprite()).ToArray();
-    }
-
     static T Win<T>(WindowID id) where T : UIWindow
     {
         return (T)WM.GetUIWindow(id);
@@ -31,39 +21,9 @@ public class WindowTests
         TestGame.Frames(1);
     }
 
-    // 编辑器里预设上的数组和列表 (占位预设上为空), 只接窗口会用到的; 接线前已由别处打开过的
-    // 窗口丢掉, 窗口管理器下次从接好的预设重新加载
-    internal static void WirePrefabs()
-    {
-        UIFBSelect select = Prefab("UIFBSelect").GetComponent<UIFBSelect>();
-        if (select.mChapterSprites.Length == 0)
-        {
-            select.mChapterSprites = Sprites(4);
-            select.m_Stars = Enumerable.Range(1, 3).Select(i => select.transform.Find("Star" + i).gameObject).ToArray();
-            select.m_StarConditions = Enumerable.Range(1, 3).Select(i => select.transform.Find("Condition" + i).GetComponent<UnityEngine.UI.Text>()).ToArray();
-            select.mHeroSelect.m_Parent = select.gameObject;
-            Prefab("SelectItem").GetComponent<SelectItem>().mDegreeSprites = Sprites(4);
-            Prefab("ChuzhanItemNew").GetComponent<ChuzhanItemNew>().mSprites = Sprites(3);
-        }
-        var made = new Dictionary<WindowID, System.Func<UIWindow, bool>>
-        {
-            { WindowID.WindowID_FBSelect, w => ((UIFBSelect)w).mChapterSprites.Length == 0 },
-        };
-        foreach (var pair in made)
-        {
-            UIWindow live = WM.GetUIWindow(pair.Key);
-            if (live != null && pair.Value(live))
-            {
-                WM.HideUIWindowImmediately(pair.Key);
-                Object.DestroyImmediate(live.gameObject);
-            }
-        }
-    }
-
     static void Lobby()
     {
         TestGame.Lobby();
-        WirePrefabs();
     }
 
     [Fact]
