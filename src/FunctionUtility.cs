@@ -182,11 +182,16 @@ public class FunctionUtility
         };
     }
 
-    // 无目标的图文引导, 点击引导界面结束该步骤
+    // 无目标的图文引导, 点击引导界面结束该步骤; 点击先取下监听, 之后的按钮步骤只在其按钮上结束
     public static void ShowGuideWithImage(GameObject target, GuideItemNew item)
     {
         UIWindow win = Open(WindowID.WindowID_GuideNew, null, item);
-        EventTriggerListener.Get(win.gameObject).onClick = go => GuideManagerNew.Instance.OnEndTrigger();
+        EventTriggerListener listener = EventTriggerListener.Get(win.gameObject);
+        listener.onClick = go =>
+        {
+            listener.onClick = null;
+            GuideManagerNew.Instance.OnEndTrigger();
+        };
     }
     #endregion
 }

@@ -15,7 +15,7 @@ public class UIBattleTests
     }
 
     // 战斗场景里的 UIBattle 预设: 右侧技能条上的六个按钮在它醒来前已接好
-    static void WireSkillBar(string scene, int index)
+    internal static void WireSkillBar(string scene, int index)
     {
         if (scene == Global.FightScene)
         {
@@ -44,7 +44,7 @@ public class UIBattleTests
     static BattleStatistic Stat { get { return ToolUtility.GetBattleMode().mStatistic; } }
 
     // 走向最近的怪, 到跟前时 attack 决定是否按住攻击键
-    static bool Fight(bool attack, int maxFrames, System.Func<bool> done)
+    internal static bool Fight(bool attack, int maxFrames, System.Func<bool> done)
     {
         return GameHost.RunUntil(() =>
         {
