@@ -33,7 +33,7 @@ public static class GameHost
     public static readonly Dictionary<string, string> PrefabLayout = new Dictionary<string, string>
     {
         { "UIVip.m_StateSprites", "3" },
-        { "UIAccomplishment.toggles", "3" },
+        { "UIAccomplishment.toggles", "Toggle1,Toggle2,Toggle3" },
         { "UIAccomplishment.contents", "List1/Content,List2/Content,List3/Content" },
         { "UIBag.mTabs", "3" },
         { "JiuGuanItem.flagSprites", "2" },
@@ -92,6 +92,7 @@ public static class GameHost
         { "ChoosenBar.mChoosenHead", "3" },
         { "BuffPanel.mBuffItems", "3" },
         { "ProgressForBoss.mLineSprites", "3" },
+        { "UIBattle.mVictoryDlgNew", "Victory3Stars" },
         { "UIWinStar.fireList", "3" },
         { "UIWinStar.starList", "3" },
         { "UIVictory3Stars.m_Stars", "3" },

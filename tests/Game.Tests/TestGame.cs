@@ -67,14 +67,18 @@ public static class TestGame
     }
 
     /// <summary>
-    /// A new user's start: the archive and the player are gone before the game boots again.
+    /// A new user's start: the archive is gone before the game starts again.
     /// </summary>
     public static void NewPlayer()
     {
         Restart(true);
     }
 
-    static void Restart(bool newPlayer)
+    /// <summary>
+    /// Quits (the archive is saved) and starts again as a new process would, into the lobby, with
+    /// nothing closed: the player is read back from the archive, or is new when newPlayer deletes it.
+    /// </summary>
+    public static void Restart(bool newPlayer = false)
     {
         if (GameSystem.Instance != null)
         {
@@ -88,11 +92,12 @@ public static class TestGame
         if (newPlayer)
         {
             File.Delete(Path.Combine(Application.persistentDataPath, "PlayerSelf.json"));
-            foreach (Type t in new[] { typeof(PlayerSelf), typeof(LocalData) })
-            {
-                t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
         }
+        foreach (Type t in new[] { typeof(PlayerSelf), typeof(LocalData) })
+        {
+            t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        typeof(NewActivityAbout).GetField("sSpecialGiftShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         GameHost.Boot();
         Assert.True(GameHost.RunUntil(GameHost.InLobby, 30 * 120));
     }
