@@ -183,13 +183,14 @@ public static class GameHost
     }
 
     /// <summary>
-    /// The battle is over once the mode has ended it (victory or timeout) or no hero is left.
+    /// The battle is over once the mode has ended it (victory or timeout) or its heroes are all dead.
     /// </summary>
     public static bool BattleOver()
     {
         Client client = GameSystem.Instance.mClient;
         BattleMode battle = client.mCurrentGameMode as BattleMode;
         return battle != null && battle.GetGameScene() != null
-            && (battle.mState == BattleMode.State.End || client.mRoleManager.GetPartnerAliveCount() <= 0);
+            && (battle.mState == BattleMode.State.End
+                || client.mRoleManager.GetAllPartnersInBattle().Count > 0 && client.mRoleManager.GetPartnerAliveCount() <= 0);
     }
 }

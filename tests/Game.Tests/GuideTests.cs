@@ -9,11 +9,17 @@ using static TestGame;
 /// The new player's guide as a user takes it: from the lobby's guide question through the first
 /// won battle, the chains that follow, to single chain 19.
 /// </summary>
-public class GuideTests
+public class GuideTests : IDisposable
 {
     static UIWindowManager WM { get { return UIWindowManager.Instance; } }
 
     static PlayerSelf P { get { return PlayerSelf.Instance; } }
+
+    // 之后的测试从不在引导中的玩家开始
+    public void Dispose()
+    {
+        NewPlayer();
+    }
 
     // 引导界面上显示的说明, 没有引导时为 null
     static string Shown()

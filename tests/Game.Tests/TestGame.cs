@@ -93,7 +93,7 @@ public static class TestGame
         {
             File.Delete(Path.Combine(Application.persistentDataPath, "PlayerSelf.json"));
         }
-        foreach (Type t in new[] { typeof(PlayerSelf), typeof(LocalData) })
+        foreach (Type t in new[] { typeof(PlayerSelf), typeof(LocalData), typeof(LobbyDelayHandle) })
         {
             t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }

@@ -103,8 +103,16 @@ public class UIBattleTests
         Assert.Equal(0, combe.alpha);
 
         int power = hero.mRoleBattleAttr.Power, dead = ToolUtility.GetBattleScene().CurDeadCount;
-        ExecuteEvents.Execute(btns[1].mTouch.gameObject, new PointerEventData(null), ExecuteEvents.pointerDownHandler);
-        Assert.True(Fight(false, 30, () => btns[1].mCdFrame.fillAmount > 0));
+        // 挨打硬直时按下的技能放不出来: 像玩家一样再按
+        int frame = 0;
+        Assert.True(Fight(false, 30 * 3, () =>
+        {
+            if (frame++ % 10 == 0 && btns[1].mCdFrame.fillAmount == 0)
+            {
+                ExecuteEvents.Execute(btns[1].mTouch.gameObject, new PointerEventData(null), ExecuteEvents.pointerDownHandler);
+            }
+            return btns[1].mCdFrame.fillAmount > 0;
+        }));
         Assert.Equal(power - 20 + 10 * (ToolUtility.GetBattleScene().CurDeadCount - dead), hero.mRoleBattleAttr.Power);
         Assert.True(btns[1].mCdNum.gameObject.activeSelf);
         Assert.Equal(btns[1].mSkillChain.GetChainCDTimeLeft().ToString("0.0"), btns[1].mCdNum.text);
