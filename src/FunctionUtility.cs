@@ -171,7 +171,8 @@ public class FunctionUtility
     // 高亮目标; 点击目标时先结束当前引导步骤, 再执行目标自己的点击
     public static void ShowGuide(GameObject target, GuideItemNew item)
     {
-        Open(WindowID.WindowID_GuideNew, null, item);
+        // 图文步骤在引导界面上的点击取下, 按钮步骤只在按钮上结束
+        EventTriggerListener.Get(Open(WindowID.WindowID_GuideNew, null, item).gameObject).onClick = null;
         EventTriggerListener listener = EventTriggerListener.Get(target);
         EventTriggerListener.VoidDelegate own = listener.onClick;
         listener.onClick = go =>
@@ -182,16 +183,11 @@ public class FunctionUtility
         };
     }
 
-    // 无目标的图文引导, 点击引导界面结束该步骤; 点击先取下监听, 之后的按钮步骤只在其按钮上结束
+    // 无目标的图文引导, 点击引导界面结束该步骤
     public static void ShowGuideWithImage(GameObject target, GuideItemNew item)
     {
         UIWindow win = Open(WindowID.WindowID_GuideNew, null, item);
-        EventTriggerListener listener = EventTriggerListener.Get(win.gameObject);
-        listener.onClick = go =>
-        {
-            listener.onClick = null;
-            GuideManagerNew.Instance.OnEndTrigger();
-        };
+        EventTriggerListener.Get(win.gameObject).onClick = go => GuideManagerNew.Instance.OnEndTrigger();
     }
     #endregion
 }
