@@ -19,12 +19,6 @@ public class BattleTests
         return mode;
     }
 
-    static void Leave()
-    {
-        TestGame.Client.EnterGameScene(-1);
-        Assert.True(GameHost.RunUntil(GameHost.InLobby, 60));
-    }
-
     static void Stick(float axisZ)
     {
         NotificationDelegCenter.getInstance().dispatchEvent(Global.JoystickMove, new JoystickEventData { axisZ = axisZ });
@@ -68,7 +62,7 @@ public class BattleTests
         Assert.Equal(gold + mode.mStatistic.GetGoldGain(), PlayerSelf.Instance.Gold);
         TestGame.Frames(90);
         Assert.Equal(new Role[] { hero }, RM.roleMap.Values);
-        Leave();
+        TestGame.Leave();
     }
 
     [Fact]
@@ -82,7 +76,7 @@ public class BattleTests
         Assert.Equal(0, mode.mStatistic.Stars);
         Assert.True(mode.mUIBattle.mFailedWithoutTime.gameObject.activeSelf);
         Assert.Equal(gold, PlayerSelf.Instance.Gold);
-        Leave();
+        TestGame.Leave();
     }
 
     // 英雄的普攻一次次命中第一波前方的一个怪 (每次先让它回满血), 直到 done(怪, 这一击的掉血)
@@ -123,7 +117,7 @@ public class BattleTests
         GameBrain.Instance.ChangeHpInBattle(m, m.mRoleBattleAttr.HpMax);
         Assert.False(BattleDamage.Instance.HitHandle(ally, m, Skill0(ally), Config(ally)));
         Assert.Equal(m.mRoleBattleAttr.HpMax, m.mRoleBattleAttr.Hp);
-        Leave();
+        TestGame.Leave();
     }
 
     [Fact]
@@ -134,7 +128,7 @@ public class BattleTests
         Assert.Equal(Direction.Left, m.mRoleControl.CurDir);
         Assert.True(GameHost.RunUntil(() => !(m.fsm.CurrentState is RoleStateHurtBack), 60));
         Assert.IsType<RoleStateStand>(m.fsm.CurrentState);
-        Leave();
+        TestGame.Leave();
     }
 
     [Fact]
@@ -161,7 +155,7 @@ public class BattleTests
         Assert.Equal(attack, a.Attack, 2);
         Assert.Equal(hpMax, a.HpMax);
         Assert.False(p.mRoleBuffAttr.NoCD);
-        Leave();
+        TestGame.Leave();
     }
 
     [Fact]
@@ -182,7 +176,7 @@ public class BattleTests
         Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(Hero, boss, Skill0(Hero), Config(Hero)) && boss.IsDead, 30));
         Assert.False(mode.mUIBattle.mBossHp.gameObject.activeSelf);
         Assert.Empty(RM.GetAllAliveEnemy());
-        Leave();
+        TestGame.Leave();
     }
 
     [Fact]

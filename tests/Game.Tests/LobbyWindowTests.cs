@@ -27,42 +27,7 @@ public class LobbyWindowTests
     }
 
     [Fact]
-    public void LobbyEntriesOpenTheirWindows()
-    {
-        Lobby();
-        UILobby lobby = UILobby.Instance;
-        var entries = new Dictionary<Component, WindowID>
-        {
-            { lobby.mFunctionBottom.mBagBtn, WindowID.WindowID_Bag },
-            { lobby.mFunctionBottom.mRoleBtn, WindowID.WindowID_Role },
-            { lobby.mFunctionBottom.mJiuGuanBtn, WindowID.WindowID_JiuGuan },
-            { lobby.mFunctionTop.mMallBtn, WindowID.WindowID_Mall },
-            { lobby.mFunctionTop.mRechargeBtn, WindowID.WindowID_Recharge },
-            { lobby.mFbEnter.mNormalFb, WindowID.WindowID_FBSelect },
-        };
-
-        foreach (var entry in entries)
-        {
-            Click(entry.Key);
-            TestGame.Frames(1);
-            Assert.True(Wm.CheckUIIsOpen(entry.Value), entry.Value.ToString());
-        }
-        GameBrain.Instance.AddDiamonds(Global.RolatePriceOnce);
-        Assert.True(lobby.mFunctionTop.mRouleeteEnter.m_TipObj.activeSelf);
-
-        // 超值礼包每次启动最多弹一次
-        for (int i = 0; i < 2; i++)
-        {
-            Click(lobby.mFbEnter.m_ActFb);
-            TestGame.Frames(1);
-            Wm.HideUIWindow(WindowID.WindowID_ChaoZhiAll);
-        }
-        Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
-        Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
-    }
-
-    [Fact]
-    public void NewPlayersLobbyEntrancesOpenTheirWindowsAndBottomEntriesShowTheirTips()
+    public void NewPlayersLobbyEntriesOpenTheirWindowsAndBottomEntriesShowTheirTips()
     {
         System.IO.TextWriter stderr = System.Console.Error;
         System.IO.StringWriter errors = new System.IO.StringWriter();
@@ -75,12 +40,18 @@ public class LobbyWindowTests
             FunctionTopLeft left = lobby.m_FunctionTopLeft;
             var entries = new Dictionary<Component, WindowID>
             {
+                { lobby.mFunctionBottom.mBagBtn, WindowID.WindowID_Bag },
+                { lobby.mFunctionBottom.mRoleBtn, WindowID.WindowID_Role },
+                { lobby.mFunctionBottom.mJiuGuanBtn, WindowID.WindowID_JiuGuan },
                 { lobby.mFunctionBottom.mStrengthBtn, WindowID.WindowID_Role },
                 { lobby.mFunctionBottom.mSkillBtn, WindowID.WindowID_Role },
                 { lobby.mFunctionBottom.mJinJieBtn, WindowID.WindowID_Role },
+                { lobby.mFunctionTop.mMallBtn, WindowID.WindowID_Mall },
+                { lobby.mFunctionTop.mRechargeBtn, WindowID.WindowID_Recharge },
                 { lobby.mFunctionTop.m7MarkBtn, WindowID.WindowID_7DaysMark },
                 { lobby.mFunctionTop.mRouleeteBtn, WindowID.WindowID_Roulette },
                 { lobby.mFunctionTop.mVipBtn, WindowID.WindowID_Vip },
+                { lobby.mFbEnter.mNormalFb, WindowID.WindowID_FBSelect },
                 { left.m_ShishiEquipBtn, WindowID.WindowID_JSEquip },
                 { left.m_BianNvBtn, WindowID.WindowID_BianNv2 },
                 { left.m_ZhaoXinBtn, WindowID.WindowID_ZhaoXin2 },
@@ -94,9 +65,22 @@ public class LobbyWindowTests
             foreach (var entry in entries)
             {
                 Click(entry.Key);
+                TestGame.Frames(1);
                 Assert.True(Wm.CheckUIIsOpen(entry.Value), entry.Value.ToString());
                 Wm.HideUIWindow(entry.Value);
             }
+            GameBrain.Instance.AddDiamonds(Global.RolatePriceOnce);
+            Assert.True(lobby.mFunctionTop.mRouleeteEnter.m_TipObj.activeSelf);
+
+            // 超值礼包每次启动最多弹一次
+            for (int i = 0; i < 2; i++)
+            {
+                Click(lobby.mFbEnter.m_ActFb);
+                TestGame.Frames(1);
+                Wm.HideUIWindow(WindowID.WindowID_ChaoZhiAll);
+            }
+            Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
+            Wm.HideUIWindow(WindowID.WindowID_ActFbModeSel);
 
             FuncEnter[] bottom = lobby.mFunctionBottom.enters.Select(e => e.GetComponent<FuncEnter>()).ToArray();
             Assert.All(bottom, e => Assert.True(e.gameObject.activeSelf));

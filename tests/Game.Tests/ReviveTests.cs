@@ -18,12 +18,6 @@ public class ReviveTests
         return ui.mFightFailed;
     }
 
-    static void Leave()
-    {
-        TestGame.Client.EnterGameScene(-1);
-        Assert.True(GameHost.RunUntil(GameHost.InLobby, 60));
-    }
-
     [Fact]
     public void LostBattleFailsOnceAndTheTimeLimitAddsNothing()
     {

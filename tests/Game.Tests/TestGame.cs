@@ -102,6 +102,15 @@ public static class TestGame
         Assert.True(GameHost.RunUntil(GameHost.InLobby, 30 * 120));
     }
 
+    /// <summary>
+    /// Leaves a battle for the lobby as the game's own exits do.
+    /// </summary>
+    public static void Leave()
+    {
+        Client.EnterGameScene(-1);
+        Assert.True(GameHost.RunUntil(GameHost.InLobby, 60));
+    }
+
     public static void Click(GameObject go)
     {
         ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.pointerClickHandler);

@@ -43,12 +43,6 @@ public class UIBattleTests
         return bar.mMaskImage.GetComponent<RectTransform>().sizeDelta.x;
     }
 
-    static void Leave()
-    {
-        TestGame.Client.EnterGameScene(-1);
-        Assert.True(GameHost.RunUntil(GameHost.InLobby, 60));
-    }
-
     [Fact]
     public void HeadPanelShowsTheHerosHpAndEnergyAndHisDeathTheFailurePanel()
     {
