@@ -46,7 +46,7 @@ public class Equipment
 
     public bool CanJinjie
     {
-        get { return UpToId > 0 && DataCache.GetEquipById(UpToId) != null; }
+        get { return Level >= LevelMax && UpToId > 0 && DataCache.GetEquipById(UpToId) != null; }
     }
 
     public void InitById()

@@ -1,12 +1,14 @@
 /// <summary>
 /// 新活动(礼包)弹窗. Offers pop up only while the build shows buy dialogs (Global.ShowBuyDlg) and
-/// the player allows automatic pop-ups (PlayerSelf.CanAutoPopActivity).
+/// the player allows automatic pop-ups (PlayerSelf.CanAutoPopActivity), and never over the guide
+/// window, as UILobby's delayed events.
 /// </summary>
 public class NewActivityAbout
 {
     public static bool GetNewActPopAllowed()
     {
-        return Global.ShowBuyDlg && PlayerSelf.Instance.CanAutoPopActivity;
+        return Global.ShowBuyDlg && PlayerSelf.Instance.CanAutoPopActivity
+            && !UIWindowManager.Instance.CheckUIIsOpen(WindowID.WindowID_GuideNew);
     }
 
     static bool sSpecialGiftShown = false;

@@ -167,11 +167,10 @@ public class GuideTests : IDisposable
         Assert.Equal(Des(9), Shown());
         Exit();
 
+        // 引导中超值礼包不弹出, 活动副本窗口还在
         Step(10, 0, "m_ActFb");
-        // 这次启动的超值礼包盖住了活动副本窗口: 关掉再进, 引导的这一步还在
-        Assert.True(WM.CheckUIIsOpen(WindowID.WindowID_ChaoZhiAll));
-        Close(WindowID.WindowID_ChaoZhiAll);
-        Tap(GameObject.Find("m_ActFb"));
+        Assert.False(WM.CheckUIIsOpen(WindowID.WindowID_ChaoZhiAll));
+        Assert.True(UIActFbModeSel.Instance.GetTargetModeItemObj((int)FBType.Exp).activeInHierarchy);
         Assert.Equal(Des(13), Shown());
         Tap(UIActFbModeSel.Instance.GetTargetModeItemObj((int)FBType.Exp));
         Assert.Equal(13, P.m_GuideStep);

@@ -26,13 +26,29 @@ public class LobbyWindowTests
         TestGame.Frames(2);
     }
 
-    [Fact]
-    public void NewPlayersLobbyEntriesOpenTheirWindowsAndBottomEntriesShowTheirTips()
+    /// <summary>
+    /// Runs what a player does, with no exception logged meanwhile.
+    /// </summary>
+    static void NoExceptionLogged(System.Action play)
     {
         System.IO.TextWriter stderr = System.Console.Error;
         System.IO.StringWriter errors = new System.IO.StringWriter();
         System.Console.SetError(errors);
         try
+        {
+            play();
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Exception:", errors.ToString());
+    }
+
+    [Fact]
+    public void NewPlayersLobbyEntriesOpenTheirWindowsAndBottomEntriesShowTheirTips()
+    {
+        NoExceptionLogged(() =>
         {
             NewPlayer();
             TestGame.Lobby();
@@ -72,11 +88,12 @@ public class LobbyWindowTests
             GameBrain.Instance.AddDiamonds(Global.RolatePriceOnce);
             Assert.True(lobby.mFunctionTop.mRouleeteEnter.m_TipObj.activeSelf);
 
-            // 超值礼包每次启动最多弹一次
+            // 超值礼包每次启动弹一次
             for (int i = 0; i < 2; i++)
             {
                 Click(lobby.mFbEnter.m_ActFb);
                 TestGame.Frames(1);
+                Assert.Equal(i == 0, Wm.CheckUIIsOpen(WindowID.WindowID_ChaoZhiAll));
                 Wm.HideUIWindow(WindowID.WindowID_ChaoZhiAll);
             }
             Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_ActFbModeSel));
@@ -89,12 +106,7 @@ public class LobbyWindowTests
             Player.mBackPack.ItemAddById(20004, 3);
             GameBrain.Instance.AddGold(100000);
             Assert.True(strength.m_TipObj.activeSelf);
-        }
-        finally
-        {
-            System.Console.SetError(stderr);
-        }
-        Assert.DoesNotContain("Exception:", errors.ToString());
+        });
     }
 
     [Fact]
@@ -159,35 +171,61 @@ public class LobbyWindowTests
     }
 
     [Fact]
-    public void RoleStrengthensThenAdvancesEquipment()
+    public void RoleAdvancesEquipmentOnlyAtItsLevelMax()
     {
-        Lobby();
-        GameBrain.Instance.AddGold(100000);
-        Player.mBackPack.ItemAddById(20004, 3);
-        FunctionUtility.OpenUIStrengthen();
-        UIRole role = UIRole.Instance;
-        PartnerInfo hero = role.GetCurPartner();
-        Equipment weapon = hero.GetDefaultEquipForStrengthen();
-        int level = weapon.Level, gold = Player.Gold, stones = Player.mBackPack.GetTotalNumById(20004);
+        NoExceptionLogged(() =>
+        {
+            NewPlayer();
+            Lobby();
+            GameBrain.Instance.AddGold(100000);
+            Player.mBackPack.ItemAddById(20004, 50);
+            Click(UILobby.Instance.mFunctionBottom.mStrengthBtn);
+            UIRole role = UIRole.Instance;
+            RoleEquipStrengthNew strengthen = role.mTabPanel.mEquipStrengthNewScript;
+            RoleEquipJinJie jinjie = role.mTabPanel.mEquipJinJieScript;
+            PartnerInfo hero = role.GetCurPartner();
+            int level = hero.GetDefaultEquipForStrengthen().Level, gold = Player.Gold, stones = Player.mBackPack.GetTotalNumById(20004);
 
-        Click(role.mTabPanel.mEquipStrengthNewScript.mStrengthenOnce);
-        Assert.True(role.mCailiaoConfirmDlg.gameObject.activeSelf);
-        Click(role.mCailiaoConfirmDlg.mConfirm);
-        weapon = hero.GetDefaultEquipForStrengthen();
-        Assert.True(weapon.Level > level);
-        Assert.True(Player.mBackPack.GetTotalNumById(20004) < stones);
-        Assert.True(Player.Gold < gold);
+            Click(strengthen.mStrengthenOnce);
+            Assert.True(role.mCailiaoConfirmDlg.gameObject.activeSelf);
+            Click(role.mCailiaoConfirmDlg.mConfirm);
+            Equipment weapon = hero.GetDefaultEquipForStrengthen();
+            Assert.InRange(weapon.Level, level + 1, weapon.LevelMax - 1);
+            Assert.True(Player.mBackPack.GetTotalNumById(20004) < stones);
+            Assert.True(Player.Gold < gold);
 
-        Click(role.mTabPanel.mEquipStrengthNewScript.mJinjieBtn);
-        Assert.True(role.mTabPanel.mEquipJinJieScript.gameObject.activeSelf);
-        Player.mBackPack.ItemAddById(weapon.UpToCL, weapon.UpCLNum);
-        int next = weapon.UpToId;
-        Click(role.mTabPanel.mEquipJinJieScript.mJinJieBtn);
-        Assert.Equal(next, hero.GetDefaultEquipForStrengthen().EditId);
-        Assert.Equal(weapon.Level, hero.GetDefaultEquipForStrengthen().Level);
-        TestGame.Frames(75);
-        Assert.Equal(DataCache.GetEquipById(next).name, role.mTabPanel.mEquipJinJieScript.mEquipNameSrc.text);
-        Wm.HideUIWindow(WindowID.WindowID_Role);
+            // 未满级不能进阶
+            Click(strengthen.mJinjieBtn);
+            Assert.True(jinjie.gameObject.activeSelf);
+            Player.mBackPack.ItemAddById(weapon.UpToCL, weapon.UpCLNum);
+            int drawings = Player.mBackPack.GetTotalNumById(weapon.UpToCL);
+            gold = Player.Gold;
+            Assert.False(jinjie.mJinJieBtn.interactable);
+            Click(jinjie.mJinJieBtn);
+            Assert.Same(weapon, hero.GetDefaultEquipForStrengthen());
+            Assert.Equal(new[] { gold, drawings }, new[] { Player.Gold, Player.mBackPack.GetTotalNumById(weapon.UpToCL) });
+
+            // 强化到满级后进阶, 等级继承
+            Wm.HideUIWindow(WindowID.WindowID_Role);
+            Click(UILobby.Instance.mFunctionBottom.mStrengthBtn);
+            Click(strengthen.mStrengthen);
+            Click(role.mCailiaoConfirmDlg.mConfirm);
+            weapon = hero.GetDefaultEquipForStrengthen();
+            Assert.Equal(weapon.LevelMax, weapon.Level);
+            Click(strengthen.mJinjieBtn);
+            Assert.True(jinjie.mJinJieBtn.interactable);
+            Click(jinjie.mJinJieBtn);
+            Equipment now = hero.GetDefaultEquipForStrengthen();
+            Assert.Equal(new[] { weapon.UpToId, weapon.Level }, new[] { now.EditId, now.Level });
+            Assert.True(now.ExpNeed > 0);
+            Assert.True(now.Attack >= weapon.Attack);
+            TestGame.Frames(75);
+            Assert.Equal(now.Name, jinjie.mEquipNameSrc.text);
+            Wm.HideUIWindow(WindowID.WindowID_Role);
+            Click(UILobby.Instance.mFunctionBottom.mStrengthBtn);
+            TestGame.Frames(2);
+            Wm.HideUIWindow(WindowID.WindowID_Role);
+        });
     }
 
     [Fact]

@@ -138,7 +138,8 @@ public class PlayerTests
     {
         TestGame.Lobby();
         PartnerInfo hero = Hero();
-        Equipment piece = hero.Equipments.First(e => e.CanJinjie);
+        Equipment piece = hero.Equipments.First(e => e.UpToId > 0);
+        piece.Level = piece.LevelMax;
         Gb.AddProps(new List<Item> { new Item(piece.UpToCL, piece.UpCLNum) });
         int cl = Has(piece.UpToCL);
         SetGold(piece.UpGold - 1);
