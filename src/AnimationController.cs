@@ -14,6 +14,8 @@ public class AnimationController : MonoBehaviour {
     private void Awake()
     {
         m_TargetAni = GetComponent<Animation>();
+        // Nothing has played yet, so there is nothing to wait on before Play.
+        m_IsComplete = true;
     }
 
     /// <summary>

@@ -48,6 +48,7 @@ public class Role
     /// </summary>
     public Role(RoleCreateData data) {
         mData = data;
+        eType = mData.mType;
         EId = mData.mEditId;
         uniqueId = mData.mUniqueId;
         mPosX = mData.mPos.x;
@@ -116,8 +117,7 @@ public class Role
 
     public Direction curDir
     {
-        get;
-        private set;
+        get { return mRoleControl.CurDir; }
     }
     
     public float mTargetPosZ

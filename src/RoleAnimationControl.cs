@@ -53,7 +53,10 @@ public class RoleAnimationControl
     {
         Animation ani = mOwner.mOwner.mTarget.GetRoleAnimation();
         AnimationState aniClip = ani[mAniName];
-        aniClip.speed = 0;
+        if (aniClip != null)
+        {
+            aniClip.speed = 0;
+        }
         Animation aniEff1 = mOwner.mOwner.mTarget.GetEffectAnimation1();
         Animation aniEff2 = mOwner.mOwner.mTarget.GetEffectAnimation2();
         Animation aniBox = mOwner.mOwner.mTarget.GetHitBoxAnimation();
@@ -90,7 +93,10 @@ public class RoleAnimationControl
     {
         Animation ani = mOwner.mOwner.mTarget.GetRoleAnimation();
         AnimationState aniClip = ani[mAniName];
-        aniClip.speed = 1;
+        if (aniClip != null)
+        {
+            aniClip.speed = 1;
+        }
         Animation aniEff1 = mOwner.mOwner.mTarget.GetEffectAnimation1();
         Animation aniEff2 = mOwner.mOwner.mTarget.GetEffectAnimation2();
         Animation aniBox = mOwner.mOwner.mTarget.GetHitBoxAnimation();
@@ -241,6 +247,7 @@ public class RoleAnimationControl
                 AnimationState clip = GetCurrentAniState();
                 //修改播放速度
                 clip.speed = clip.length / time > 1 ? 1 : clip.length / time;
+                mPlayOver = false;
                 return clip.speed * clip.length;
             }
         }

@@ -239,6 +239,7 @@ public class RoleManager : RoleSpawner
         }
 
         roleMap.Clear();
+        mPartners.Clear();
         roleMap.Add(mMainRole.ID, mMainRole);
     }
 

@@ -43,9 +43,13 @@ public class RoleStateAttack : RoleStateBase
 
     public override void Enter(Role target)
     {
-        // The skill data must be found, or the reads below throw; mSkill is null when built from
-        // an id alone.
+        // The skill data must be found, or the reads below throw; built from an id alone, the
+        // skill is the role's own skill of that id.
         ds = DataCache.GetSkillById(mSkillId);
+        foreach (SkillChain sc in target.mSkillBattleMgr.GetOutSkillChains())
+        {
+            mSkill = mSkill ?? sc.mSkills.Find(s => s.Id == mSkillId);
+        }
         mSkill.BeHitAudioHistroy = 0;
         mAniControl.Start(mSkill.AnimationName, false, true, mSkill.EffectName1, mSkill.EffectName2, mSkill.HitBoxAniName, false, 1.0f, ds.playSpeed);
         target.mRoleControl.PlayAudio(mSkill.Audio);

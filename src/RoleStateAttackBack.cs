@@ -53,9 +53,8 @@ public class RoleStateAttackBack : RoleStateBase
             mTimeEllaps += deltaTime;
         }
 
-        // mTimeEllaps is reset after the clip starts, so with a zero or negative wait the clip
-        // restarts every frame.
-        if (mTimeEllaps >= mWaitTime)
+        // The clip starts once, when the wait is over.
+        if (mIsWaiting && mTimeEllaps >= mWaitTime)
         {
             mTimeEllaps = 0;
             mIsWaiting = false;

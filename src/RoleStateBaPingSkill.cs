@@ -92,8 +92,7 @@ public class RoleStateBaPingSkill : RoleStateBase
     {
         target.mRoleControl.SetTrailEnable(false);
         GameSystem.Instance.mClient.mCurrentGameMode.BaPingSkill(target, false);
-        // Calls base Enter, which is empty, so the clips are not stopped here.
-        base.Enter(target);
+        base.Exit(target);
     }
 
     //退出状态前由fsm自动调用，获取缺省的状态

@@ -29,7 +29,7 @@ public class RoleStateGroundLie : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void OnAnimationPlayEnd(string name)

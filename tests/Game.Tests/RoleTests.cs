@@ -1,0 +1,58 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RoleTests
+{
+    static Partner Hero { get { return RoleUtility.GetCurControlPartner(); } }
+
+    [Fact]
+    public void MonsterKilledInHurtBackStopsItsHurtClip()
+    {
+        UIBattleTests.Enter();
+        RoleManager rm = TestGame.Client.mRoleManager;
+        // 向右走到第一波怪出生
+        Assert.True(GameHost.RunUntil(() =>
+        {
+            NotificationDelegCenter.getInstance().dispatchEvent(Global.JoystickMove, new JoystickEventData { axisZ = rm.GetAllAliveEnemy().Count == 0 ? 1 : 0 });
+            return rm.GetAllAliveEnemy().Count == 3;
+        }, 400));
+        Partner p = Hero;
+        Role m = rm.GetAllAliveEnemy()[0];
+        Skill skill = p.mSkillBattleMgr.GetSkillChainByIndex(0).GetNextSkill();
+        HitBoxConfig config = p.GetHitBoxAnimation().GetComponent<HitBoxConfig>();
+        for (int i = 0; i < 1000 && !(m.fsm.CurrentState is RoleStateHurtBack); i++)
+        {
+            GameBrain.Instance.ChangeHpInBattle(m, m.mRoleBattleAttr.HpMax);
+            BattleDamage.Instance.HitHandle(p, m, skill, config);
+        }
+        Assert.IsType<RoleStateHurtBack>(m.fsm.CurrentState);
+        Assert.True(m.GetRoleAnimation().isPlaying);
+
+        // 同一帧里的下一击打死它
+        GameBrain.Instance.ChangeHpInBattle(m, 1 - m.mRoleBattleAttr.Hp);
+        Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(p, m, skill, config) && m.IsDead, 30));
+        Assert.IsType<RoleStateDie>(m.fsm.CurrentState);
+        Assert.False(m.GetRoleAnimation().isPlaying);
+        TestGame.Leave();
+    }
+
+    [Fact]
+    public void BaPingSkillPlaysItsAttackThenTheBaPingState()
+    {
+        UIBattleTests.Enter();
+        Partner p = Hero;
+        Assert.True(GameHost.RunUntil(() => p.fsm.CurrentState is RoleStateStand, 90));
+        // 技能表 skillType 1 的霸屏技能
+        SkillChain chain = p.mSkillBattleMgr.GetSkillChainByIndex(0);
+        chain.mSkills.ForEach(s => s.Type = SkillType.BaPing);
+
+        MainRoleSkillInput input = (MainRoleSkillInput)p.mSkillInput;
+        input.SetAttackKeyDownInPC(0, true, Direction.Null);
+        Assert.True(GameHost.RunUntil(() => p.fsm.CurrentState is RoleStateAttack, 10));
+        input.SetAttackKeyDownInPC(0, false, Direction.Null);
+        Assert.True(GameHost.RunUntil(() => p.fsm.CurrentState is RoleStateBaPingSkill, 60));
+        Assert.True(GameHost.RunUntil(() => p.fsm.CurrentState is RoleStateStand, 60));
+        TestGame.Leave();
+    }
+}
