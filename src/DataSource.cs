@@ -180,7 +180,7 @@ public class DataSource
 
         int beginIndex = 0;
 
-        char[] chss = { '\\' };
+        char[] chss = { '\\', '/' };
         for (int i = 0; i < paths.Length; i++)
         {
             // Contains matches anywhere in the path, so Unity .meta files and the archive files
@@ -192,7 +192,8 @@ public class DataSource
 
             VirtualFile vf = new VirtualFile();
 
-            // The key is the text after the last backslash; lookups must use exactly this name.
+            // The key is the file name, the text after the last backslash or slash; lookups must use
+            // exactly this name.
             string[] tempbreak = paths[i].Split(chss);
 
             vf.n = tempbreak[tempbreak.Length - 1];

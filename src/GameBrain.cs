@@ -379,14 +379,14 @@ public class GameBrain
                 while (addExp > 0)
                 {
                     DataEquip info = DataCache.GetEquipById(eid);
-                    if (info.level >= info.levelMax)
+                    if (lev >= info.levelMax)
                     {
                         reachMax = true;
                         break;
                     }
                     else
                     {
-                        int itemExpNeed = info.expneed - expCur;
+                        int itemExpNeed = GameCalculate.Instance.GetEquipStrengthExp(info.level, lev, info.expRatio, info.expneed) - expCur;
                         if (addExp >= itemExpNeed)
                         {
                             addExp -= itemExpNeed;
@@ -410,7 +410,9 @@ public class GameBrain
             if (da != null)
             {
                 Equipment newEquip = new Equipment(da);
+                newEquip.Level = lev;
                 newEquip.ExpCur = expCur;
+                newEquip.InitById();
                 belong.EquipUpdate(target, newEquip);
 
                 // 删除道具
@@ -823,6 +825,8 @@ public class GameBrain
             return;
 
         Partner part = RoleUtility.GetCurControlPartner();
+        if (part == null)
+            return;
         PartnerInfo pInfo = PlayerSelf.Instance.GetPartnerInfo(part.EId);
         if(pInfo != null)
         {

@@ -445,6 +445,11 @@ public class PlayerSelf
                 if (!idList.Contains(pair.Key))
                 {
                     idList.Add(pair.Key);
+                    PartnerInfo info = new PartnerInfo(pair.Key);
+                    info.Level = 1;
+                    info.JueXing = pair.Value.juexing;
+                    info.InitById();
+                    infoList.Add(info);
                 }
             }
         }

@@ -177,14 +177,16 @@ public class Scene0Test : MonoBehaviour {
         {
             WWW www = new WWW(filePath);
             yield return www;
-            // FileMode.Create overwrites any earlier copy in persistentDataPath.
-            FileStream sw = new FileStream(Application.persistentDataPath + "/" + file, FileMode.Create);
-            sw.Write(www.bytes, 0, www.bytes.Length);
-            if (www.isDone)
+            // FileMode.Create overwrites any earlier copy in persistentDataPath; a failed load
+            // writes nothing and is not counted, so the tables never load from it.
+            if (www.isDone && string.IsNullOrEmpty(www.error))
             {
+                FileStream sw = new FileStream(Application.persistentDataPath + "/" + file, FileMode.Create);
+                sw.Write(www.bytes, 0, www.bytes.Length);
                 loadFileNum++;
+                sw.Close();
             }
-            sw.Close();
+            www.Dispose();
         }
 
         Output.Instance.Log("加载初始化 时间 " + Time.realtimeSinceStartup);

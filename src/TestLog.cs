@@ -16,9 +16,12 @@ public class TestLog : MonoBehaviour {
     IEnumerator changescene()
     {
         async = Application.LoadLevelAsync("Test2");
-        // While false, the loaded scene is held back and progress stops at 0.9 until activation is
-        // allowed.
+        // While false, the loaded scene is held back and progress stops at 0.9; activation is
+        // allowed once it gets there, so the load completes.
         async.allowSceneActivation =false;
+        while (async.progress < 0.9f)
+            yield return null;
+        async.allowSceneActivation = true;
         yield return async;
         Debug.Log("Loading complete");
     }

@@ -223,6 +223,7 @@ public class UIManager : MonoBehaviour
                 UIBase ui = obj.GetComponent<UIBase>();
                 if (null == ui)
                 {
+                    ue.m_EventState = UIEventState.End;
                     return;
                 }
                 ui.m_UiId = ue.m_Id;
@@ -258,6 +259,10 @@ public class UIManager : MonoBehaviour
                     ui.OnAnimComplete(true);
                 }
             }
+        }
+        else
+        {
+            ue.m_EventState = UIEventState.End;
         }
     }
 

@@ -118,8 +118,9 @@ public class UIWindowManager {
         // 窗口预设名，显示并初始化窗口管理
         UIWindow win = GetUIWindow(id);
 
-        // Loads only when this id is not in allWindows, and only ShowUI adds to allWindows. An id
-        // missing from windowPrefabName and never shown returns null.
+        // Loads only when this id is not in allWindows; a loaded window is added to allWindows even
+        // when it is not shown, so the next call reuses it. An id missing from windowPrefabName
+        // returns null.
         if (win == null && windowPrefabName.ContainsKey(id)) {
             string prefabName = windowPrefabName[id]; //获取资源名
             GameObject storeBundle = Resources.Load(Global.UIPrefabPath + prefabName) as GameObject; //加载预设
@@ -138,6 +139,7 @@ public class UIWindowManager {
                         // resource.
                         return null;
                     }
+                    allWindows.Add(id, win);
                     GameObject objParent = GetUIWindowRoot(win);
 
                     // The window is sized to its layer root's rect, so it fills that layer. The

@@ -13,7 +13,7 @@ public class DataTests
         Assert.Equal(tables.Length, DataSource.vfMap.Count);
         foreach (string table in tables)
         {
-            Assert.Equal(File.ReadAllText(table), DataSource.getJsonFromZipFile(table));
+            Assert.Equal(File.ReadAllText(table), DataSource.getJsonFromZipFile(Path.GetFileName(table)));
         }
         Assert.Null(DataSource.getJsonFromZipFile("nothing.json"));
 

@@ -46,6 +46,19 @@ public class PlumbingTests
     }
 
     [Fact]
+    public void AWindowLoadedWithoutShowingIsTheOneTheNextCallGets()
+    {
+        TestGame.Restart();
+        UIWindowManager wm = UIWindowManager.Instance;
+
+        UIWindow hero = wm.InvokeUIWindow(WindowID.WindowID_HeroDisplay, false);
+
+        Assert.Same(hero, wm.InvokeUIWindow(WindowID.WindowID_HeroDisplay, false));
+        Assert.Same(hero, wm.GetUIWindow(WindowID.WindowID_HeroDisplay));
+        Assert.False(hero.isShown || wm.CheckUIIsOpen(WindowID.WindowID_HeroDisplay));
+    }
+
+    [Fact]
     public void ASecondNormalWindowHidesTheFirstAndCallsItsCallback()
     {
         TestGame.Lobby();
@@ -181,6 +194,24 @@ public class PlumbingTests
         Object.Destroy(cam);
 
         Assert.Equal(new[] { "3,4,True", "second", "5,6,False", "second" }, got);
+    }
+
+    [Fact]
+    public void StrengthenEquipRaisesTheLevelByItsMaterialsExp()
+    {
+        TestGame.NewPlayer();
+        PlayerSelf p = PlayerSelf.Instance;
+        PartnerInfo hero = p.GetPartnerInfo(p.GetPartnersIdBySort()[0]);
+        Equipment helm = hero.GetEquipByType(EPartType.Toukui);
+        GameBrain.Instance.AddProps(new List<Item> { new Item(20005, 1) });
+        int stones = p.mBackPack.GetTotalNumById(20005);
+
+        // 300 exp: 100 to level 2, 110 to level 3, 90 of the 120 toward level 4.
+        GameBrain.Instance.StrengthenEquip(helm, hero, new List<Item> { new Item(20005, 1) });
+
+        Equipment now = hero.GetEquipByType(EPartType.Toukui);
+        Assert.Equal(new[] { 3, 90, 120 }, new[] { now.Level, now.ExpCur, now.ExpNeed });
+        Assert.Equal(stones - 1, p.mBackPack.GetTotalNumById(20005));
     }
 
     [Fact]

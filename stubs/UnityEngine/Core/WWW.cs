@@ -1,22 +1,26 @@
 // Stands in for UnityEngine.WWW, for local files only: a plain path or a file:// URL is read at once,
-// so it is done when made; a failed read is logged and gives no bytes.
+// so it is done when made; a failed read is logged, gives no bytes and sets error. Dispose has
+// nothing to release here.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly byte[] mBytes = new byte[0];
+        readonly string mError;
 
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
             try { mBytes = File.ReadAllBytes(path); }
-            catch (Exception e) { Debug.LogError("WWW " + url + ": " + e.Message); }
+            catch (Exception e) { mError = e.Message; Debug.LogError("WWW " + url + ": " + e.Message); }
         }
 
         public byte[] bytes { get { return mBytes; } }
         public bool isDone { get { return true; } }
+        public string error { get { return mError; } }
+        public void Dispose() { }
     }
 }
