@@ -344,7 +344,6 @@ using UnityEngine;
 			   return true;
 		   }
 
-           result.mHitType = BattleHitResultType.Normal;
            //射击命中判定
            if (result.mHitType == BattleHitResultType.Miss) //普通打击/技能--单一判定结果，将闪避算在结果类型里面
            {

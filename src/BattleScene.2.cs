@@ -138,8 +138,9 @@ public partial class BattleScene :GameScene
             mCurMonsterGroup = DataCache.GetMonsterGroupById(trigger.groupId);
 
             // EnemyDie compares its death count against this total, so it must be reset together
-            // with mEnemyDieCurWave.
-            mEnemyTotalCurWave = mCurMonsterGroup.mMonstersList.Count;
+            // with mEnemyDieCurWave. An entry missing from the monster table never spawns and is
+            // not counted.
+            mEnemyTotalCurWave = mCurMonsterGroup.mMonstersList.FindAll(m => DataCache.GetMonsterById(m.mMonsterId) != null).Count;
             mEnemyDieCurWave = 0;
 
             mMonsterCreateStart = false;

@@ -62,9 +62,9 @@ public class BattleUISkill : MonoBehaviour, SkillBattleNotify.Listener
         //通知每一个技能，刷新UI上的相关表现
         foreach (var item in mSkillBtns)
         {
-            // Only chains that need power update the energy display; mSkillChain must already be
-            // set on every button.
-            if(item.mSkillChain.GetCurPowerNeed() > 0){
+            // Only chains that need power update the energy display; a button that Init gave no
+            // chain is skipped.
+            if(item.mSkillChain != null && item.mSkillChain.GetCurPowerNeed() > 0){
                 //当当前拥有能量大于0的时候,才刷新能量显示
                 item.refreshEnergy(energyNum,isAdd);
             }
@@ -81,12 +81,13 @@ public class BattleUISkill : MonoBehaviour, SkillBattleNotify.Listener
 
     public void OnSkillForceEnd(SkillChain sch, Skill psk)
     {
-        // The started chain plays its start feedback and the others only refresh their icons.
+        // The ended chain plays no start feedback: like the others it only refreshes its icon,
+        // back to its first skill.
         foreach (BattleUISkillBtn skillBtn in mSkillBtns)
         {
             if (skillBtn.mSkillChain == sch)
             {
-                skillBtn.OnSkillStarted();
+                skillBtn.OnSkillChanged();
             }
             else
             {

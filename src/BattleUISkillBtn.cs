@@ -154,7 +154,7 @@ public class BattleUISkillBtn : MonoBehaviour
                 {
                     int mapId = battleMode.mSceneId;
                     // The AoYi image shows only at full energy in maps in this id range.
-                    if (mapId >= 10001 && mapId <= 100012)
+                    if (mapId >= 10001 && mapId <= 10012)
                     {
                         if (mAoYiImage != null)
                         {

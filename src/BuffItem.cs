@@ -275,9 +275,11 @@ public class BuffItem : MonoBehaviour
 
     void        Update()
     {
-        // Once-per-battle buffs stop ticking after use, so they stay in their used state.
+        // Once-per-battle buffs stop ticking after use, so they stay in their used state, the
+        // cooldown fill full.
         if (mTimeLeft >= 999f && mUsedTimes >= 1)
         {
+            UpdateCd();
             return;
         }
 

@@ -87,8 +87,8 @@ public class BuffManager
     }
 
 	/// <summary>
-	/// Keeps one buff per BuffType. A new buff of the same type takes the old one's slot. Init runs
-	/// after the list change, so BuffChanged sees the new buff.
+	/// Keeps one buff per BuffType. A new buff of the same type takes the old one's slot, the old
+	/// one released first. Init runs after the list change, so BuffChanged sees the new buff.
 	/// </summary>
 	public void AddBuff(Buff  buff)
     {
@@ -97,6 +97,7 @@ public class BuffManager
         {
             if (mBuffList[i].mBuffType == buff.mBuffType)
             {
+                mBuffList[i].Release();
                 mBuffList[i] = buff;
                 subFlag = true;
                 break;

@@ -70,8 +70,8 @@ public class ChoosenHead : MonoBehaviour
 
         SetHp(p);
 
-        // Shown heads can be clicked at once, with no cooldown running.
-        m_IsOk = true;
+        // Shown heads can be clicked at once, unless a switch's cooldown is still running.
+        m_IsOk = m_Ellapsed <= 0;
     }
     //------------------------------------------------------------------------
     public void SetFocus(bool isFocus)
@@ -87,10 +87,14 @@ public class ChoosenHead : MonoBehaviour
     }
 
     /// <summary>
-    /// p must not be null; the hp bar is hidden for dead partners.
+    /// A partner not found (null) leaves the bar as it is; the hp bar is hidden for dead partners.
     /// </summary>
     public void SetHp(Partner p)
     {
+        if (p == null)
+        {
+            return;
+        }
         m_HpProgress.SetRange(0, p.mRoleBattleAttr.HpMax);
         m_HpProgress.SetValue(p.mRoleBattleAttr.Hp);
 

@@ -93,7 +93,6 @@ public class ProgressForBoss : MonoBehaviour{
         {
             index = len - 1;
             Debug.LogError("Must set more line Sprites");
-            return;
         }
         fillObj.sprite = mLineSprites[index];
 

@@ -22,12 +22,14 @@ public class QuickForPC : MonoBehaviour {
 	    }
 	    Partner curPartner = RoleUtility.GetCurControlPartner();
 
-        if (Input.GetKeyDown(KeyCode.M))
+        if (Input.GetKeyDown(KeyCode.M) && curPartner != null)
         {
-            // Reached before the null check on curPartner below, so the M key needs a controlled
-            // partner.
+            // The M key does nothing without a controlled partner or a role state.
             RoleStateBase curState = curPartner.fsm.CurrentState as RoleStateBase;
-            curState.mAniControl.StopAll();
+            if (curState != null)
+            {
+                curState.mAniControl.StopAll();
+            }
         }
 
         if (Input.GetKeyDown(KeyCode.B))

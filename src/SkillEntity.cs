@@ -182,6 +182,8 @@ public class SkillBattleMgr
         // A failed check does nothing. On success, energy is spent and the start is notified only
         // for the partner under player control.
         string sReason = string.Empty;
+        // The cost is read before InputTrigger advances the chain to its next stage.
+        int powerNeed = sc.GetCurPowerNeed();
         if (!CanStartSkill(sc, out sReason))
         {
             if (sReason == "CD")
@@ -193,14 +195,14 @@ public class SkillBattleMgr
         {
             if ((mOwner is Partner) && mOwner.EId == PlayerSelf.Instance.CtrlEId)
             {
-                if (sc.GetCurPowerNeed() > 0)
+                if (powerNeed > 0)
                 {
                     Partner p = RoleUtility.GetCurControlPartner();
                     if (p != null)
                     {
-                        p.mRoleBattleAttr.Power -= sc.GetCurPowerNeed();
+                        p.mRoleBattleAttr.Power -= powerNeed;
                         ToolUtility.GetBattleMode().RefreshUniqueSkill(p.mRoleBattleAttr.Power, null);
-                        Debug.Log("释放技能消耗能量:" + sc.GetCurPowerNeed().ToString());
+                        Debug.Log("释放技能消耗能量:" + powerNeed.ToString());
                     }
                 }
                 SkillBattleNotify.Instance.NotifySkillStart(sc, sc.CurSkill);

@@ -66,9 +66,9 @@ public class HeroDisplay : MonoBehaviour
 
     public void UpdateDisplay(float expAdd)
     {
-        // Amounts of 0.01 or less skip the redraw, so the opening call in SetItem leaves the
-        // labels as they are.
-        if (expAdd <= 0.01f)
+        // While exp is still to come, amounts of 0.01 or less skip the redraw, so the opening call
+        // in SetItem leaves the labels to the fill; a battle with no exp draws the row at once.
+        if (expAdd <= 0.01f && m_ExpAddTotal > 0)
         {
             return;
         }

@@ -112,6 +112,10 @@ public class BattleTests
         Role m = HitUntil((r, d) => drops.Add(d) && drops.Count == 2);
         float damage = GameCalculate.Instance.GetSkillChainDamageInBattle(Hero, m, Skill0(Hero));
         Assert.Equal(new[] { (int)damage, (int)(damage * 1.75f) }, drops.OrderBy(d => d));
+        // 暴击的飘字带暴击标记, 普通命中是减号
+        string[] shown = ToolUtility.GetBattleMode().mUIBattle.mHud.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
+        Assert.Contains(Global.CritFlag + (int)(damage * 1.75f), shown);
+        Assert.Contains("-" + (int)damage, shown);
 
         Role ally = RM.GetAllAliveEnemy().First(r => r != m);
         GameBrain.Instance.ChangeHpInBattle(m, m.mRoleBattleAttr.HpMax);
@@ -176,6 +180,8 @@ public class BattleTests
         Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(Hero, boss, Skill0(Hero), Config(Hero)) && boss.IsDead, 30));
         Assert.False(mode.mUIBattle.mBossHp.gameObject.activeSelf);
         Assert.Empty(RM.GetAllAliveEnemy());
+        // 胜利后放过的是结尾对话, 记下它, 下次胜利不再放
+        Assert.True(GameHost.RunUntil(() => !PlayerSelf.Instance.CheckDramaValid(DataCache.GetFubenById(10004).endDrama), 30 * 10));
         TestGame.Leave();
     }
 

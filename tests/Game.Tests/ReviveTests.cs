@@ -41,6 +41,43 @@ public class ReviveTests
         Leave();
     }
 
+    // 怪的一击打死只剩 1 血的英雄 (上场中打不到就下一帧再打)
+    static void Kill(Role m, Partner hero)
+    {
+        GameBrain.Instance.ChangeHpInBattle(hero, 1 - hero.mRoleBattleAttr.Hp);
+        Skill s = m.mSkillBattleMgr.GetSkillChainByIndex(0).GetNextSkill();
+        Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(m, hero, s, m.GetHitBoxAnimation().GetComponent<HitBoxConfig>()) && hero.IsDead, 30));
+    }
+
+    [Fact]
+    public void ReviveRightAfterAHeroSwitchKeepsTheHeadsCooldown()
+    {
+        Lobby();
+        if (!PlayerSelf.Instance.HasTargetPartner(10001))
+        {
+            PlayerSelf.Instance.AddPartner(10001);
+        }
+        UIBattle ui = UIBattleTests.Enter(10001);
+        GameBrain.Instance.AddDiamonds(Global.ReviveGoodsNeed);
+        Assert.True(UIBattleTests.Fight(false, 30 * 30, () => TestGame.Client.mRoleManager.GetAllAliveEnemy().Count > 0));
+        Role m = TestGame.Client.mRoleManager.GetAllAliveEnemy()[0];
+
+        // 审判阵亡, 剑圣自动上场 (换人冷却 3 秒), 随即也阵亡; 马上复活
+        Kill(m, Hero);
+        Assert.Equal(10001, Hero.EId);
+        Kill(m, Hero);
+        Assert.True(GameHost.RunUntil(() => ui.mFightFailed.gameObject.activeSelf, 30));
+        Click(ui.mFightFailed.mReviveBtn);
+
+        Click(ui.GetTargetChoseHeadObj(10002));
+        TestGame.Frames(15);
+        Assert.Equal(10001, Hero.EId);
+        TestGame.Frames(90);
+        Click(ui.GetTargetChoseHeadObj(10002));
+        Assert.True(GameHost.RunUntil(() => Hero.EId == 10002, 30));
+        Leave();
+    }
+
     [Fact]
     public void ReviveWithTooFewDiamondsIsRefused()
     {
