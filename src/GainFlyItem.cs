@@ -33,11 +33,10 @@ public class GainFlyItem : MonoBehaviour
     {
         if(mFlying)
         {
-            // The target's x is lerped into world z, while world x is kept.
-            float z = Mathf.Lerp(transform.position.z, mTargetPoint.x, mSmoothing * Time.deltaTime);
+            float x = Mathf.Lerp(transform.position.x, mTargetPoint.x, mSmoothing * Time.deltaTime);
             float y = Mathf.Lerp(transform.position.y, mTargetPoint.y, mSmoothing * Time.deltaTime);
 
-            transform.position = new Vector3(transform.position.x, y, z);
+            transform.position = new Vector3(x, y, transform.position.z);
             
             float x1 = Mathf.Lerp(transform.localScale.x, 0.5f, mSmoothing * Time.deltaTime);
             float y1 = Mathf.Lerp(transform.localScale.y, 0.5f, mSmoothing * Time.deltaTime);

@@ -108,6 +108,7 @@ public class GoodsGrid : MonoBehaviour
 		
 		// Writes Number on the same Item object that was given to SetItem.
 		mItem.Number = num;
+		mIcon.color = new Color(1,1,1,1);
 
 		// 堆叠数量
 		if(mItem.Number > 1)

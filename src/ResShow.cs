@@ -19,12 +19,12 @@ public class ResShow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Counters refresh only while enabled, so Init must run on first show to fill them before any
-	/// update event arrives.
+	/// Update events reach the counters only while enabled, so enabling refreshes them.
 	/// </summary>
 	void OnEnable()
 	{
 		DelegateEventHandle.OnResUpdate += OnResUpdate;
+		OnResUpdate();
 	}
 
 	void OnDisable()

@@ -59,6 +59,7 @@ public class SelectItem : MonoBehaviour
             else
                 mDegree.enabled = true;
 
+            mIcon.color = Color.white;
             FubenManagerNew.FubenItem fi = PlayerSelf.Instance.GetFbManager().GetFubenItem(id);
             if (fi != null)
             {
@@ -71,9 +72,10 @@ public class SelectItem : MonoBehaviour
             }
             else
             {
-                // A stage with no progress record is treated as locked, and its icon is grayed
-                // out.
+                // A stage with no progress record is treated as locked: its lock shows and its icon
+                // is grayed out.
                 m_Locked = true;
+                mLock.gameObject.SetActive(true);
                 mOkIcon.gameObject.SetActive(false);
                 mIcon.color = Color.gray;
                 SetStars(0);

@@ -54,8 +54,8 @@ public class SDaysItem : MonoBehaviour
             m_PriceDes.text = item.rewardValue;
             m_AName.text = item.rewardName;
 
-            Color Orangec = new Color(255f, 180f, 0f);
-            Color purple = new Color(255f, 0f, 255f);
+            Color Orangec = new Color(255f / 255f, 180f / 255f, 0f);
+            Color purple = new Color(255f / 255f, 0f, 255f / 255f);
 
             if (item.gainGold > 0 || item.gainDiamond > 0 || item.gainHero > 0)
             {

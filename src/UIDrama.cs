@@ -131,6 +131,7 @@ public class UIDrama : UIWindow
     {
     	if(m_CanClick)
     	{
+    		m_CanClick = false;
     		DoDrama();
     	}    	
     }

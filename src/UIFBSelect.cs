@@ -372,7 +372,7 @@ public class UIFBSelect : UIWindow
                     if (ret2 != null && ret2.Length >= 2 && int.TryParse(ret2[0], out i) && int.TryParse(ret2[1], out number))
                     {
                         DataProps props = DataCache.GetPropsById(i);
-                        if (data != null)
+                        if (props != null)
                         {
                             Item item = new Item(props);
                             item.Number = number;

@@ -65,9 +65,8 @@ public class UIGainFly : UIWindow, GainFlyNotify.Listener
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             GainFlyItem fly = go.GetComponent<GainFlyItem>();
-            // GainFlyItem 把目标点的x对应到世界z
             Vector3 target = targets[i].position;
-            fly.FlyItem(sprites[i], new Vector2(target.z, target.y));
+            fly.FlyItem(sprites[i], new Vector2(target.x, target.y));
             fly.StartFly();
             yield return new WaitForSeconds(mInterval);
         }

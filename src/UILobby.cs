@@ -241,70 +241,70 @@ public class UILobby : UIWindow, RActivityHandleNotify.Listener, BackPackUpdateN
                     }
                     return;
                 }
+            }
 
-                // Cleared before trying, so a failure pop-up is attempted at most once even if
-                // nothing can be shown.
-                if (FailedLast)
+            // Cleared before trying, so a failure pop-up is attempted at most once even if
+            // nothing can be shown.
+            if (FailedLast)
+            {
+                FailedLast = false;
+                bool succ = TryShowFailedStrong();
+                if (succ)
                 {
-                    FailedLast = false;
-                    bool succ = TryShowFailedStrong();
-                    if (succ)
-                    {
-                        return;
-                    }
-                }
-
-
-                // Returning from a trial mode reopens the screen the trial started from. Offer
-                // screens reopen only while the second purchase is still unmade.
-                if (GameSystem.Instance.mClient.LastInShiWanMode)
-                {
-                    GameSystem.Instance.mClient.LastInShiWanMode = false;
-                    if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.JiuGuan)
-                    {
-                        FunctionUtility.OpenUIJiuGuan();
-                    }
-                    else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.FbSelect)
-                    {
-                        FunctionUtility.OpenUIFubenSelect();
-                    }
-                    else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.Role)
-                    {
-                        var enterData = new UIRole.RoleEnterData();
-                        enterData.eid = GameSystem.Instance.mClient.LastShiWanHeroId;
-                        FunctionUtility.OpenUIRole(FunctionType.Role, enterData);
-                    }
-                    else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.BianNv1)
-                    {
-                        if (!PlayerSelf.Instance.mNewActivityBNvBuy2)
-                        {
-                            FunctionUtility.OpenUIBianNv1();
-                        }
-                    }
-                    else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.BianNv2)
-                    {
-                        if (!PlayerSelf.Instance.mNewActivityBNvBuy2)
-                        {
-                            FunctionUtility.OpenUIBianNv2();
-                        }
-                    }
-                    else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.ZhaoXin1)
-                    {
-                        if (!PlayerSelf.Instance.mNewActivityZhaoXBuy2)
-                        {
-                            FunctionUtility.OpenUIZhaoXin1();
-                        }
-                    }
-                    else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.ZhaoXin2)
-                    {
-                        if (!PlayerSelf.Instance.mNewActivityZhaoXBuy2)
-                        {
-                            FunctionUtility.OpenUIZhaoXin2();
-                        }
-                    }
-
                     return;
                 }
+            }
+
+
+            // Returning from a trial mode reopens the screen the trial started from. Offer
+            // screens reopen only while the second purchase is still unmade.
+            if (GameSystem.Instance.mClient.LastInShiWanMode)
+            {
+                GameSystem.Instance.mClient.LastInShiWanMode = false;
+                if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.JiuGuan)
+                {
+                    FunctionUtility.OpenUIJiuGuan();
+                }
+                else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.FbSelect)
+                {
+                    FunctionUtility.OpenUIFubenSelect();
+                }
+                else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.Role)
+                {
+                    var enterData = new UIRole.RoleEnterData();
+                    enterData.eid = GameSystem.Instance.mClient.LastShiWanHeroId;
+                    FunctionUtility.OpenUIRole(FunctionType.Role, enterData);
+                }
+                else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.BianNv1)
+                {
+                    if (!PlayerSelf.Instance.mNewActivityBNvBuy2)
+                    {
+                        FunctionUtility.OpenUIBianNv1();
+                    }
+                }
+                else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.BianNv2)
+                {
+                    if (!PlayerSelf.Instance.mNewActivityBNvBuy2)
+                    {
+                        FunctionUtility.OpenUIBianNv2();
+                    }
+                }
+                else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.ZhaoXin1)
+                {
+                    if (!PlayerSelf.Instance.mNewActivityZhaoXBuy2)
+                    {
+                        FunctionUtility.OpenUIZhaoXin1();
+                    }
+                }
+                else if (GameSystem.Instance.mClient.LastShiWanFrom == ShiWanFromType.ZhaoXin2)
+                {
+                    if (!PlayerSelf.Instance.mNewActivityZhaoXBuy2)
+                    {
+                        FunctionUtility.OpenUIZhaoXin2();
+                    }
+                }
+
+                return;
             }
         }
 

@@ -118,8 +118,7 @@ public class UILottery : UIWindow
 
     public override void OnShow()
     {
-        // A new week resets the draw counters. Stamping the current time here also restarts the
-        // countdown.
+        // A new week resets the draw counters.
         if (!checkSameWeek(PlayerSelf.Instance.LottoryLastTime))
         {
             PlayerSelf.Instance.LottoryLastTime = DateTime.Now;
@@ -134,8 +133,10 @@ public class UILottery : UIWindow
         lastRoateIndex = PlayerSelf.Instance.lastRouletteIndex;
         TxtTimeCount.text = getLastTime();
         // Duplicating the material keeps the _Progress change from affecting other images that
-        // share it.
-        ImgLuckStone.material = ToolUtility.DuplicateMaterial(ImgLuckStone.material);
+        // share it. The copy it replaces was made here or in InitWindowOnAwake, so it is released.
+        Material oldMaterial = ImgLuckStone.material;
+        ImgLuckStone.material = ToolUtility.DuplicateMaterial(oldMaterial);
+        Destroy(oldMaterial);
         roulettes.Clear();
         foreach (var item in GetComponentsInChildren<UILotteryItem>())
         {
@@ -210,19 +211,19 @@ public class UILottery : UIWindow
 
     private string getLastTime()
     {
-        var span = DateTime.Now.Subtract(PlayerSelf.Instance.LottoryLastTime);
-        // The countdown assumes the week began at LottoryLastTime and runs for 7 days. Seconds run
-        // 60 to 1, so at a span of 0 it reads "6天23:59:60".
+        // The countdown runs from this Monday 00:00 for 7 days, the week checkSameWeek resets on.
+        // At a span of 0 it reads "6天23:59:59".
+        var span = DateTime.Now.Subtract(DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7)));
         int day = 6 - span.Days;
         int hour = 23 - span.Hours;
         int minute = 59 - span.Minutes;
-        int second = 60 - span.Seconds;
+        int second = 59 - span.Seconds;
         return string.Format("{0}天{1:00}:{2:00}:{3:00}", day, hour, minute, second);
     }
 
     /// <summary>
-    /// True when the two times fall in the same Monday-to-Sunday week of the same year: fewer than
-    /// 7 days apart by day of year, with no earlier weekday now than before.
+    /// True when the two times fall in the same Monday-to-Sunday week: fewer than 7 days apart by
+    /// date, with no earlier weekday now than before.
     /// </summary>
     private bool checkSameWeek(DateTime lastTime)
     {
@@ -235,10 +236,9 @@ public class UILottery : UIWindow
         if (nowDay == 0)
             nowDay = 7;
         Debug.Log("lastDay:" + lastDay);
-        // Day-of-year difference only. A gap across New Year comes out negative and counts as a
-        // new week.
-        int dayOfYearDelta = span.DayOfYear - lastTime.DayOfYear;
-        if (dayOfYearDelta >= 7 || dayOfYearDelta < 0)
+        // Whole days between the two dates. A last time in the future counts as a new week.
+        int dayDelta = (span.Date - lastTime.Date).Days;
+        if (dayDelta >= 7 || dayDelta < 0)
             return false;
         if (nowDay >= lastDay)
         {
@@ -399,7 +399,7 @@ public class UILottery : UIWindow
 
     /// <summary>
     /// Weighted pick among the 14 slots. Probabilities are scaled by 10000 and summed, then a
-    /// random number from 1 to the rounded-up total picks the first slot whose running sum reaches
+    /// random number from 1 to the rounded-down total picks the first slot whose running sum reaches
     /// it. Example: 0.5 and 0.5 give sums 5000 and 10000, so 4000 picks slot 0. It returns -1 if no
     /// slot matches.
     /// </summary>
@@ -436,7 +436,7 @@ public class UILottery : UIWindow
             percentages.Add(probalitys[i] + prev);
             Debug.Log("index:" + i + " probability:" + percentages[i]);
         }
-        int probalitySum = Mathf.CeilToInt(percentages[percentages.Count - 1]);
+        int probalitySum = Mathf.FloorToInt(percentages[percentages.Count - 1]);
         Debug.Log("Max:" + probalitySum);
         int randomNum = Random.Range(0, probalitySum) + 1;
         Debug.Log("randomNum:" + randomNum);

@@ -41,8 +41,8 @@ public class UIMarkPop : UIWindow
             m_PriceTex.text = item.rewardValue;
             m_NameTex.text = item.rewardName;
 
-            Color Orangec = new Color(255f, 180f, 0f);
-            Color purple = new Color(255f, 0f, 255f);
+            Color Orangec = new Color(255f / 255f, 180f / 255f, 0f);
+            Color purple = new Color(255f / 255f, 0f, 255f / 255f);
 
             if (item.gainGold > 0 || item.gainDiamond > 0 || item.gainHero > 0)
             {

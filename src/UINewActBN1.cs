@@ -58,6 +58,8 @@ public class UINewActBN1 : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the button comes back here.
+        m_BuyBtn.interactable = true;
         DataCharging data = DataCache.getChargeItemById(122);
         m_OldPrice.text = data.listCost;
         m_NewPrice.text = data.diamondPrice.ToString();

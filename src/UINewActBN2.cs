@@ -88,6 +88,10 @@ public class UINewActBN2 : UIWindow
     /// </summary>
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the buttons come back here.
+        m_BuyAllBtn.interactable = true;
+        m_BuyHeroBtn.interactable = true;
+        m_BuyEquipBtn.interactable = true;
         m_BuyAllIcon1.gameObject.SetActive(Global.NewJiFeiSwitch);
         m_BuyAllIcon2.gameObject.SetActive(!Global.NewJiFeiSwitch);
         m_BuyAllTip.gameObject.SetActive(Global.NewJiFeiSwitch);

@@ -47,6 +47,8 @@ public class UINewActBuff : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the button comes back here.
+        m_BuyBtn.interactable = true;
         m_BuyIcon1.gameObject.SetActive(Global.NewJiFeiSwitch);
         m_BuyIcon2.gameObject.SetActive(!Global.NewJiFeiSwitch);
         m_ConfirmTip.gameObject.SetActive(Global.NewJiFeiSwitch);

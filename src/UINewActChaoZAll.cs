@@ -71,6 +71,10 @@ public class UINewActChaoZAll : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the buttons come back here.
+        m_BuyStoneBtn.interactable = true;
+        m_BuyTuzhiBtn.interactable = true;
+        m_BuyUpBtn.interactable = true;
         m_BuyStoneIcon1.SetActive(Global.NewJiFeiSwitch);
         m_BuyStoneIcon2.SetActive(!Global.NewJiFeiSwitch);
         m_ConfirmTip1.gameObject.SetActive(Global.NewJiFeiSwitch);

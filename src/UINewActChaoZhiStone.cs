@@ -46,6 +46,8 @@ public class UINewActChaoZhiStone : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the button comes back here.
+        m_BuyStoneBtn.interactable = true;
         m_BuyIcon1.SetActive(Global.NewJiFeiSwitch);
         m_BuyIcon2.SetActive(!Global.NewJiFeiSwitch);
         m_ConfirmTip.gameObject.SetActive(Global.NewJiFeiSwitch);

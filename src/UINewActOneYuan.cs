@@ -49,6 +49,8 @@ public class UINewActOneYuan : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the button comes back here.
+        m_BuyBtn.interactable = true;
         // There are no icon pairs here; only the tip depends on NewJiFeiSwitch.
         m_ConfirmTip.gameObject.SetActive(Global.NewJiFeiSwitch);
 

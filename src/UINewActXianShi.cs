@@ -49,6 +49,8 @@ public class UINewActXianShi : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the button comes back here.
+        m_BuyBtn.interactable = true;
         m_BuyIcon2.SetActive(false);
         m_ConfirmTip.gameObject.SetActive(Global.NewJiFeiSwitch);
         // The price is read from charge item 113 while the error and the pay tip use

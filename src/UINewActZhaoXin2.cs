@@ -74,6 +74,10 @@ public class UINewActZhaoXin2 : UIWindow
 
     public override void OnShow()
     {
+        // Hiding within a second of a buy tap stops ReActiveBtn, so the buttons come back here.
+        m_BuyAllBtn.interactable = true;
+        m_BuyHeroBtn.interactable = true;
+        m_BuyEquipBtn.interactable = true;
         // Each offer has one icon for the billing switch on and one for off; exactly one of each
         // pair is shown.
         m_BuyAllIcon1.SetActive(Global.NewJiFeiSwitch);

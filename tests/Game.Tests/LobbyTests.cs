@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -62,5 +63,41 @@ public class LobbyTests
         Assert.True(offers <= 1);
         Assert.True(WM.CheckUIIsOpen(WindowID.WindowID_Accomplishment));
         WM.HideUIWindow(WindowID.WindowID_Accomplishment);
+    }
+
+    // 一场战斗进入并跑到英雄能操作, 再 leave 回主城 (不重新登录)
+    static void Battle(System.Action play)
+    {
+        Assert.True(GameHost.RunUntil(() => ToolUtility.GetBattleMode() != null && ToolUtility.GetBattleMode().mState == BattleMode.State.Run && RoleUtility.GetCurControlPartner() != null, 300));
+        play();
+        TestGame.Leave();
+    }
+
+    [Fact]
+    public void ReturningFromATrialOrALostBattleReopensItsScreenWithoutALogin()
+    {
+        NewPlayer();
+        TestGame.Lobby();
+        // 酒馆里试玩, 回到主城重开酒馆
+        Click(UILobby.Instance.mFunctionBottom.mJiuGuanBtn);
+        UIJiuGuan tavern = UIJiuGuan.Instance;
+        Click(tavern.mGridRoot.GetComponentsInChildren<JiuGuanItem>().First(i => !i.GetHas()).mTouch);
+        Click(tavern.mShiWanBtn);
+        Battle(() => { });
+        Assert.True(Shown(WindowID.WindowID_JiuGuan));
+        WM.HideUIWindow(WindowID.WindowID_JiuGuan);
+
+        // 剑圣出战阵亡, 回到主城弹剑圣装备礼包
+        PlayerSelf.Instance.AddPartner(Global.JSId);
+        PlayerSelf.Instance.SetPartnersForFight(new[] { Global.JSId, 0, 0 });
+        GameHost.EnterStage(10001);
+        Battle(() =>
+        {
+            Partner hero = RoleUtility.GetCurControlPartner();
+            GameBrain.Instance.ChangeHpInBattle(hero, 1 - hero.mRoleBattleAttr.Hp);
+            Assert.True(UIBattleTests.Fight(false, 30 * 120, () => ToolUtility.GetBattleMode().mUIBattle.mFightFailed.gameObject.activeSelf));
+        });
+        Assert.True(Shown(WindowID.WindowID_JSEquip));
+        WM.HideUIWindow(WindowID.WindowID_JSEquip);
     }
 }

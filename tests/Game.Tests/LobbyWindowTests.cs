@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Xunit;
 using static TestGame;
@@ -424,5 +425,89 @@ public class LobbyWindowTests
         }
         Assert.Equal(gold + pack.mCoinValue, Player.Gold);
         Wm.HideUIWindow(WindowID.WindowID_Recharge);
+    }
+
+    [Fact]
+    public void OffersBuyButtonIsBackWhenTheWindowIsShownAgainWithinTheSecond()
+    {
+        Lobby();
+        FunctionTopLeft left = UILobby.Instance.m_FunctionTopLeft;
+        var offers = new (System.Action open, WindowID id, System.Func<UIWindow, Button> buy)[]
+        {
+            (() => Click(left.m_XianshiBtn), WindowID.WindowID_XianshiNew, w => ((UINewActXianShi)w).m_BuyBtn),
+            (() => Click(left.m_ShishiEquipBtn), WindowID.WindowID_JSEquip, w => ((UINewActJS)w).m_BuyBtn),
+            (FunctionUtility.OpenUIChaoZhiUp, WindowID.WindowID_ChaoZhi3, w => ((UINewActChaoZhiUp)w).m_BuyBtn),
+        };
+        foreach (var offer in offers)
+        {
+            offer.open();
+            Button buy = offer.buy(Wm.GetUIWindow(offer.id));
+            Click(buy);
+            Assert.False(buy.interactable);
+            Wm.HideUIWindow(offer.id);
+            offer.open();
+            TestGame.Frames(1);
+            Assert.True(buy.interactable, offer.id.ToString());
+            Wm.HideUIWindow(offer.id);
+        }
+    }
+
+    [Fact]
+    public void DramaTakesADoubleTapAsOneAndShowsTheNextLine()
+    {
+        Lobby();
+        Player.SetPartnersForFight(Player.GetPartnersIdBySort().Take(Player.mPForFightNew.Length).ToArray());
+        List<DataDrama> lines = DataCache.GetDramaDataById(1);
+        FunctionUtility.ShowDrama(null, lines);
+        UIDrama drama = (UIDrama)Wm.GetUIWindow(WindowID.WindowID_Drama);
+        Assert.True(GameHost.RunUntil(() => drama.m_ClickFlag.activeSelf, 30 * 5));
+        Click(drama.m_Click);
+        Click(drama.m_Click);
+        Assert.True(GameHost.RunUntil(() => drama.m_ClickFlag.activeSelf, 30 * 5));
+        Assert.Equal(lines[1].content, drama.m_DramaText.text);
+        Assert.True(Wm.CheckUIIsOpen(WindowID.WindowID_Drama));
+        Click(drama.m_Click);
+        Assert.False(Wm.CheckUIIsOpen(WindowID.WindowID_Drama));
+    }
+
+    [Fact]
+    public void BoughtItemsIconFliesToTheBagSideways()
+    {
+        Lobby();
+        UIGainFly fly = UILobby.Instance.mUIGainFly;
+        fly.mBagPoint.position = fly.transform.position + new Vector3(300, 0, 0);
+        GameBrain.Instance.AddGold(1000);
+        Click(UILobby.Instance.mFunctionTop.mMallBtn);
+        Click(UIMall.Instance.mGridRoot.GetComponentsInChildren<MallItem>()[0].mBuy);
+        Click(UIBuyDlg.Instance.mBuyBtn);
+        TestGame.Frames(3);
+        GainFlyItem icon = fly.GetComponentsInChildren<GainFlyItem>().Single(g => g != fly.GetComponent<GainFlyItem>());
+        Assert.InRange(icon.transform.position.x - fly.transform.position.x, 100f, 300f);
+        Wm.HideUIWindow(WindowID.WindowID_Mall);
+    }
+
+    [Fact]
+    public void ExpTileShowsItsIconAgainWhenItsCountRisesFromZero()
+    {
+        Lobby();
+        Player.mBackPack.ItemAddById(10014, 1);
+        FunctionUtility.OpenUIRole(FunctionType.Role, null);
+        UIRole.Instance.ShowExpDlg();
+        GameObject touch = UIRole.Instance.mExpPanel.GetTargetDragObj(10014);
+        GoodsGrid tile = touch.transform.parent.GetComponent<GoodsGrid>();
+        for (int n = Player.mBackPack.GetTotalNumById(10014); n > 0; n--)
+        {
+            ExecuteEvents.Execute(touch, new PointerEventData(null), ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(touch, new PointerEventData(null), ExecuteEvents.pointerUpHandler);
+        }
+        Assert.Equal(0f, tile.mIcon.color.a);
+
+        // 经验面板开着时得到经验药水 (得到物品时的背包更新)
+        Player.mBackPack.ItemAddById(10014, 2);
+        DelegateEventHandle.BackpackUpdate();
+        Assert.Equal("2", tile.mNumText.text);
+        Assert.Equal(1f, tile.mIcon.color.a);
+        Wm.HideUIWindow(WindowID.WindowID_ChaoZhi3);
+        Wm.HideUIWindow(WindowID.WindowID_Role);
     }
 }
