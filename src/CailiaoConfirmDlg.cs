@@ -112,8 +112,6 @@ public class CailiaoConfirmDlg : MonoBehaviour
         int expLimit = Mathf.Min( expLimitGold , totalExp);
         {
             int expTemp = expLimit;
-            //玩家金币的数量是否限制了经验上限
-            bool isGoldMax = expLimitGold < totalExp;
             int expTotal = 0;
             // Greedy pass, largest exp first. Example: with a target of 250, two items of 100 and
             // three of 30, it uses both 100s and one 30, leaving 20.
@@ -128,11 +126,12 @@ public class CailiaoConfirmDlg : MonoBehaviour
                 bool hasUse = false;
                 // Scans from the smallest exp upward and adds one more of the first item with
                 // spare stock, so the total may pass the target. In the example this adds another
-                // 30 for 280. When gold set the limit, the 20 gap stays unfilled instead.
+                // 30 for 280. When the gold cannot pay for what that item brings (up to the
+                // equipment's top level), the 20 gap stays unfilled instead.
                 for (int i = cailiaoList2.Count - 1; i >= 0; i--) {
                     if (cailiaoList2[i].number > cailiaoList2[i].use) {
                         //大填小
-                        if (isGoldMax && expTemp < cailiaoList2[i].exp) {
+                        if (Mathf.Min(expTotal + cailiaoList2[i].exp, GetExpNeedTotalToLevel(equip, equip.LevelMax)) > expLimitGold) {
                             //地方不够了，并且没有更低的了
                             break;
                         }

@@ -270,41 +270,37 @@ public class HeroSelect : MonoBehaviour
             }
         }
         // If any saved fight hero is no longer owned, the saved lineup is replaced by three empty
-        // slots and the method returns early. The slots are then not redrawn in this call.
+        // slots; pids is that saved array, so the slots below are then drawn empty.
         if (hasUnexistPartner)
         {
             PlayerSelf.Instance.SetPartnersForFight(new int[3]);
-            return;
         }
-        else
+        for (int i = 0; i < Global.MaxPartnerCount; ++i)
         {
-            for (int i = 0; i < Global.MaxPartnerCount; ++i)
+            int pID = 0;
+            // This guards a saved array shorter than MaxPartnerCount by treating the missing
+            // entries as empty.
+            if (i < pids.Length)
             {
-                int pID = 0;
-                // This guards a saved array shorter than MaxPartnerCount by treating the missing
-                // entries as empty.
-                if (i < pids.Length)
-                {
-                    pID = pids[i];
-                }
-                if (0 == i)
-                {
-                    SetPosition1(pID);
-                }
-                else if (1 == i)
-                {
-                    SetPosition2(pID);
-                }
-                else if (2 == i)
-                {
-                    SetPosition3(pID);
-                }
-                // This looks up the id that the SetPosition call above just stored.
-                ChuzhanItemNew item = m_HeroList.Find(s => s.GetId() == mSelectHeroIds[i]);
-                if (item != null)
-                {
-                    item.SetSelected(true);
-                }
+                pID = pids[i];
+            }
+            if (0 == i)
+            {
+                SetPosition1(pID);
+            }
+            else if (1 == i)
+            {
+                SetPosition2(pID);
+            }
+            else if (2 == i)
+            {
+                SetPosition3(pID);
+            }
+            // This looks up the id that the SetPosition call above just stored.
+            ChuzhanItemNew item = m_HeroList.Find(s => s.GetId() == mSelectHeroIds[i]);
+            if (item != null)
+            {
+                item.SetSelected(true);
             }
         }
         GuideManagerNew.Instance.OnUIActive(this.name);

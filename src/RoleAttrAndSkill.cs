@@ -136,7 +136,7 @@ public class RoleAttrAndSkill : MonoBehaviour {
             foreach (var skill in skillChains)
             {
                 // Normal attacks get no grid, and the other skills fill grids in order. Grids past
-                // the last skill keep whatever they held before.
+                // the last skill are emptied below.
                 if (skill.mNormalAttack)
                 {
                     continue;
@@ -145,6 +145,10 @@ public class RoleAttrAndSkill : MonoBehaviour {
                 mSkillGrids[nexIndex].SetSkill(skill);
                 nexIndex++;
             }
+        }
+        for (; nexIndex < gridCount; nexIndex++)
+        {
+            mSkillGrids[nexIndex].SetSkill(null);
         }
     }
 

@@ -124,6 +124,7 @@ public class RoleEquipBase : MonoBehaviour
             //为获得灰态
             mHasgetComs.SetActive(false);
             mUngetComs.SetActive(true);
+            SetEquipments(new List<Equipment>());
 
             DataHero heroData = DataCache.GetHeroById(eid);
             if (heroData != null)
@@ -212,7 +213,12 @@ public class RoleEquipBase : MonoBehaviour
             return;
 
         // Each slot type has a fixed grid: helmet 0, weapon 1, armour 2, ring 3. Items of any
-        // other type are not shown.
+        // other type are not shown, and a slot the hero has no gear for is emptied.
+        foreach (EquipGrid equipGrid in mEquipGrids)
+        {
+            equipGrid.SetEquipment(null);
+            equipGrid.SetSelect(false);
+        }
         foreach (var item in mEquips)
         {
             switch (item.SType)
@@ -310,9 +316,9 @@ public class RoleEquipBase : MonoBehaviour
     public void OnSkillUpdate(int scId, PartnerInfo pInfo)
     {
         // Compares against the displayed partner, so a skill change on another hero is ignored.
-        if (pInfo.EditId == mPartnerInfo.EditId)
+        if (pInfo.EditId == m_Eid)
         {
-            SetBaseInfo(mPartnerInfo,true);
+            SetBaseInfo(pInfo,true);
         }
     }
 
@@ -321,7 +327,7 @@ public class RoleEquipBase : MonoBehaviour
     {
         // Rebuilds the whole view with animation, then reselects the new item, because Display
         // reassigns the grids.
-        if (belong.EditId == mPartnerInfo.EditId)
+        if (belong.EditId == m_Eid)
         {
             Display(belong.EditId, true);
             SetSelect(newEquip);
@@ -332,7 +338,7 @@ public class RoleEquipBase : MonoBehaviour
     //装备强化回调
     public void OnEquipmentStrengthen(Equipment oldEquip,Equipment newEquip,PartnerInfo belong)
     {
-        if (belong.EditId == mPartnerInfo.EditId)
+        if (belong.EditId == m_Eid)
         {
             Display(belong.EditId,true);
         }

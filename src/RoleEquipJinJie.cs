@@ -34,6 +34,7 @@ public class RoleEquipJinJie : MonoBehaviour
     void Awake()
     {
         EventTriggerListener.Get(mJinJieBtn.gameObject).onClick = OnJinJieClick;
+        EventTriggerListener.Get(mCailiaoTouch.gameObject).onClick = OnCailiaoTouchClick;
     }
 
     void OnEnable()
@@ -54,6 +55,7 @@ public class RoleEquipJinJie : MonoBehaviour
             // price is divided by 100 to give the yuan amount, e.g. 600 shows 6.
             int nDiamond = payDetail.price / 100;
             int nGold = payDetail.rewardMoney;
+            m_MoneyBuyTip.gameObject.SetActive(true);
             m_MoneyBuyTip.text = string.Format("铜钱不足，是否花费 {0} 元购买 {1} 铜钱？",nDiamond,nGold);
         }
     }
@@ -179,8 +181,8 @@ public class RoleEquipJinJie : MonoBehaviour
 
         yield return new WaitForSeconds(1);
 
-        mEquipIconSrc.transform.GetChild(0).gameObject.SetActive(true);
-        mCailiaoIcon.transform.GetChild(0).gameObject.SetActive(true);
+        mEquipIconSrc.transform.GetChild(0).gameObject.SetActive(false);
+        mCailiaoIcon.transform.GetChild(0).gameObject.SetActive(false);
         //目标icon上的特效成了底特效
         mEquipIconDes.transform.GetChild(0).gameObject.SetActive(true);
 
@@ -377,8 +379,8 @@ public class RoleEquipJinJie : MonoBehaviour
             mCost.text = equip.UpGold.ToString();
             mJinJieBtn.interactable = mCurSelEquip.CanJinjie;
 
-            // With too little gold, the tip names the pay code that covers the shortfall; it is
-            // not re-hidden by this path.
+            // With too little gold, the tip is shown and names the pay code that covers the
+            // shortfall.
             if (PlayerSelf.Instance.Gold >= equip.UpGold)
             {
                 m_MoneyBuyTip.gameObject.SetActive(false);

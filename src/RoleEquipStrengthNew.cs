@@ -481,11 +481,11 @@ public class RoleEquipStrengthNew : MonoBehaviour {
 
 
         // Each tick adds 1% of the total gain, so the run takes about 100 ticks whatever the
-        // amount.
+        // amount; with no gain there is nothing to animate.
         float valueInterval = sumExpGet / 100.0f;
         for (int i = 0; i < expNeededList.Count; i++)
         {
-            while (sumExpGet >= 0)
+            while (sumExpGet >= 0 && valueInterval > 0)
             {
                 // 增长进度条
                 SetExp(0, expNeededList[i], Mathf.CeilToInt(tempExpCur), levelList[i], maxLevel);
@@ -495,7 +495,8 @@ public class RoleEquipStrengthNew : MonoBehaviour {
                 // 到大升级的经验，本级清零，继续升级
                 tempExpCur += valueInterval;
 
-                if (tempExpCur >= expNeededList[i])
+                // The last listed level is the one reached, so its threshold is no level-up.
+                if (tempExpCur >= expNeededList[i] && i + 1 < levelList.Count)
                 {
                     float value = GameCalculate.Instance.GetEquipValue(equipData.level, levelList[i], equipRatioValue, equipBaseValue);
                     string valueS = string.Empty;

@@ -72,7 +72,7 @@ public class TabPanel:MonoBehaviour, EquipUpdateNotify.Listener, SkillUpdateNoti
             {
                 tabs[index].SetFlag(false);
             }
-            if (eid == GetCurPartner().EditId)
+            if (index == mCurTab)
             {
                 ShowTargetTab(index);
             }
@@ -397,7 +397,7 @@ public class TabPanel:MonoBehaviour, EquipUpdateNotify.Listener, SkillUpdateNoti
     {
         // The equip grid is refreshed only for the hero on screen, but the strengthen panel is
         // always told.
-        if (belong.EditId == GetCurPartner().EditId)
+        if (belong.EditId == partnerIds[mCurTab])
         {
             mEquipScript.OnEquipmentStrengthen(oldEquip, newEquip, belong);
             mEquipScript.SetSelect(newEquip);
@@ -416,7 +416,7 @@ public class TabPanel:MonoBehaviour, EquipUpdateNotify.Listener, SkillUpdateNoti
 
     public void OnEquipmentJinJie(Equipment oldEquip, Equipment newEquip, PartnerInfo belong)
     {
-        if (belong.EditId == GetCurPartner().EditId)
+        if (belong.EditId == partnerIds[mCurTab])
         {
             mEquipScript.OnEquipmentStrengthen(oldEquip, newEquip, belong);
         }
@@ -431,7 +431,7 @@ public class TabPanel:MonoBehaviour, EquipUpdateNotify.Listener, SkillUpdateNoti
     public void OnSkillUpgrade(int scId, PartnerInfo pInfo)
     {
         // Ignored unless the upgraded hero is the one shown.
-        if (pInfo.EditId == GetCurPartner().EditId)
+        if (pInfo.EditId == partnerIds[mCurTab])
         {
             SkillChain updatedSC =  pInfo.GetSkillChain(scId);
             mSkillUpgradeScript.OnSkillUpgrade(updatedSC);

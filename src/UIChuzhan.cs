@@ -125,6 +125,10 @@ public class ChuzhanItemNew : MonoBehaviour
         {
             mBg.sprite = mSprites[1];
             mFlag.gameObject.SetActive(false);
+        }else
+        {
+            mBg.sprite = mSprites[0];
+            mFlag.sprite = mCanSWFlag;
         }
         mSelected = isSelect;
     }
