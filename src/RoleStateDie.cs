@@ -36,7 +36,7 @@ public class RoleStateDie : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void OnAnimationPlayEnd(string name)

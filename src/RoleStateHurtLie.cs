@@ -16,7 +16,7 @@ public class RoleStateHurtLie : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void OnAnimationPlayEnd(string name)

@@ -72,7 +72,7 @@ public class RoleStateSpurt : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void Execute(Role target, float deltaTime)

@@ -45,7 +45,7 @@ public class RoleStateStand : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void Execute(Role target, float deltaTime)

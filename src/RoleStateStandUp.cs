@@ -39,7 +39,7 @@ public class RoleStateStandUp : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void OnAnimationPlayEnd(string name)
