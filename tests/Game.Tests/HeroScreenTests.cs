@@ -104,22 +104,14 @@ public class HeroScreenTests
         Gb.JinJieEquip(hero.GetDefaultEquipForStrengthen(), hero);
         Materials(100000, new Item(20007, 1), new Item(20004, 5));
         Click(UILobby.Instance.mFunctionBottom.mStrengthBtn);
-        System.IO.TextWriter stderr = System.Console.Error;
-        System.IO.StringWriter errors = new System.IO.StringWriter();
-        System.Console.SetError(errors);
-        try
+        NoExceptionLogged(() =>
         {
             Click(strengthen.mStrengthen);
             Click(role.mCailiaoConfirmDlg.mConfirm);
             TestGame.Frames(150);
-        }
-        finally
-        {
-            System.Console.SetError(stderr);
-        }
+        });
         Assert.Equal(new[] { 18, 340 }, new[] { hero.GetDefaultEquipForStrengthen().Level, hero.GetDefaultEquipForStrengthen().ExpCur });
         Assert.Equal("18/20", strengthen.mLevelValue.text);
-        Assert.DoesNotContain("Exception:", errors.ToString());
         UIWindowManager.Instance.HideUIWindow(WindowID.WindowID_Role);
     }
 }

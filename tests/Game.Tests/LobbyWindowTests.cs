@@ -27,25 +27,6 @@ public class LobbyWindowTests
         TestGame.Frames(2);
     }
 
-    /// <summary>
-    /// Runs what a player does, with no exception logged meanwhile.
-    /// </summary>
-    static void NoExceptionLogged(System.Action play)
-    {
-        System.IO.TextWriter stderr = System.Console.Error;
-        System.IO.StringWriter errors = new System.IO.StringWriter();
-        System.Console.SetError(errors);
-        try
-        {
-            play();
-        }
-        finally
-        {
-            System.Console.SetError(stderr);
-        }
-        Assert.DoesNotContain("Exception:", errors.ToString());
-    }
-
     [Fact]
     public void NewPlayersLobbyEntriesOpenTheirWindowsAndBottomEntriesShowTheirTips()
     {

@@ -128,4 +128,23 @@ public static class TestGame
             FrameClock.Step(GameHost.FrameTime);
         }
     }
+
+    /// <summary>
+    /// Runs what a player does, with no exception logged meanwhile.
+    /// </summary>
+    public static void NoExceptionLogged(System.Action play)
+    {
+        System.IO.TextWriter stderr = System.Console.Error;
+        System.IO.StringWriter errors = new System.IO.StringWriter();
+        System.Console.SetError(errors);
+        try
+        {
+            play();
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Exception:", errors.ToString());
+    }
 }
