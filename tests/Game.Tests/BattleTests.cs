@@ -80,7 +80,7 @@ public class BattleTests
     }
 
     // 英雄的普攻一次次命中第一波前方的一个怪 (每次先让它回满血), 直到 done(怪, 这一击的掉血)
-    static Role HitUntil(System.Func<Role, int, bool> done)
+    internal static Role HitUntil(System.Func<Role, int, bool> done)
     {
         Enter(10001);
         WalkToFirstWave();
@@ -95,12 +95,12 @@ public class BattleTests
         return m;
     }
 
-    static Skill Skill0(Role r)
+    internal static Skill Skill0(Role r)
     {
         return r.mSkillBattleMgr.GetSkillChainByIndex(0).GetNextSkill();
     }
 
-    static HitBoxConfig Config(Role r)
+    internal static HitBoxConfig Config(Role r)
     {
         return r.GetHitBoxAnimation().GetComponent<HitBoxConfig>();
     }

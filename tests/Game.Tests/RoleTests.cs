@@ -9,29 +9,15 @@ public class RoleTests
     [Fact]
     public void MonsterKilledInHurtBackStopsItsHurtClip()
     {
-        UIBattleTests.Enter();
-        RoleManager rm = TestGame.Client.mRoleManager;
-        // 向右走到第一波怪出生
-        Assert.True(GameHost.RunUntil(() =>
-        {
-            NotificationDelegCenter.getInstance().dispatchEvent(Global.JoystickMove, new JoystickEventData { axisZ = rm.GetAllAliveEnemy().Count == 0 ? 1 : 0 });
-            return rm.GetAllAliveEnemy().Count == 3;
-        }, 400));
+        // 第一波前方的怪吃普攻, 直到它进入受击后退
+        Role m = BattleTests.HitUntil((r, hpLost) => r.fsm.CurrentState is RoleStateHurtBack);
         Partner p = Hero;
-        Role m = rm.GetAllAliveEnemy()[0];
-        Skill skill = p.mSkillBattleMgr.GetSkillChainByIndex(0).GetNextSkill();
-        HitBoxConfig config = p.GetHitBoxAnimation().GetComponent<HitBoxConfig>();
-        for (int i = 0; i < 1000 && !(m.fsm.CurrentState is RoleStateHurtBack); i++)
-        {
-            GameBrain.Instance.ChangeHpInBattle(m, m.mRoleBattleAttr.HpMax);
-            BattleDamage.Instance.HitHandle(p, m, skill, config);
-        }
         Assert.IsType<RoleStateHurtBack>(m.fsm.CurrentState);
         Assert.True(m.GetRoleAnimation().isPlaying);
 
         // 同一帧里的下一击打死它
         GameBrain.Instance.ChangeHpInBattle(m, 1 - m.mRoleBattleAttr.Hp);
-        Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(p, m, skill, config) && m.IsDead, 30));
+        Assert.True(GameHost.RunUntil(() => BattleDamage.Instance.HitHandle(p, m, BattleTests.Skill0(p), BattleTests.Config(p)) && m.IsDead, 30));
         Assert.IsType<RoleStateDie>(m.fsm.CurrentState);
         Assert.False(m.GetRoleAnimation().isPlaying);
         TestGame.Leave();
