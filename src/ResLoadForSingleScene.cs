@@ -55,8 +55,7 @@ public class ResLoadForSingleScene
     /// </summary>
     public int GetPreListCount()
     {
-        int num = this.roleModelList.Count + this.ceffectList.Count + this.audioList.Count + this.objList.Count;
-        return num;
+        return this.roleModelList.Count + this.ceffectList.Count + this.audioList.Count + this.objList.Count;
     }
 
     public void GetLists()
