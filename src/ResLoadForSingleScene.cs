@@ -60,93 +60,93 @@ public class ResLoadForSingleScene
 
     public void GetLists()
     {
-        List<int> list = new List<int>();
-        foreach (DataHero current in DataCache.HeroList)
+        List<int> chainIds = new List<int>();
+        foreach (DataHero hero in DataCache.HeroList)
         {
             // Only heroes whose id was requested contribute.
-            if (-1 < ResLoadForSingleScene.Instance.heroList.FindIndex((int i) => i == current.id))
+            if (-1 < ResLoadForSingleScene.Instance.heroList.FindIndex((int i) => i == hero.id))
             {
                 // Null, empty and one-character names are skipped.
-                if (current.death != null && current.death.Length > 1)
+                if (hero.death != null && hero.death.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.ceffectList.Add(current.death);
+                    ResLoadForSingleScene.Instance.ceffectList.Add(hero.death);
                 }
-                if (current.model != null && current.model.Length > 1)
+                if (hero.model != null && hero.model.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.roleModelList.Add(current.model);
+                    ResLoadForSingleScene.Instance.roleModelList.Add(hero.model);
                 }
-                if (current.attackAudio != null && current.attackAudio.Length > 1)
+                if (hero.attackAudio != null && hero.attackAudio.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.audioList.Add(current.attackAudio);
+                    ResLoadForSingleScene.Instance.audioList.Add(hero.attackAudio);
                 }
                 // Skills 5, 0, 5 give the single id 5.
-                this.AddInt2List(ref list, current.skill_1);
-                this.AddInt2List(ref list, current.skill_2);
-                this.AddInt2List(ref list, current.skill_3);
-                this.AddInt2List(ref list, current.skill_4);
-                this.AddInt2List(ref list, current.skill_5);
-                this.AddInt2List(ref list, current.skill_6);
+                this.AddInt2List(ref chainIds, hero.skill_1);
+                this.AddInt2List(ref chainIds, hero.skill_2);
+                this.AddInt2List(ref chainIds, hero.skill_3);
+                this.AddInt2List(ref chainIds, hero.skill_4);
+                this.AddInt2List(ref chainIds, hero.skill_5);
+                this.AddInt2List(ref chainIds, hero.skill_6);
             }
         }
-        foreach (DataMonster current2 in DataCache.MonsterList)
+        foreach (DataMonster monster in DataCache.MonsterList)
         {
-            if (-1 < ResLoadForSingleScene.Instance.monsterList.FindIndex((int i) => i == current2.id))
+            if (-1 < ResLoadForSingleScene.Instance.monsterList.FindIndex((int i) => i == monster.id))
             {
-                if (current2.death != null && current2.death.Length > 1)
+                if (monster.death != null && monster.death.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.ceffectList.Add(current2.death);
+                    ResLoadForSingleScene.Instance.ceffectList.Add(monster.death);
                 }
-                if (current2.debut != null && current2.debut.Length > 1)
+                if (monster.debut != null && monster.debut.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.ceffectList.Add(current2.debut);
+                    ResLoadForSingleScene.Instance.ceffectList.Add(monster.debut);
                 }
-                if (current2.model != null && current2.model.Length > 1)
+                if (monster.model != null && monster.model.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.roleModelList.Add(current2.model);
+                    ResLoadForSingleScene.Instance.roleModelList.Add(monster.model);
                 }
-                if (current2.attackAudio != null && current2.attackAudio.Length > 1)
+                if (monster.attackAudio != null && monster.attackAudio.Length > 1)
                 {
-                    ResLoadForSingleScene.Instance.audioList.Add(current2.attackAudio);
+                    ResLoadForSingleScene.Instance.audioList.Add(monster.attackAudio);
                 }
-                this.AddInt2List(ref list, current2.skill1);
-                this.AddInt2List(ref list, current2.skill2);
-                this.AddInt2List(ref list, current2.skill3);
-                this.AddInt2List(ref list, current2.skill4);
-                this.AddInt2List(ref list, current2.skill5);
+                this.AddInt2List(ref chainIds, monster.skill1);
+                this.AddInt2List(ref chainIds, monster.skill2);
+                this.AddInt2List(ref chainIds, monster.skill3);
+                this.AddInt2List(ref chainIds, monster.skill4);
+                this.AddInt2List(ref chainIds, monster.skill5);
             }
         }
         // The gathered ids are looked up as skill chains and expanded into their member skill ids.
         // Ids with no chain add nothing.
-        List<int> list2 = new List<int>();
-        foreach (int i in list)
+        List<int> skillIds = new List<int>();
+        foreach (int i in chainIds)
         {
             DataSkillChain skillChain = DataCache.GetSkillChainById(i);
             if (skillChain != null)
             {
-                this.AddInt2List(ref list2, skillChain.skill01);
-                this.AddInt2List(ref list2, skillChain.skill02);
-                this.AddInt2List(ref list2, skillChain.skill03);
-                this.AddInt2List(ref list2, skillChain.skill04);
-                this.AddInt2List(ref list2, skillChain.skill05);
-                this.AddInt2List(ref list2, skillChain.skill06);
+                this.AddInt2List(ref skillIds, skillChain.skill01);
+                this.AddInt2List(ref skillIds, skillChain.skill02);
+                this.AddInt2List(ref skillIds, skillChain.skill03);
+                this.AddInt2List(ref skillIds, skillChain.skill04);
+                this.AddInt2List(ref skillIds, skillChain.skill05);
+                this.AddInt2List(ref skillIds, skillChain.skill06);
             }
         }
         // Only skills reached through a chain contribute audio and effects.
-        foreach (DataSkill current3 in DataCache.SkillList)
+        foreach (DataSkill skill in DataCache.SkillList)
         {
-            if (list2.Contains(current3.id))
+            if (skillIds.Contains(skill.id))
             {
-                if (current3.playAudio != null && current3.playAudio.Length > 1)
+                if (skill.playAudio != null && skill.playAudio.Length > 1)
                 {
-                    this.audioList.Add(current3.playAudio);
+                    this.audioList.Add(skill.playAudio);
                 }
-                if (current3.beHitEffect != null && current3.beHitEffect.Length > 1)
+                if (skill.beHitEffect != null && skill.beHitEffect.Length > 1)
                 {
-                    this.ceffectList.Add(current3.beHitEffect);
+                    this.ceffectList.Add(skill.beHitEffect);
                 }
-                if (current3.effect3 != null && current3.effect3.Length > 1)
+                if (skill.effect3 != null && skill.effect3.Length > 1)
                 {
-                    this.objList.Add(current3.effect3);
+                    this.objList.Add(skill.effect3);
                 }
             }
         }
