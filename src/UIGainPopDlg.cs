@@ -25,7 +25,7 @@ public class UIGainPopDlg : UIWindow
 
     public override void OnShow()
     {
-        Tuple<List<Item>, int, int, bool> data = (Tuple<List<Item>, int, int, bool>)lc;
+        Tuple<List<Item>, int, int, bool> data = (Tuple<List<Item>, int, int, bool>)mCallbackData;
         mGoodsText.text = ItemsText(data.Item1);
         mGoldText.text = data.Item2.ToString();
         mDiamondText.text = data.Item3.ToString();

@@ -16,7 +16,7 @@ public class UIGuideNew : UIWindow
     // 界面已显示时新步骤只替换窗口数据，所以每帧按当前步骤刷新说明
     void Update()
     {
-        GuideItemNew item = lc as GuideItemNew;
+        GuideItemNew item = mCallbackData as GuideItemNew;
         if (item != null)
         {
             mDes.text = item.m_Des;

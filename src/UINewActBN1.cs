@@ -114,7 +114,7 @@ public class UINewActBN1 : UIWindow
         {
             UIWindowManager.CallbackData data = new UIWindowManager.CallbackData();
             data.mWinId = WinId;
-            data.mData = lc;
+            data.mData = mCallbackData;
             if (PlayerSelf.Instance.mNewActivityBNvBuy2 && PlayerSelf.Instance.mNewActivityBNvBuy3)
             {
                 data.mDiyStr = "BuySuccess";

@@ -113,7 +113,7 @@ public class UINewActZhaoXin1 : UIWindow
             {
                 mWinId = WinId,
                 mDiyStr = (PlayerSelf.Instance.mNewActivityZhaoXBuy2 && PlayerSelf.Instance.mNewActivityZhaoXBuy3) ? "BuySuccess" : "NoBuy",
-                mData = lc
+                mData = mCallbackData
             };
             mCallback(data);
         }

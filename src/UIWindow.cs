@@ -20,7 +20,7 @@ public class UIWindow : MonoBehaviour
     //回调函数
     protected UIWindowManager.Callback mCallback;
     //回调函数的参数
-    protected System.Object lc;
+    protected System.Object mCallbackData;
     //是否已获得全部数据
     public bool IsDataOk { get; private set; }
     //是否已播放动画									
@@ -53,7 +53,7 @@ public class UIWindow : MonoBehaviour
         // The callback and its data are replaced on every call, even when the window is already
         // shown; only the animation and OnShow are skipped then.
         mCallback = callback;
-        lc = data;
+        mCallbackData = data;
 
         if (!isShown)
         {
@@ -112,7 +112,7 @@ public class UIWindow : MonoBehaviour
         {
             UIWindowManager.CallbackData data = new UIWindowManager.CallbackData();
             data.mWinId		= WinId;
-            data.mData		= lc;
+            data.mData		= mCallbackData;
             
             mCallback(data);
         }
