@@ -37,7 +37,7 @@ public partial class BattleScene : GameScene
     {
         base.Init();
         mTimeOut = DataCache.getDefineByKey(Global.FightTimeout);
-        mMaxEnemyCount = DataCache.courageDefName.keyToData[Global.MaxEnemyCount].I;
+        mMaxEnemyCount = DataCache.defineTable.keyToData[Global.MaxEnemyCount].I;
     }
 
     public virtual float GetCurBornPositionZ()

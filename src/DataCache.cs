@@ -34,7 +34,7 @@ public static class DataCache
     public static Dictionary<int, DataRouletteExBox> RouletteExBoxMap = new Dictionary<int, DataRouletteExBox>();
     public static Dictionary<int, DataRouletteProbability> RouletteProbabilityMap = new Dictionary<int, DataRouletteProbability>();
     public static Dictionary<int, DatatimeGift> timeGiftMap = new Dictionary<int, DatatimeGift>();
-    public static DefineTable courageDefName = new DefineTable();
+    public static DefineTable defineTable = new DefineTable();
 
     public static IEnumerable<DataHero> HeroList { get { return mHeroMap.Values; } }
     public static IEnumerable<DataMonster> MonsterList { get { return mMonsterMap.Values; } }
@@ -85,10 +85,10 @@ public static class DataCache
                 }
                 break;
             case "define":
-                courageDefName = new DefineTable();
+                defineTable = new DefineTable();
                 foreach (DataDefine row in JsonConvert.DeserializeObject<List<DataDefine>>(json))
                 {
-                    courageDefName.keyToData[row.key] = row;
+                    defineTable.keyToData[row.key] = row;
                 }
                 break;
             default:
@@ -166,7 +166,7 @@ public static class DataCache
     public static int getDefineByKey(string key)
     {
         DataDefine data;
-        return courageDefName.keyToData.TryGetValue(key, out data) ? data.I : 0;
+        return defineTable.keyToData.TryGetValue(key, out data) ? data.I : 0;
     }
 
     /// <summary>
