@@ -78,9 +78,7 @@ public class UIManager : MonoBehaviour
 
     private UIBase GetSameTypeUi(WindowType type)
     {
-        UIBase ui = UiOpenList.Find((UIBase s) => { return s.m_UiType == type; });
-
-        return ui;
+        return UiOpenList.Find((UIBase s) => { return s.m_UiType == type; });
     }
 
     private bool CheckUiExist(WindowID id)
@@ -91,8 +89,7 @@ public class UIManager : MonoBehaviour
 
     private UIBase GetUiById(WindowID id)
     {
-        UIBase ui = UiOpenList.Find((UIBase s) => { return s.m_UiId == id; });
-        return ui;
+        return UiOpenList.Find((UIBase s) => { return s.m_UiId == id; });
     }
 
     public void ShowUI(WindowID uiId, object data = null, UICallback callback = null)
