@@ -214,7 +214,7 @@ public class UIManager : MonoBehaviour
         GameObject prefab = Resources.Load(Global.UIPrefabPath + dataUi.prefab) as GameObject;
         if (prefab != null)
         {
-            GameObject obj = UnityEngine.Object.Instantiate(prefab) as GameObject;
+            GameObject obj = UnityEngine.Object.Instantiate(prefab);
             if (obj != null)
             {
                 UIBase ui = obj.GetComponent<UIBase>();

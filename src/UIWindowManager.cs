@@ -127,7 +127,7 @@ public class UIWindowManager {
 
             if (storeBundle != null) {
                 // 预设实例化
-                GameObject storeUI = Object.Instantiate(storeBundle) as GameObject;
+                GameObject storeUI = Object.Instantiate(storeBundle);
                 if (storeUI != null) {
                     //设置实例化对象名
                     storeUI.name = prefabName;
