@@ -123,17 +123,17 @@ public class UIWindowManager {
         // returns null.
         if (win == null && windowPrefabName.ContainsKey(id)) {
             string prefabName = windowPrefabName[id]; //获取资源名
-            GameObject storeBundle = Resources.Load(Global.UIPrefabPath + prefabName) as GameObject; //加载预设
+            GameObject prefab = Resources.Load(Global.UIPrefabPath + prefabName) as GameObject; //加载预设
 
-            if (storeBundle != null) {
+            if (prefab != null) {
                 // 预设实例化
-                GameObject storeUI = Object.Instantiate(storeBundle);
-                if (storeUI != null) {
+                GameObject windowObject = Object.Instantiate(prefab);
+                if (windowObject != null) {
                     //设置实例化对象名
-                    storeUI.name = prefabName;
+                    windowObject.name = prefabName;
 
                     //获取实例化窗口
-                    win = storeUI.GetComponent<UIWindow>();
+                    win = windowObject.GetComponent<UIWindow>();
                     if (win == null) {
                         // A prefab without a UIWindow component gives null, just like a missing
                         // resource.
@@ -147,7 +147,7 @@ public class UIWindowManager {
                     // null here.
                     Rect rect = objParent.GetComponent<RectTransform>().rect;
 
-                    RectTransform rt = storeUI.GetComponent<RectTransform>();
+                    RectTransform rt = windowObject.GetComponent<RectTransform>();
                     rt.SetParent(objParent.GetComponent<RectTransform>());
                     rt.anchoredPosition3D = Vector3.zero;
                     rt.localScale = Vector3.one;
