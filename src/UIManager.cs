@@ -214,10 +214,10 @@ public class UIManager : MonoBehaviour
         GameObject prefab = Resources.Load(Global.UIPrefabPath + dataUi.prefab) as GameObject;
         if (prefab != null)
         {
-            GameObject obj = UnityEngine.Object.Instantiate(prefab);
-            if (obj != null)
+            GameObject windowObject = UnityEngine.Object.Instantiate(prefab);
+            if (windowObject != null)
             {
-                UIBase ui = obj.GetComponent<UIBase>();
+                UIBase ui = windowObject.GetComponent<UIBase>();
                 if (null == ui)
                 {
                     ue.m_EventState = UIEventState.End;
@@ -228,16 +228,16 @@ public class UIManager : MonoBehaviour
 
                 GameObject root = GetUIWindowRoot((WindowType)dataUi.type);
                 // The window is stretched to fill its layer root and drawn above its siblings.
-                Rect rt = root.GetComponent<RectTransform>().rect;
+                Rect rect = root.GetComponent<RectTransform>().rect;
 
-                RectTransform RT = obj.GetComponent<RectTransform>();
-                RT.SetParent(root.GetComponent<RectTransform>());
-                RT.anchoredPosition3D = Vector3.zero;
-                RT.localScale = Vector3.one;
-                RT.localEulerAngles = Vector3.zero;
-                RT.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, rt.width);
-                RT.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, rt.height);
-                RT.SetAsLastSibling();
+                RectTransform rt = windowObject.GetComponent<RectTransform>();
+                rt.SetParent(root.GetComponent<RectTransform>());
+                rt.anchoredPosition3D = Vector3.zero;
+                rt.localScale = Vector3.one;
+                rt.localEulerAngles = Vector3.zero;
+                rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, rect.width);
+                rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, rect.height);
+                rt.SetAsLastSibling();
 
                 // Listed before the animation starts so GetUiById and the duplicate checks find it
                 // while it animates.
