@@ -289,7 +289,7 @@ public class GameBrain
 
             for (int i = 0; i < items.Count; i++)
             {
-                for (int iign = 0; iign < items[i].Number; iign++)
+                for (int j = 0; j < items[i].Number; j++)
                 {
                     addExp = items[i].Exp;
 
