@@ -281,39 +281,39 @@ public class Scene0Test : MonoBehaviour {
 
         ChangeState(LoadState.PreloadAsset);
         // 开始加载
-        foreach (string aList in uiGoList)
+        foreach (string assetName in uiGoList)
         {
             // Each preload is awaited in turn and counted when done, which drives the bar in
             // Update.
-            yield return StartCoroutine(BattleResMgr.Instance.PreLoadUIGameobject(aList));
+            yield return StartCoroutine(BattleResMgr.Instance.PreLoadUIGameobject(assetName));
             m_ProgressRecord++;
         }
         Debug.Log("Preload uiGoList end");
 
-        foreach (string aList in ceffectList)
+        foreach (string assetName in ceffectList)
         {
-            yield return StartCoroutine(BattleResMgr.Instance.PreLoadCharacterEffect(aList));
+            yield return StartCoroutine(BattleResMgr.Instance.PreLoadCharacterEffect(assetName));
             m_ProgressRecord++;
         }
         Debug.Log("Preload ceffectList end");
 
-        foreach (string aList in objList)
+        foreach (string assetName in objList)
         {
-            yield return StartCoroutine(BattleResMgr.Instance.PreLoadObj(aList));
+            yield return StartCoroutine(BattleResMgr.Instance.PreLoadObj(assetName));
             m_ProgressRecord++;
         }
         Debug.Log("Preload objList end");
 
-        foreach (string aList in audioList)
+        foreach (string assetName in audioList)
         {
-            yield return StartCoroutine(AudioResMgr.Instance.PreLoad(aList));
+            yield return StartCoroutine(AudioResMgr.Instance.PreLoad(assetName));
             m_ProgressRecord++;
         }
         Debug.Log("Preload audioList end");
 
-        foreach (string aList in uispriteList)
+        foreach (string assetName in uispriteList)
         {
-            yield return StartCoroutine(BattleResMgr.Instance.PreLoadUISprite(aList));
+            yield return StartCoroutine(BattleResMgr.Instance.PreLoadUISprite(assetName));
             m_ProgressRecord++;
         }
         Debug.Log("Preload uispriteList end");
