@@ -204,7 +204,7 @@ public partial class BattleScene :GameScene
             GameObject meg = BattleResMgr.Instance.GetObj("DropGold");
             if (meg != null)
             {
-                GameObject go = GameObject.Instantiate(meg) as GameObject;
+                GameObject go = GameObject.Instantiate(meg);
                 go.transform.SetParent(mEffectLayer);
                 go.transform.position = new Vector3(mEffectLayer.position.x, pos.y, pos.z);
             }
@@ -214,7 +214,7 @@ public partial class BattleScene :GameScene
 		{
 			for(int i=0;i<list.Count;i++)
 			{
-				GameObject go = GameObject.Instantiate(prefab) as GameObject;
+				GameObject go = GameObject.Instantiate(prefab);
                 go.transform.SetParent(mEffectLayer);
 				go.transform.position = new Vector3(mEffectLayer.position.x, pos.y, pos.z);
 				SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
@@ -233,7 +233,7 @@ public partial class BattleScene :GameScene
 			GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
 			if(go != null)
 			{
-				GameObject effobj = GameObject.Instantiate(go) as GameObject;
+				GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
 				effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
 				DeadEffect dd = effobj.GetComponent<DeadEffect>();
@@ -259,7 +259,7 @@ public partial class BattleScene :GameScene
 			GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
 			if(go != null)
 			{
-				GameObject effobj = GameObject.Instantiate(go) as GameObject;
+				GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
 				effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
 				
@@ -279,7 +279,7 @@ public partial class BattleScene :GameScene
             GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
             if (go != null)
             {
-                GameObject effobj = GameObject.Instantiate(go) as GameObject;
+                GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
                 // Sits 11 to the right of the effect layer on x. Unlike the other helpers it adds
                 // no ObjKiller, so the instance's lifetime depends on the prefab.
@@ -294,7 +294,7 @@ public partial class BattleScene :GameScene
             GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
             if (go != null)
             {
-                GameObject effobj = GameObject.Instantiate(go) as GameObject;
+                GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
                 effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
 
@@ -604,7 +604,7 @@ public partial class BattleScene :GameScene
 
         if (obj != null)
         {
-            GameObject mapInstance = GameObject.Instantiate(obj) as GameObject;
+            GameObject mapInstance = GameObject.Instantiate(obj);
             mapInstance.transform.parent = mGameLayer.transform;
             mapInstance.transform.localPosition = Vector3.zero;
 

@@ -30,7 +30,7 @@ public class BattleUIEffect : MonoBehaviour
             {
                 if (mLevelUpEffect != null)
                 {
-                    GameObject go = (GameObject)GameObject.Instantiate(mLevelUpEffect);
+                    GameObject go = GameObject.Instantiate(mLevelUpEffect);
                     var rt = go.GetComponent<RectTransform>();
                     rt.SetParent(this.GetComponent<RectTransform>());
                     rt.anchoredPosition3D = Vector3.zero;

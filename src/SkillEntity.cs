@@ -313,7 +313,7 @@ public class SkillChain
         if (data != null)
         {
             Id = data.ID;
-            mCdTimeDefault = (float)data.cd;
+            mCdTimeDefault = data.cd;
             mIcon = data.icon;
             mName = data.name;
             mNormalAttack = data.normalAttack;
@@ -363,7 +363,7 @@ public class SkillChain
         DataSkillChain data = DataCache.GetSkillChainById(Id);
         if (data != null)
         {
-            mCdTimeDefault = (float)data.cd;
+            mCdTimeDefault = data.cd;
             mIcon = data.icon;
             mName = data.name;
             mNormalAttack = data.normalAttack;
