@@ -166,13 +166,7 @@ public partial class BattleScene :GameScene
 	/// </summary>
 	public override float GetValidPosZ(float z, float offset = 0)
 	{
-		float posZ = z;
-		
-		float minZ1 = this.mLeftBoundsZ; 
-		float maxZ1 = this.mRightBoundsZ;
-		
-		posZ = Mathf.Clamp(posZ, minZ1+offset, maxZ1-offset);
-		return posZ;
+		return Mathf.Clamp(z, this.mLeftBoundsZ+offset, this.mRightBoundsZ-offset);
 	}
 	
 	public MapConfig GetMapConfig()
