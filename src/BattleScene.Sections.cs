@@ -195,10 +195,10 @@ public partial class BattleScene :GameScene
 	{
         if (gold > 0)
         {
-            GameObject meg = BattleResMgr.Instance.GetObj("DropGold");
-            if (meg != null)
+            GameObject goldPrefab = BattleResMgr.Instance.GetObj("DropGold");
+            if (goldPrefab != null)
             {
-                GameObject go = GameObject.Instantiate(meg);
+                GameObject go = GameObject.Instantiate(goldPrefab);
                 go.transform.SetParent(mEffectLayer);
                 go.transform.position = new Vector3(mEffectLayer.position.x, pos.y, pos.z);
             }
@@ -594,11 +594,11 @@ public partial class BattleScene :GameScene
             return;
         }
 
-        GameObject obj = (Resources.Load(AssetUtility.GetMapModelPath(fuben.model)) as GameObject);
+        GameObject mapPrefab = (Resources.Load(AssetUtility.GetMapModelPath(fuben.model)) as GameObject);
 
-        if (obj != null)
+        if (mapPrefab != null)
         {
-            GameObject mapInstance = GameObject.Instantiate(obj);
+            GameObject mapInstance = GameObject.Instantiate(mapPrefab);
             mapInstance.transform.parent = mGameLayer.transform;
             mapInstance.transform.localPosition = Vector3.zero;
 
