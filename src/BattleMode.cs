@@ -743,20 +743,20 @@ public class BattleMode : GameMode
                 }
                 else
                 {
-                    float fVal = p.GetPositionZ();
+                    float curZ = p.GetPositionZ();
 
                     float finalTarget;
                     if (axisZ >= 0)
                     {
-                        finalTarget = fVal + 10;
+                        finalTarget = curZ + 10;
                     }
                     else
                     {
-                        finalTarget = fVal - 10;
+                        finalTarget = curZ - 10;
                     }
-                    RoleSpurtEnterData data2 = new RoleSpurtEnterData(new Vector3(p.mPosX, p.mGroundLineY, finalTarget)); 
+                    RoleSpurtEnterData spurtData = new RoleSpurtEnterData(new Vector3(p.mPosX, p.mGroundLineY, finalTarget)); 
 
-                    p.fsm.ChangeSingleState(new RoleStateSpurt(data2, p.fsm));
+                    p.fsm.ChangeSingleState(new RoleStateSpurt(spurtData, p.fsm));
 
                     GameBrain.Instance.ChangeEnergyInBattle(p, -GetSpurtEnergyCost());
                 }
