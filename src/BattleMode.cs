@@ -141,8 +141,7 @@ public class BattleMode : GameMode
                 DataFuben sceneRcd = DataCache.GetFubenById(mSceneId);
                 if (null != sceneRcd)
                 {
-                    string str = sceneRcd.bgm;
-                    AudioManager.Instance.PlayBgMusic(str);
+                    AudioManager.Instance.PlayBgMusic(sceneRcd.bgm);
                 }
 
                 if (null != mUIBattle)
