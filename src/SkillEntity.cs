@@ -333,9 +333,9 @@ public class SkillChain
 
             // Ids that DataCache does not resolve are skipped, so mSkills may hold fewer than six
             // entries while mSkillsAuto always gets six.
-            foreach (int I in skillIds)
+            foreach (int skillId in skillIds)
             {
-                DataSkill e = DataCache.GetSkillById(I);
+                DataSkill e = DataCache.GetSkillById(skillId);
                 if (e != null)
                 {
                     Skill sk = new Skill(e, this);
@@ -380,9 +380,9 @@ public class SkillChain
             skillIds.Add(data.skill05);
             skillIds.Add(data.skill06);
 
-            foreach (int I in skillIds)
+            foreach (int skillId in skillIds)
             {
-                DataSkill e = DataCache.GetSkillById(I);
+                DataSkill e = DataCache.GetSkillById(skillId);
                 if (e != null)
                 {
                     Skill sk = new Skill(e, this);
