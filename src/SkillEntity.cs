@@ -237,8 +237,7 @@ public class SkillBattleMgr
 
         // Input is polled only while the owner can cast. A negative input key marks a chain with
         // no key, and several keys down in one frame fire in list order.
-        bool bcan = mOwner.CanCastSkill;
-        if (bcan)
+        if (mOwner.CanCastSkill)
         {
             for (int i = 0; i < mSkillChains.Count; ++i)
             {
