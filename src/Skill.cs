@@ -279,7 +279,7 @@ public class SkillList
     /// </summary>
     public void AddAndUpdateSkill(Skill skill, bool needNotify = false)
     {
-        bool sign = true;
+        bool isNew = true;
         Skill _old = null;
         foreach (Skill _s in skillList)
         {
@@ -293,14 +293,14 @@ public class SkillList
         {
             // Skill does not override Equals, so exactly the found instance is removed.
             skillList.Remove(_old);
-            sign = false;
+            isNew = false;
         }
         skillList.Add(skill);
         if (needNotify)
         {
-            // sign is true only when no entry shared the Id; an update also passes the replaced
+            // isNew is true only when no entry shared the Id; an update also passes the replaced
             // instance.
-            if (sign)
+            if (isNew)
                 SkillNotify.Instance.OnSkillAdd(skill);
             else
                 SkillNotify.Instance.OnSkillUpdate(_old, skill);
