@@ -92,18 +92,18 @@ public class BuffManager
 	/// </summary>
 	public void AddBuff(Buff  buff)
     {
-	    bool subFlag = false;
+	    bool replaced = false;
         for (int i = 0; i < mBuffList.Count; i++)
         {
             if (mBuffList[i].mBuffType == buff.mBuffType)
             {
                 mBuffList[i].Release();
                 mBuffList[i] = buff;
-                subFlag = true;
+                replaced = true;
                 break;
             }
         }
-	    if (!subFlag)
+	    if (!replaced)
         {
             mBuffList.Add(buff);
         }
@@ -118,23 +118,23 @@ public class BuffManager
             // Removals go into a separate list, because removing inside the foreach would throw.
             // Buffs flagged for removal are not updated again.
             List<Buff> removelist = new List<Buff>();
-            foreach (Buff iterator in mBuffList)
+            foreach (Buff buff in mBuffList)
             {
-                if (iterator.mRemoveSelfInLogic)
+                if (buff.mRemoveSelfInLogic)
                 {
-                    removelist.Add(iterator);
+                    removelist.Add(buff);
                 }
                 else
                 {
-                    iterator.Update(timeDelta);
+                    buff.Update(timeDelta);
                 }
             }
             if (removelist.Count > 0)
             {
-                foreach (Buff it in removelist)
+                foreach (Buff buff in removelist)
                 {
-                    it.Release();
-                    mBuffList.Remove(it);
+                    buff.Release();
+                    mBuffList.Remove(buff);
                 }
                 removelist.Clear();
                 BuffChanged();
