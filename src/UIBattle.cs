@@ -695,24 +695,24 @@ public class UIBattle : MonoBehaviour
             mOptionBlock.SetActive(false);
         }
 
-        bool flag = true;
+        bool noOfferOpened = true;
         if (NewActivityAbout.GetNewActPopAllowed())
         {
             // Only these two trial ids open an offer window, which calls ShowNextStep on close;
             // every other case goes straight on.
             if (PlayerSelf.Instance.ShiWanEId == 10004)
             {
-                flag = false;
+                noOfferOpened = false;
                 FunctionUtility.OpenUIBianNv1(new UIWindowManager.Callback(ShowNextStep), null);
             }
             else if (PlayerSelf.Instance.ShiWanEId == 10005)
             {
-                flag = false;
+                noOfferOpened = false;
                 FunctionUtility.OpenUIZhaoXin1(new UIWindowManager.Callback(ShowNextStep), null);
             }
         }
 
-        if (flag)
+        if (noOfferOpened)
         {
             ShowNextStep(null);
         }

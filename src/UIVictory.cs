@@ -292,19 +292,19 @@ public class UIVictory3Stars : MonoBehaviour {
         {
             m_Stars[0].transform.parent.gameObject.SetActive(true);
             m_Stars[0].SetActive(true);
-            bool flag = statistic.BattleTime <= fb.star2;
+            bool starGot = statistic.BattleTime <= fb.star2;
             yield return new WaitForSeconds(intervalTime);
             m_Stars[1].transform.parent.gameObject.SetActive(true);
-            m_Stars[1].SetActive(flag);
+            m_Stars[1].SetActive(starGot);
             m_StarConditions[1].text = string.Format("通关时间不超过{0}秒", fb.star2);
-            m_StarConditions[1].color = flag ? Color.green : Color.red;
+            m_StarConditions[1].color = starGot ? Color.green : Color.red;
 
-            flag = statistic.DeadCount <= fb.star3;
+            starGot = statistic.DeadCount <= fb.star3;
             yield return new WaitForSeconds(intervalTime);
             m_Stars[2].transform.parent.gameObject.SetActive(true);
-            m_Stars[2].SetActive(flag);
+            m_Stars[2].SetActive(starGot);
             m_StarConditions[2].text = fb.star3 == 0 ? "无英雄死亡" : string.Format("死亡不得超过{0}次", fb.star3);
-            m_StarConditions[2].color = flag ? Color.green : Color.red;
+            m_StarConditions[2].color = starGot ? Color.green : Color.red;
         }
         yield return new WaitForSeconds(intervalTime);
 
