@@ -38,8 +38,8 @@ public class BattleUIEffect : MonoBehaviour
                     rt.localEulerAngles = Vector3.zero;
 
                     // Effect objects remove themselves after 5 seconds through ObjKiller.
-                    ObjKiller ani = go.AddComponent<ObjKiller>();
-                    ani.mAliveTime = 5.0f;
+                    ObjKiller killer = go.AddComponent<ObjKiller>();
+                    killer.mAliveTime = 5.0f;
                 }
             }
         }
