@@ -23,19 +23,19 @@ public class AIActionTurnToTarget : AIAction
         {
             return;
         }
-        Direction directionPasser = Direction.Null;
-        float Cz = mOwner.mRoleGO.transform.position.z;
+        Direction direction = Direction.Null;
+        float ownZ = mOwner.mRoleGO.transform.position.z;
         float z = target.mRoleGO.transform.position.z;
 
         // Equal z leaves Direction.Null, which is still passed on.
-        if (Cz<z)
+        if (ownZ<z)
         {
-            directionPasser = Direction.Right;
+            direction = Direction.Right;
         }
-        else if (Cz > z)
+        else if (ownZ > z)
         {
-            directionPasser = Direction.Left;
+            direction = Direction.Left;
         }
-        mOwner.MakeADirection(directionPasser);
+        mOwner.MakeADirection(direction);
     }
 }
