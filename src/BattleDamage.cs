@@ -222,7 +222,7 @@ using UnityEngine;
                  }
                  // With HitEType 0 there is no turn, hit lag or reaction, but the number and a
                  // full flash still play.
-                 if (skill.HitEType != 0)
+                 if (skill.HitEType != BattleHitEffectType.None)
                  {
                      //改变目标人朝向
                      beAttacker.MakeADirection(beAttackerDir);
