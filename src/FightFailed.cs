@@ -46,7 +46,7 @@ public class FightFailed : MonoBehaviour
         }
         // 活动副本有每日次数
         DataFuben fb = DataCache.GetFubenById(battle.mSceneId);
-        if (fb != null && fb.fbType != 0 && PlayerSelf.Instance.fbManager.GetCountByType((FBType)fb.fbType) <= 0)
+        if (fb != null && fb.fbType != (int)FBType.Normal && PlayerSelf.Instance.fbManager.GetCountByType((FBType)fb.fbType) <= 0)
         {
             SystemTip.Instance.Display("今天次数已用完", 2);
             return;

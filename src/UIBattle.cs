@@ -757,7 +757,7 @@ public class UIBattle : MonoBehaviour
         int id = ToolUtility.GetBattleScene().mSceneId; 
         DataFuben fbData = DataCache.GetFubenById(id);
         // Stars are shown only for stages of type 0; any other type shows zero stars.
-        if(fbData.fbType == 0)
+        if(fbData.fbType == (int)FBType.Normal)
         {
             starNum = stat.Stars;
         }

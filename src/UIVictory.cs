@@ -206,7 +206,7 @@ public class UIVictory3Stars : MonoBehaviour {
         else
         {
             // Non-zero fbType stages have a daily count; a count of 0 or less blocks the entry.
-            if(fubenData.fbType != 0)
+            if(fubenData.fbType != (int)FBType.Normal)
             {
                 int count = PlayerSelf.Instance.fbManager.GetCountByType((FBType)fubenData.fbType);
                 if (count <= 0)
@@ -236,7 +236,7 @@ public class UIVictory3Stars : MonoBehaviour {
         {
             DataFuben curFubenData = DataCache.GetFubenById(scene.mSceneId);
 
-            if (curFubenData.fbType != 0)
+            if (curFubenData.fbType != (int)FBType.Normal)
             {
                 int count = PlayerSelf.Instance.fbManager.GetCountByType((FBType)curFubenData.fbType);
                 if (count <= 0)
@@ -287,7 +287,7 @@ public class UIVictory3Stars : MonoBehaviour {
             m_NextBtn.gameObject.SetActive(false);
         }
         // Star goals are shown only for normal stages (fbType 0).
-        bool isActFb = (fb.fbType != 0);
+        bool isActFb = (fb.fbType != (int)FBType.Normal);
         if (isActFb == false)
         {
             m_Stars[0].transform.parent.gameObject.SetActive(true);
