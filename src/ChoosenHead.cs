@@ -63,8 +63,8 @@ public class ChoosenHead : MonoBehaviour
         DataHero data = DataCache.GetHeroById(m_Eid);
 
         // Picks the alive or dead icon; data must exist for the id.
-        string str = m_IsAlive ? data.choseIcon1 : data.choseIcon2;
-        m_HeadIcon.sprite = BattleResMgr.Instance.GetUISprite(str);
+        string icon = m_IsAlive ? data.choseIcon1 : data.choseIcon2;
+        m_HeadIcon.sprite = BattleResMgr.Instance.GetUISprite(icon);
         m_DeadFlag.SetActive(!m_IsAlive);
         m_CdFrame.fillAmount    = 0;
 
