@@ -230,10 +230,10 @@ public partial class BattleScene :GameScene
 				GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
 				effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
-				DeadEffect dd = effobj.GetComponent<DeadEffect>();
-				if(dd != null)
+				DeadEffect deadEffect = effobj.GetComponent<DeadEffect>();
+				if(deadEffect != null)
 				{
-					dd.right = (dir == Direction.Right);
+					deadEffect.right = (dir == Direction.Right);
 				}
 				ObjKiller kill = effobj.GetComponent<ObjKiller>();
 				// Every instance ends up with exactly one ObjKiller. A prefab that already has one
