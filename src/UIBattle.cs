@@ -579,10 +579,10 @@ public class UIBattle : MonoBehaviour
             args.Add("oncomplete", "DestroyDieEnergyEffect");
             args.Add("oncompletetarget", this.gameObject);
 
-            Hashtable temp = new Hashtable();
-            temp.Add("dieEff", obj);
-            temp.Add("power", energyNum);
-            args.Add("oncompleteparams", temp);
+            Hashtable completeParams = new Hashtable();
+            completeParams.Add("dieEff", obj);
+            completeParams.Add("power", energyNum);
+            args.Add("oncompleteparams", completeParams);
 
             iTween.MoveTo(obj, args);
         }
