@@ -127,7 +127,7 @@ public class BattleUISkillBtn : MonoBehaviour
         int maxPowerNum = mSkillChain.GetCurPowerNeed();
         int waveEffMoveDistance = mWaveEffMaxV - mWaveEffMinV;
         // Only slot 5 gets the energy wave, and only when its chain needs power.
-        if (mUniqueSkillWaveEff != null && maxPowerNum > 0 && mIndex == 5)
+        if (mUniqueSkillWaveEff != null && maxPowerNum > 0 && mIndex == (int)EnumUKeyMap.none)
         {
             if (!mUniqueSkillWaveEff.activeSelf)
             {
@@ -229,7 +229,7 @@ public class BattleUISkillBtn : MonoBehaviour
     public virtual void OnSkillStarted()
     {
         // The ultimate press effect is only for slot 5 with a power cost; a cost of 0 skips it.
-        if (mSkillChain != null && mSkillChain.GetCurPowerNeed() > 0 && mIndex == 5)
+        if (mSkillChain != null && mSkillChain.GetCurPowerNeed() > 0 && mIndex == (int)EnumUKeyMap.none)
         {//绝技出来的条件是有绝技才出,如果是0的话,那么不管了
             GameObject eff = GameObject.Instantiate(mUSPressEff);
             eff.transform.SetParent(this.transform);

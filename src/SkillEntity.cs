@@ -406,12 +406,12 @@ public class SkillChain
     {
         if (mPInfo != null)
         {
-            if (mSkillChainInputKey < 5)
+            if (mSkillChainInputKey < (int)EnumUKeyMap.none)
             {
                 mUnLocked = true;
                 return;
             }
-            else if (mSkillChainInputKey == 5)
+            else if (mSkillChainInputKey == (int)EnumUKeyMap.none)
             {
                 mUnLocked = mPInfo.JueXing;
                 return;
