@@ -700,12 +700,12 @@ public class UIBattle : MonoBehaviour
         {
             // Only these two trial ids open an offer window, which calls ShowNextStep on close;
             // every other case goes straight on.
-            if (PlayerSelf.Instance.ShiWanEId == 10004)
+            if (PlayerSelf.Instance.ShiWanEId == Global.BianNId)
             {
                 noOfferOpened = false;
                 FunctionUtility.OpenUIBianNv1(new UIWindowManager.Callback(ShowNextStep), null);
             }
-            else if (PlayerSelf.Instance.ShiWanEId == 10005)
+            else if (PlayerSelf.Instance.ShiWanEId == Global.ZhaoXId)
             {
                 noOfferOpened = false;
                 FunctionUtility.OpenUIZhaoXin1(new UIWindowManager.Callback(ShowNextStep), null);
