@@ -141,8 +141,7 @@ public class BattleMode : GameMode
                 DataFuben sceneRcd = DataCache.GetFubenById(mSceneId);
                 if (null != sceneRcd)
                 {
-                    string str = sceneRcd.bgm;
-                    AudioManager.Instance.PlayBgMusic(str);
+                    AudioManager.Instance.PlayBgMusic(sceneRcd.bgm);
                 }
 
                 if (null != mUIBattle)
@@ -743,20 +742,20 @@ public class BattleMode : GameMode
                 }
                 else
                 {
-                    float fVal = p.GetPositionZ();
+                    float curZ = p.GetPositionZ();
 
                     float finalTarget;
                     if (axisZ >= 0)
                     {
-                        finalTarget = fVal + 10;
+                        finalTarget = curZ + 10;
                     }
                     else
                     {
-                        finalTarget = fVal - 10;
+                        finalTarget = curZ - 10;
                     }
-                    RoleSpurtEnterData data2 = new RoleSpurtEnterData(new Vector3(p.mPosX, p.mGroundLineY, finalTarget)); 
+                    RoleSpurtEnterData spurtData = new RoleSpurtEnterData(new Vector3(p.mPosX, p.mGroundLineY, finalTarget)); 
 
-                    p.fsm.ChangeSingleState(new RoleStateSpurt(data2, p.fsm));
+                    p.fsm.ChangeSingleState(new RoleStateSpurt(spurtData, p.fsm));
 
                     GameBrain.Instance.ChangeEnergyInBattle(p, -GetSpurtEnergyCost());
                 }

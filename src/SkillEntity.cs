@@ -237,8 +237,7 @@ public class SkillBattleMgr
 
         // Input is polled only while the owner can cast. A negative input key marks a chain with
         // no key, and several keys down in one frame fire in list order.
-        bool bcan = mOwner.CanCastSkill;
-        if (bcan)
+        if (mOwner.CanCastSkill)
         {
             for (int i = 0; i < mSkillChains.Count; ++i)
             {
@@ -313,7 +312,7 @@ public class SkillChain
         if (data != null)
         {
             Id = data.ID;
-            mCdTimeDefault = (float)data.cd;
+            mCdTimeDefault = data.cd;
             mIcon = data.icon;
             mName = data.name;
             mNormalAttack = data.normalAttack;
@@ -333,9 +332,9 @@ public class SkillChain
 
             // Ids that DataCache does not resolve are skipped, so mSkills may hold fewer than six
             // entries while mSkillsAuto always gets six.
-            foreach (int I in skillIds)
+            foreach (int skillId in skillIds)
             {
-                DataSkill e = DataCache.GetSkillById(I);
+                DataSkill e = DataCache.GetSkillById(skillId);
                 if (e != null)
                 {
                     Skill sk = new Skill(e, this);
@@ -363,7 +362,7 @@ public class SkillChain
         DataSkillChain data = DataCache.GetSkillChainById(Id);
         if (data != null)
         {
-            mCdTimeDefault = (float)data.cd;
+            mCdTimeDefault = data.cd;
             mIcon = data.icon;
             mName = data.name;
             mNormalAttack = data.normalAttack;
@@ -380,9 +379,9 @@ public class SkillChain
             skillIds.Add(data.skill05);
             skillIds.Add(data.skill06);
 
-            foreach (int I in skillIds)
+            foreach (int skillId in skillIds)
             {
-                DataSkill e = DataCache.GetSkillById(I);
+                DataSkill e = DataCache.GetSkillById(skillId);
                 if (e != null)
                 {
                     Skill sk = new Skill(e, this);
@@ -407,12 +406,12 @@ public class SkillChain
     {
         if (mPInfo != null)
         {
-            if (mSkillChainInputKey < 5)
+            if (mSkillChainInputKey < (int)EnumUKeyMap.none)
             {
                 mUnLocked = true;
                 return;
             }
-            else if (mSkillChainInputKey == 5)
+            else if (mSkillChainInputKey == (int)EnumUKeyMap.none)
             {
                 mUnLocked = mPInfo.JueXing;
                 return;

@@ -579,10 +579,10 @@ public class UIBattle : MonoBehaviour
             args.Add("oncomplete", "DestroyDieEnergyEffect");
             args.Add("oncompletetarget", this.gameObject);
 
-            Hashtable temp = new Hashtable();
-            temp.Add("dieEff", obj);
-            temp.Add("power", energyNum);
-            args.Add("oncompleteparams", temp);
+            Hashtable completeParams = new Hashtable();
+            completeParams.Add("dieEff", obj);
+            completeParams.Add("power", energyNum);
+            args.Add("oncompleteparams", completeParams);
 
             iTween.MoveTo(obj, args);
         }
@@ -695,24 +695,24 @@ public class UIBattle : MonoBehaviour
             mOptionBlock.SetActive(false);
         }
 
-        bool flag = true;
+        bool noOfferOpened = true;
         if (NewActivityAbout.GetNewActPopAllowed())
         {
             // Only these two trial ids open an offer window, which calls ShowNextStep on close;
             // every other case goes straight on.
-            if (PlayerSelf.Instance.ShiWanEId == 10004)
+            if (PlayerSelf.Instance.ShiWanEId == Global.BianNId)
             {
-                flag = false;
+                noOfferOpened = false;
                 FunctionUtility.OpenUIBianNv1(new UIWindowManager.Callback(ShowNextStep), null);
             }
-            else if (PlayerSelf.Instance.ShiWanEId == 10005)
+            else if (PlayerSelf.Instance.ShiWanEId == Global.ZhaoXId)
             {
-                flag = false;
+                noOfferOpened = false;
                 FunctionUtility.OpenUIZhaoXin1(new UIWindowManager.Callback(ShowNextStep), null);
             }
         }
 
-        if (flag)
+        if (noOfferOpened)
         {
             ShowNextStep(null);
         }
@@ -757,7 +757,7 @@ public class UIBattle : MonoBehaviour
         int id = ToolUtility.GetBattleScene().mSceneId; 
         DataFuben fbData = DataCache.GetFubenById(id);
         // Stars are shown only for stages of type 0; any other type shows zero stars.
-        if(fbData.fbType == 0)
+        if(fbData.fbType == (int)FBType.Normal)
         {
             starNum = stat.Stars;
         }

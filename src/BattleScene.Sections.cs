@@ -166,13 +166,7 @@ public partial class BattleScene :GameScene
 	/// </summary>
 	public override float GetValidPosZ(float z, float offset = 0)
 	{
-		float posZ = z;
-		
-		float minZ1 = this.mLeftBoundsZ; 
-		float maxZ1 = this.mRightBoundsZ;
-		
-		posZ = Mathf.Clamp(posZ, minZ1+offset, maxZ1-offset);
-		return posZ;
+		return Mathf.Clamp(z, this.mLeftBoundsZ+offset, this.mRightBoundsZ-offset);
 	}
 	
 	public MapConfig GetMapConfig()
@@ -201,10 +195,10 @@ public partial class BattleScene :GameScene
 	{
         if (gold > 0)
         {
-            GameObject meg = BattleResMgr.Instance.GetObj("DropGold");
-            if (meg != null)
+            GameObject goldPrefab = BattleResMgr.Instance.GetObj("DropGold");
+            if (goldPrefab != null)
             {
-                GameObject go = GameObject.Instantiate(meg) as GameObject;
+                GameObject go = GameObject.Instantiate(goldPrefab);
                 go.transform.SetParent(mEffectLayer);
                 go.transform.position = new Vector3(mEffectLayer.position.x, pos.y, pos.z);
             }
@@ -214,7 +208,7 @@ public partial class BattleScene :GameScene
 		{
 			for(int i=0;i<list.Count;i++)
 			{
-				GameObject go = GameObject.Instantiate(prefab) as GameObject;
+				GameObject go = GameObject.Instantiate(prefab);
                 go.transform.SetParent(mEffectLayer);
 				go.transform.position = new Vector3(mEffectLayer.position.x, pos.y, pos.z);
 				SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
@@ -233,13 +227,13 @@ public partial class BattleScene :GameScene
 			GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
 			if(go != null)
 			{
-				GameObject effobj = GameObject.Instantiate(go) as GameObject;
+				GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
 				effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
-				DeadEffect dd = effobj.GetComponent<DeadEffect>();
-				if(dd != null)
+				DeadEffect deadEffect = effobj.GetComponent<DeadEffect>();
+				if(deadEffect != null)
 				{
-					dd.right = (dir == Direction.Right);
+					deadEffect.right = (dir == Direction.Right);
 				}
 				ObjKiller kill = effobj.GetComponent<ObjKiller>();
 				// Every instance ends up with exactly one ObjKiller. A prefab that already has one
@@ -259,7 +253,7 @@ public partial class BattleScene :GameScene
 			GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
 			if(go != null)
 			{
-				GameObject effobj = GameObject.Instantiate(go) as GameObject;
+				GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
 				effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
 				
@@ -279,7 +273,7 @@ public partial class BattleScene :GameScene
             GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
             if (go != null)
             {
-                GameObject effobj = GameObject.Instantiate(go) as GameObject;
+                GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
                 // Sits 11 to the right of the effect layer on x. Unlike the other helpers it adds
                 // no ObjKiller, so the instance's lifetime depends on the prefab.
@@ -294,7 +288,7 @@ public partial class BattleScene :GameScene
             GameObject go = BattleResMgr.Instance.GetCharacterEffect(effectName);
             if (go != null)
             {
-                GameObject effobj = GameObject.Instantiate(go) as GameObject;
+                GameObject effobj = GameObject.Instantiate(go);
                 effobj.transform.SetParent(mEffectLayer);
                 effobj.transform.position = new Vector3(mEffectLayer.position.x, position.y, position.z);
 
@@ -600,11 +594,11 @@ public partial class BattleScene :GameScene
             return;
         }
 
-        GameObject obj = (Resources.Load(AssetUtility.GetMapModelPath(fuben.model)) as GameObject);
+        GameObject mapPrefab = (Resources.Load(AssetUtility.GetMapModelPath(fuben.model)) as GameObject);
 
-        if (obj != null)
+        if (mapPrefab != null)
         {
-            GameObject mapInstance = GameObject.Instantiate(obj) as GameObject;
+            GameObject mapInstance = GameObject.Instantiate(mapPrefab);
             mapInstance.transform.parent = mGameLayer.transform;
             mapInstance.transform.localPosition = Vector3.zero;
 
