@@ -18,8 +18,8 @@ public class RoleStateDie : RoleStateBase
             // other camps play an empty name.
             if (target.Camp == RoleCamp.CampOne)
             {
-                DataHero dataMonster = DataCache.GetHeroById(target.EId);
-                sound = dataMonster.dieSound;
+                DataHero dataHero = DataCache.GetHeroById(target.EId);
+                sound = dataHero.dieSound;
             }
             else if (target.Camp == RoleCamp.CampTwo)
             {
