@@ -30,11 +30,11 @@ public class RoleManager : RoleSpawner
             return roleMap[data.mUniqueId] as Boss;
         }
 
-        Boss m = new Boss(data);
-        roleMap.Add(m.ID, m);
-        RoleBuildNotify.Instance.NotifyPlayerBuild(m);
+        Boss boss = new Boss(data);
+        roleMap.Add(boss.ID, boss);
+        RoleBuildNotify.Instance.NotifyPlayerBuild(boss);
         Debug.Log("Boss Create!!!");
-        return m;
+        return boss;
     }
 
     /// <summary>
@@ -83,17 +83,17 @@ public class RoleManager : RoleSpawner
     /// <returns></returns>
     public Partner GetCurControlPartner()
     {
-        Partner room = null;
+        Partner partner = null;
         foreach (var item in mPartners)
         {
             if (item.EId == PlayerSelf.Instance.CtrlEId)
             {
-                room = item;
+                partner = item;
                 break;
             }
         }
 
-        return room;
+        return partner;
     }
 
     /// <summary>
@@ -103,17 +103,17 @@ public class RoleManager : RoleSpawner
     /// <returns></returns>
     public Partner GetPartnerById(int eid)
     {
-        Partner room = null;
+        Partner partner = null;
         foreach (var item in mPartners)
         {
             if (item.EId == eid)
             {
-                room = item;
+                partner = item;
                 break;
             }
         }
 
-        return room;
+        return partner;
     }
 
     /// <summary>
@@ -123,16 +123,16 @@ public class RoleManager : RoleSpawner
     /// <returns></returns>
     public Partner GetAPartnerAlive()
     {
-        Partner tmp = null;
+        Partner partner = null;
         foreach (var item in mPartners)
         {
             if (!item.IsDead)
             {
-                tmp = item;
+                partner = item;
                 break;
             }
         }
-        return tmp;
+        return partner;
     }
 
     /// <summary>
