@@ -254,7 +254,7 @@ public class Role
             Debug.LogError(mData.mRes + " Load Error !");
             return;
         }
-        mRoleGO = GameObject.Instantiate(tModel) as GameObject;
+        mRoleGO = GameObject.Instantiate(tModel);
         // Enemies get the player layer and players get the enemy layer; these crossed assignments
         // are what the layer setup expects, so do not swap them.
         if (mData.mType == EntityType.Enemy)
@@ -395,7 +395,7 @@ public class Role
             return;
         }
 
-        GameObject tRoleObj = GameObject.Instantiate(tModel) as GameObject;
+        GameObject tRoleObj = GameObject.Instantiate(tModel);
         tRoleObj.tag = Global.GhostTag;
         tRoleObj.transform.parent = ToolUtility.GetRoleLayerTrs();
         tRoleObj.transform.localPosition = mRoleControl.transform.localPosition;
