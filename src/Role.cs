@@ -997,7 +997,7 @@ public class Role
     public virtual bool IsInBati()
     {
         bool isInAttackState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateAttack)
         {
             isInAttackState = true;
@@ -1013,7 +1013,7 @@ public class Role
     public bool checkInState(RoleState rs)
     {
         bool isInState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == rs)
         {
             isInState = true;
@@ -1028,7 +1028,7 @@ public class Role
     public bool IsInBeHitFly()
     {
         bool isInBeHitFly = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateHurtFly)
         {
             isInBeHitFly = true;
@@ -1039,7 +1039,7 @@ public class Role
     public bool IsInAttackState()
     {
         bool isInAttackState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateAttack)
         {
             isInAttackState = true;
@@ -1050,7 +1050,7 @@ public class Role
     public bool IsInWalkState()
     {
         bool isInState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateWalk)
         {
             isInState = true;
@@ -1075,7 +1075,7 @@ public class Role
             return true;
         }
 
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         switch (tRS)
         {
             case RoleState.RoleStateDie:
@@ -1096,7 +1096,7 @@ public class Role
     public bool IsInPassiveState()
     { 
         bool isPassive = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         switch (tRS)
         {
             case RoleState.RoleStateBorn:
