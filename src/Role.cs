@@ -379,8 +379,7 @@ public class Role
             return null;
         }
 
-        AnimationState tAniState = tStateNode.mAniControl.GetCurrentAniState();
-        return tAniState;
+        return tStateNode.mAniControl.GetCurrentAniState();
     }
 
     /// <summary>

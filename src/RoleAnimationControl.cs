@@ -44,8 +44,7 @@ public class RoleAnimationControl
     public AnimationState GetCurrentAniState()
     {
         Animation ani = mOwner.mOwner.mTarget.GetRoleAnimation();
-        AnimationState aniClip = ani[mAniName];
-        return aniClip;
+        return ani[mAniName];
     }
 
     //暂停

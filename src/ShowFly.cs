@@ -39,8 +39,7 @@ public class ShowFly : MonoBehaviour
 
     private void fly1()
     {
-        int num = arr.Length;
-        Vector3[] points = new Vector3[num];
+        Vector3[] points = new Vector3[arr.Length];
         // Kills running tweens so a repeated press restarts the hop instead of stacking; killed
         // tweens skip their OnComplete chain.
         transform.DOKill();
@@ -81,8 +80,7 @@ public class ShowFly : MonoBehaviour
 
     private void fly()
     {
-        int num = arr.Length;
-        Vector3[] points = new Vector3[num];
+        Vector3[] points = new Vector3[arr.Length];
         transform.DOKill();
 
         points[0] = new Vector3(_H, _V,0) + transform.position;
