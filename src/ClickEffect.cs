@@ -36,8 +36,8 @@ public class ClickEffect : MonoBehaviour {
             rtNew.anchoredPosition3D = new Vector3(X, Y, 0);
             rtNew.localEulerAngles = Vector3.zero;
             rtNew.localScale = Vector3.one;
-            ObjKiller oh = creatObj.AddComponent<ObjKiller>();
-            oh.mAliveTime = 5;
+            ObjKiller killer = creatObj.AddComponent<ObjKiller>();
+            killer.mAliveTime = 5;
         }
 
     }
