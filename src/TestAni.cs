@@ -12,7 +12,7 @@ public class TestAni : MonoBehaviour {
 	void Start () {
         ani = this.GetComponent<Animation>();
 
-        bool r = this.GetComponent<Animation>().Play(clip.name);
+        this.GetComponent<Animation>().Play(clip.name);
 
         AnimationState state = this.GetComponent<Animation>()[clip.name];
         if (state != null)
