@@ -27,8 +27,8 @@ public class TintColor : MonoBehaviour {
 		{
 			// Only alpha is replaced; the tint's RGB comes from the material.
 			Color color = GetComponent<Renderer>().material.GetColor("_TintColor");
-			Color also=new Color(color.r,color.g,color.b,a);
-			GetComponent<Renderer>().material.SetColor("_TintColor",also);
+			Color tinted=new Color(color.r,color.g,color.b,a);
+			GetComponent<Renderer>().material.SetColor("_TintColor",tinted);
 		}
 		if(texEnable)
 		{
