@@ -254,7 +254,7 @@ public class Role
             Debug.LogError(mData.mRes + " Load Error !");
             return;
         }
-        mRoleGO = GameObject.Instantiate(tModel) as GameObject;
+        mRoleGO = GameObject.Instantiate(tModel);
         // Enemies get the player layer and players get the enemy layer; these crossed assignments
         // are what the layer setup expects, so do not swap them.
         if (mData.mType == EntityType.Enemy)
@@ -379,8 +379,7 @@ public class Role
             return null;
         }
 
-        AnimationState tAniState = tStateNode.mAniControl.GetCurrentAniState();
-        return tAniState;
+        return tStateNode.mAniControl.GetCurrentAniState();
     }
 
     /// <summary>
@@ -395,7 +394,7 @@ public class Role
             return;
         }
 
-        GameObject tRoleObj = GameObject.Instantiate(tModel) as GameObject;
+        GameObject tRoleObj = GameObject.Instantiate(tModel);
         tRoleObj.tag = Global.GhostTag;
         tRoleObj.transform.parent = ToolUtility.GetRoleLayerTrs();
         tRoleObj.transform.localPosition = mRoleControl.transform.localPosition;
@@ -997,7 +996,7 @@ public class Role
     public virtual bool IsInBati()
     {
         bool isInAttackState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateAttack)
         {
             isInAttackState = true;
@@ -1013,7 +1012,7 @@ public class Role
     public bool checkInState(RoleState rs)
     {
         bool isInState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == rs)
         {
             isInState = true;
@@ -1028,7 +1027,7 @@ public class Role
     public bool IsInBeHitFly()
     {
         bool isInBeHitFly = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateHurtFly)
         {
             isInBeHitFly = true;
@@ -1039,7 +1038,7 @@ public class Role
     public bool IsInAttackState()
     {
         bool isInAttackState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateAttack)
         {
             isInAttackState = true;
@@ -1050,7 +1049,7 @@ public class Role
     public bool IsInWalkState()
     {
         bool isInState = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         if (tRS == RoleState.RoleStateWalk)
         {
             isInState = true;
@@ -1075,7 +1074,7 @@ public class Role
             return true;
         }
 
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         switch (tRS)
         {
             case RoleState.RoleStateDie:
@@ -1096,7 +1095,7 @@ public class Role
     public bool IsInPassiveState()
     { 
         bool isPassive = false;
-        RoleState tRS = (RoleState)(int)System.Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        RoleState tRS = (RoleState)fsm.CurrentState.Id;
         switch (tRS)
         {
             case RoleState.RoleStateBorn:
