@@ -27,8 +27,8 @@ public class UIShiWanBox : UIWindow
     public static string OKString = "Ok";
     public static string CancelString = "Cancel";
 
-    private Callback mCallback1;
-    private System.Object mData1;
+    private Callback mCallback;
+    private System.Object mData;
 
     public override void InitWindowOnAwake()
     {
@@ -44,8 +44,8 @@ public class UIShiWanBox : UIWindow
     {
         mContent1.text = context1;
         mContent2.text = context2;
-        mCallback1 = callback;
-        mData1 = data;
+        mCallback = callback;
+        mData = data;
     }
 
     void OnButtonShiWan(GameObject go)
@@ -67,12 +67,12 @@ public class UIShiWanBox : UIWindow
     void Close(string result)
     {
         UIWindowManager.Instance.HideUIWindow(WinId);
-        if (null != mCallback1)
+        if (null != mCallback)
         {
             CallbackData data = new CallbackData();
             data.mResult = result;
-            data.mData = mData1;
-            mCallback1(data);
+            data.mData = mData;
+            mCallback(data);
         }
     }
 }
