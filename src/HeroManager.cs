@@ -39,7 +39,7 @@ public class HeroManager
         Dictionary<int, DataHero> allHero = DataCache.GetAllHeros();
         foreach (var pair in allHero)
         {
-            if (pair.Value.resourceType == 3)
+            if (pair.Value.resourceType == (int)HeroResourceType.Fb)
             {
                 if (fbId == pair.Value.resourceData)
                 {
@@ -60,7 +60,7 @@ public class HeroManager
         Dictionary<int, DataHero> allHero = DataCache.GetAllHeros();
         foreach (var pair in allHero)
         {
-            if (pair.Value.resourceType == 2)
+            if (pair.Value.resourceType == (int)HeroResourceType.Mark)
             {
                 if (count == pair.Value.resourceData)
                 {

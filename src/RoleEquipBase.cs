@@ -136,7 +136,7 @@ public class RoleEquipBase : MonoBehaviour
                 // The price text is always hidden here; the text set for resource type 0 stays
                 // invisible unless something else shows it.
                 m_PriceText.gameObject.SetActive(false);
-                if (heroData.resourceType == 0)
+                if (heroData.resourceType == (int)HeroResourceType.Buy)
                 {
                     m_PriceText.text = heroData.resourceData.ToString();
                 }
