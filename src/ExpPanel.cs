@@ -46,7 +46,7 @@ public class ExpPanel : MonoBehaviour
 
     public void Display()
     {
-        List<int> expIds = DataCache.GetTargetTypeIds(1, 0);
+        List<int> expIds = DataCache.GetTargetTypeIds((int)ItemBigType.Cailiao, 0);
         List<Item> expItems = PlayerSelf.Instance.mBackPack.GetAllPropsByType(ItemBigType.Cailiao, 0);
 
         // With no such items in the bag, the panel closes and the existing grids are left as they
