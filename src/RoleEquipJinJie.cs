@@ -90,7 +90,7 @@ public class RoleEquipJinJie : MonoBehaviour
 
         // These waits pace the animation and should stay in step with the effect clips.
         yield return new WaitForSeconds(0.667f);
-        string pesName = string.Empty;
+        string effectName = string.Empty;
         Vector3 srcPos = Vector3.zero;
         //两个特效 下落缩小 并且消失
         for (int i = 0; i < 2; i++)
@@ -117,23 +117,23 @@ public class RoleEquipJinJie : MonoBehaviour
             switch (quality)
             {
                 case 1:
-                    pesName = "strength_white";
+                    effectName = "strength_white";
                     break;
                 case 2:
-                    pesName = "strength_green";
+                    effectName = "strength_green";
                     break;
                 case 3:
-                    pesName = "strength_blue";
+                    effectName = "strength_blue";
                     break;
                 case 4:
-                    pesName = "strength_purple";
+                    effectName = "strength_purple";
                     break;
                 default:
                     break;
             }
             // A quality outside 1 to 4 keeps the previous effect name, or an empty name on the
             // first pass, and then loads from a path without an effect name.
-            GameObject effectPerfabs = Resources.Load("Perfabs/Effects/fx_ui/" + pesName) as GameObject;
+            GameObject effectPerfabs = Resources.Load("Perfabs/Effects/fx_ui/" + effectName) as GameObject;
             GameObject effect = GameObject.Instantiate<GameObject>(effectPerfabs);
             effect.transform.SetParent(transform);
             effect.transform.position = srcPos;
@@ -149,27 +149,27 @@ public class RoleEquipJinJie : MonoBehaviour
 
             List<Vector3> path = new List<Vector3>();
             //起始坐标
-            Vector3 point1 = effect.transform.position;
+            Vector3 startPoint = effect.transform.position;
             //结束坐标
-            Vector3 point3 = mEquipIconDes.transform.position;
-            path.Add(point1);
+            Vector3 endPoint = mEquipIconDes.transform.position;
+            path.Add(startPoint);
 
             // The midpoint sits 70% of the way down in y and 0.2 units off the start z, away from
             // the target when it lies behind; this bends the path so the effects arc and fall
             // instead of sliding straight across.
             float zValue = 0;
-            if (point1.z >= point3.z)
+            if (startPoint.z >= endPoint.z)
             {
-                zValue = point1.z + 0.2f;
+                zValue = startPoint.z + 0.2f;
             }
             else
             {
-                zValue = point1.z - 0.2f;
+                zValue = startPoint.z - 0.2f;
             }
             //中间点
-            Vector3 middlePoint = new Vector3(point1.x, Mathf.Lerp(point1.y, point3.y, 0.7f), zValue);
+            Vector3 middlePoint = new Vector3(startPoint.x, Mathf.Lerp(startPoint.y, endPoint.y, 0.7f), zValue);
             path.Add(middlePoint);
-            path.Add(point3);
+            path.Add(endPoint);
 
             movearg.Add("path", path.ToArray());
             movearg.Add("islocal", false);
