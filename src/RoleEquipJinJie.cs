@@ -116,16 +116,16 @@ public class RoleEquipJinJie : MonoBehaviour
             }
             switch (quality)
             {
-                case 1:
+                case (int)ItemQuality.White:
                     effectName = "strength_white";
                     break;
-                case 2:
+                case (int)ItemQuality.Green:
                     effectName = "strength_green";
                     break;
-                case 3:
+                case (int)ItemQuality.Blue:
                     effectName = "strength_blue";
                     break;
-                case 4:
+                case (int)ItemQuality.Purple:
                     effectName = "strength_purple";
                     break;
                 default:
