@@ -219,10 +219,8 @@ public class RoleEquipStrengthNew : MonoBehaviour {
     /// Updates material counts first so spent materials fly to the bar, waits one second for that
     /// effect, then starts the bar animation.
     /// </summary>
-    IEnumerator refreshUI(Equipment olde, Equipment newe)
+    IEnumerator refreshUI(Equipment oldEquip, Equipment newEquip)
     {
-        Equipment oldEquip = olde;
-        Equipment newEquip = newe;
         UpdateCaiLiao(false);
         yield return new WaitForSeconds(1f);
         StartCoroutine(refreshExp(oldEquip, newEquip));
