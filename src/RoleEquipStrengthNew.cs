@@ -300,8 +300,8 @@ public class RoleEquipStrengthNew : MonoBehaviour {
                 }
 
 
-                GameObject effectobj = Resources.Load("Perfabs/Effects/fx_ui/" + powerEffect) as GameObject;
-                GameObject effectObject = Instantiate(effectobj) as GameObject;
+                GameObject effectPrefab = Resources.Load("Perfabs/Effects/fx_ui/" + powerEffect) as GameObject;
+                GameObject effectObject = Instantiate(effectPrefab) as GameObject;
                 effectObject.transform.SetParent(this.transform);
                 effectObject.transform.position = mCLGrids[i].transform.position;
                 effectObject.transform.localScale = Vector3.one;
@@ -326,8 +326,8 @@ public class RoleEquipStrengthNew : MonoBehaviour {
                 {
                     zOff = allStart.z - 0.2f;
                 }
-                Vector3 all_cc1 = new Vector3(allStart.x, Mathf.Lerp(allStart.y, allEnd.y, 0.7f), zOff);
-                vecs.Add(all_cc1);
+                Vector3 midPoint = new Vector3(allStart.x, Mathf.Lerp(allStart.y, allEnd.y, 0.7f), zOff);
+                vecs.Add(midPoint);
                 vecs.Add(allEnd);
                 ht.Add("path", vecs.ToArray());
                 ht.Add("islocal", false);
