@@ -301,7 +301,7 @@ public class RoleEquipStrengthNew : MonoBehaviour {
 
 
                 GameObject effectPrefab = Resources.Load("Perfabs/Effects/fx_ui/" + powerEffect) as GameObject;
-                GameObject effectObject = Instantiate(effectPrefab) as GameObject;
+                GameObject effectObject = Instantiate(effectPrefab);
                 effectObject.transform.SetParent(this.transform);
                 effectObject.transform.position = mCLGrids[i].transform.position;
                 effectObject.transform.localScale = Vector3.one;
@@ -444,7 +444,7 @@ public class RoleEquipStrengthNew : MonoBehaviour {
         int maxLevel = equipData.levelMax;
         int oldExpCur = oldEquip.ExpCur;
         int newExpCur = newEquip.ExpCur;
-        float tempExpCur = (float)oldExpCur;
+        float tempExpCur = oldExpCur;
         // 获得经验总和，包括升级用的和新增的
         float sumExpGet = 0.0f;
         // 保存每个等级需要多少经验
