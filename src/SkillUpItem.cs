@@ -117,7 +117,7 @@ public class SkillUpItem : MonoBehaviour
 			}
 			mUpgrade.interactable = interactive;
 			UpdateBtnWithState(interactive);
-			bool jinbi = false;
+			bool atLevelCap = false;
 			if (mSkillChain.mLevel < curP.Level)
 			{
 				mCostValue.text = iCost.ToString();
@@ -126,12 +126,12 @@ public class SkillUpItem : MonoBehaviour
 			{
 				mCostValue.text = "0";
 				//满级后置灰按钮
-				jinbi = true;
+				atLevelCap = true;
 			}
 
 			// At the level cap the cost is shown as "0" and never turns red, even when gold is
 			// below the real cost.
-			if (PlayerSelf.Instance.Gold >= iCost || jinbi) {
+			if (PlayerSelf.Instance.Gold >= iCost || atLevelCap) {
 				mCostValue.color = new Color32(255, 234, 180, 255);
                 ShortMoney = false;
 				// The owning panel is told on both branches so it can re-read ShortMoney across
