@@ -169,16 +169,16 @@ public class SkillUpItem : MonoBehaviour
 
 		if (mFlashObj != null) {
 			mFlashObj.SetActive(true);
-			Animator mflashAnimator_e = mFlashObj.GetComponent<Animator> ();
-			mflashAnimator_e.Play ("SkillUpgrade");
+			Animator flashAnimator = mFlashObj.GetComponent<Animator> ();
+			flashAnimator.Play ("SkillUpgrade");
 		}
 
 		//播放升级特效
-		Transform ts_ = mIcon.transform.parent.FindChild("eff_levelup2");
-		GameObject g = ts_.gameObject;
-		g.SetActive (true);
-		Animator mAnimator = g.GetComponent<Animator> ();
-		mAnimator.Play ("fx_LevelUp");
+		Transform levelUpEffect = mIcon.transform.parent.FindChild("eff_levelup2");
+		GameObject levelUpObj = levelUpEffect.gameObject;
+		levelUpObj.SetActive (true);
+		Animator levelUpAnimator = levelUpObj.GetComponent<Animator> ();
+		levelUpAnimator.Play ("fx_LevelUp");
 	}
 
 	void OnJueXingClick(GameObject go)
