@@ -62,22 +62,22 @@ public class CailiaoConfirmDlg : MonoBehaviour
         List<Item> cailiaoList = ToolUtility.GetAllPropsByType(ItemBigType.Cailiao, 1);
 
         //要按经验从少到多来, 这样好做后期处理，所以这里确定个往“列表”里面搜的原则。
-        List<ItemCL> cailiaoList2 = new List<ItemCL>();
+        List<ItemCL> cailiaoByExp = new List<ItemCL>();
         // A new entry goes in front of the first entry with smaller exp, so the list runs from
         // largest exp to smallest. A repeated EditId only adds to that entry's number.
         foreach (var p in cailiaoList) {
-            if (cailiaoList2.Count == 0) {
+            if (cailiaoByExp.Count == 0) {
                 ItemCL temp = new ItemCL();
                 temp.eid = p.EditId;
                 temp.exp = p.Exp;
                 temp.number = p.Number;
                 temp.totalAdd = temp.exp * temp.number;
-                cailiaoList2.Add(temp);
+                cailiaoByExp.Add(temp);
             }
             else {
                 int index = 0;
                 bool isSame = false;
-                foreach (var pp in cailiaoList2) {
+                foreach (var pp in cailiaoByExp) {
                     if (pp.eid == p.EditId) {
                         //找到个硬道理的
                         pp.number += p.Number;
@@ -100,7 +100,7 @@ public class CailiaoConfirmDlg : MonoBehaviour
                     temp.exp = p.Exp;
                     temp.number = p.Number;
                     temp.totalAdd = temp.exp * temp.number;
-                    cailiaoList2.Insert(index, temp);
+                    cailiaoByExp.Insert(index, temp);
                 }
             }
         }
@@ -111,43 +111,43 @@ public class CailiaoConfirmDlg : MonoBehaviour
         // The target is the smaller of what the gold can pay for and the requested totalExp.
         int expLimit = Mathf.Min( expLimitGold , totalExp);
         {
-            int expTemp = expLimit;
+            int expLeft = expLimit;
             int expTotal = 0;
             // Greedy pass, largest exp first. Example: with a target of 250, two items of 100 and
             // three of 30, it uses both 100s and one 30, leaving 20.
-            foreach (var item in cailiaoList2) {
-                int counts = expTemp / item.exp;
+            foreach (var item in cailiaoByExp) {
+                int counts = expLeft / item.exp;
                 item.use = item.number >= counts ? counts : item.number;
-                expTemp -= item.use * item.exp;
+                expLeft -= item.use * item.exp;
                 expTotal += item.use * item.exp;
             }
             //填坑，也就是间隙
-            if (expTemp > 0) {
+            if (expLeft > 0) {
                 bool hasUse = false;
                 // Scans from the smallest exp upward and adds one more of the first item with
                 // spare stock, so the total may pass the target. In the example this adds another
                 // 30 for 280. When the gold cannot pay for what that item brings (up to the
                 // equipment's top level), the 20 gap stays unfilled instead.
-                for (int i = cailiaoList2.Count - 1; i >= 0; i--) {
-                    if (cailiaoList2[i].number > cailiaoList2[i].use) {
+                for (int i = cailiaoByExp.Count - 1; i >= 0; i--) {
+                    if (cailiaoByExp[i].number > cailiaoByExp[i].use) {
                         //大填小
-                        if (Mathf.Min(expTotal + cailiaoList2[i].exp, GetExpNeedTotalToLevel(equip, equip.LevelMax)) > expLimitGold) {
+                        if (Mathf.Min(expTotal + cailiaoByExp[i].exp, GetExpNeedTotalToLevel(equip, equip.LevelMax)) > expLimitGold) {
                             //地方不够了，并且没有更低的了
                             break;
                         }
-                        expTemp -= cailiaoList2[i].exp;
-                        expTotal += cailiaoList2[i].exp;
-                        cailiaoList2[i].use++;
+                        expLeft -= cailiaoByExp[i].exp;
+                        expTotal += cailiaoByExp[i].exp;
+                        cailiaoByExp[i].use++;
                         hasUse = true;
                         break;
                     }
                 }
-                if (hasUse && expTemp > 0) {
+                if (hasUse && expLeft > 0) {
                     Debug.LogError("这种情况不应该出现，要是出现了，就是这个思路有漏洞，需要重新考虑！！！！！！！！！！！！");
                 }
             }
-            if (expTemp < 0) {
-                expTemp = 0;
+            if (expLeft < 0) {
+                expLeft = 0;
             }
             int expTotalToMax = GetExpNeedTotalToLevel(equip, equip.LevelMax);
             // Whatever the materials add up to, the applied exp never exceeds what the equipment
@@ -159,7 +159,7 @@ public class CailiaoConfirmDlg : MonoBehaviour
         mGoldTotal = GameCalculate.Instance.GetGoldNeedByExp(mExpTotal);
         mGoldNeed.text = "X " + mGoldTotal;
 
-        foreach (var item in cailiaoList2) {
+        foreach (var item in cailiaoByExp) {
             if (item.use <= 0) {
                 continue;
             }
