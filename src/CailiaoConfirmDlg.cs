@@ -67,26 +67,26 @@ public class CailiaoConfirmDlg : MonoBehaviour
         // largest exp to smallest. A repeated EditId only adds to that entry's number.
         foreach (var p in cailiaoList) {
             if (cailiaoByExp.Count == 0) {
-                ItemCL temp = new ItemCL();
-                temp.eid = p.EditId;
-                temp.exp = p.Exp;
-                temp.number = p.Number;
-                temp.totalAdd = temp.exp * temp.number;
-                cailiaoByExp.Add(temp);
+                ItemCL entry = new ItemCL();
+                entry.eid = p.EditId;
+                entry.exp = p.Exp;
+                entry.number = p.Number;
+                entry.totalAdd = entry.exp * entry.number;
+                cailiaoByExp.Add(entry);
             }
             else {
                 int index = 0;
                 bool isSame = false;
-                foreach (var pp in cailiaoByExp) {
-                    if (pp.eid == p.EditId) {
+                foreach (var existing in cailiaoByExp) {
+                    if (existing.eid == p.EditId) {
                         //找到个硬道理的
-                        pp.number += p.Number;
-                        pp.totalAdd = pp.exp * pp.number;
+                        existing.number += p.Number;
+                        existing.totalAdd = existing.exp * existing.number;
                         isSame = true;
                         break;
                     }
                     else {
-                        if (pp.exp < p.Exp) {
+                        if (existing.exp < p.Exp) {
                             isSame = false;
                             break;
                         }
@@ -95,12 +95,12 @@ public class CailiaoConfirmDlg : MonoBehaviour
                 }
                 if (!isSame) {
                     //说明没找到，找个合格的位置一掏
-                    ItemCL temp = new ItemCL();
-                    temp.eid = p.EditId;
-                    temp.exp = p.Exp;
-                    temp.number = p.Number;
-                    temp.totalAdd = temp.exp * temp.number;
-                    cailiaoByExp.Insert(index, temp);
+                    ItemCL entry = new ItemCL();
+                    entry.eid = p.EditId;
+                    entry.exp = p.Exp;
+                    entry.number = p.Number;
+                    entry.totalAdd = entry.exp * entry.number;
+                    cailiaoByExp.Insert(index, entry);
                 }
             }
         }
@@ -165,9 +165,9 @@ public class CailiaoConfirmDlg : MonoBehaviour
             }
             DataProps dp = DataCache.GetPropsById(item.eid);
             if (dp != null) {
-                Item temp = new Item(dp);
-                temp.Number = item.use;
-                mItemList.Add(temp);
+                Item used = new Item(dp);
+                used.Number = item.use;
+                mItemList.Add(used);
             }
         }
         GameObject gridPrefab = Resources.Load(Global.UIPrefabPath + "GoodsGrid") as GameObject;
@@ -175,8 +175,8 @@ public class CailiaoConfirmDlg : MonoBehaviour
             foreach (var item in mItemList) {
                 GameObject newGrid = GameObject.Instantiate(gridPrefab);
                 AddChild(newGrid);
-                GoodsGrid cg = newGrid.GetComponent<GoodsGrid>();
-                cg.SetItem(item, 0, gameObject, false, 1.0f, 0.2f);
+                GoodsGrid grid = newGrid.GetComponent<GoodsGrid>();
+                grid.SetItem(item, 0, gameObject, false, 1.0f, 0.2f);
             }
         }
         GuideManagerNew.Instance.OnUIActive(gameObject.name);
