@@ -46,16 +46,16 @@ public class CailiaoSelectDlg : MonoBehaviour {
 	void SelectGrid(GoodsGrid grid)
 	{
 		if (grid != null) {
-			bool selectTemp = !grid.mSelected;
-			if (selectTemp) {
+			bool select = !grid.mSelected;
+			if (select) {
 				//由于原来选满了还会遍历效果灰掉的，所以现在对选满了做个特殊处理
 				if (mSelGoodsGrids.Count < SelectNumMax) {
-					grid.SetSelected(selectTemp);
+					grid.SetSelected(select);
 					mSelGoodsGrids.Add(grid);
 				}
 			}
 			else {
-				grid.SetSelected(selectTemp);
+				grid.SetSelected(select);
 				mSelGoodsGrids.Remove(grid);
 			}
 		}
