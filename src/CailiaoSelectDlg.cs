@@ -80,22 +80,22 @@ public class CailiaoSelectDlg : MonoBehaviour {
 
 		// This empties mGoodsGrids, so gridsCount below is always 0 and every grid is made anew.
 		ClearAllGrids();
-		List<Item> tempPropsList = ToolUtility.GetAllPropsByType(ItemBigType.Cailiao, 1);
-		List<Item> propsCounts = new List<Item>();
+		List<Item> propsList = ToolUtility.GetAllPropsByType(ItemBigType.Cailiao, 1);
+		List<Item> units = new List<Item>();
 		// Each stack is split into single items, so three of one material fill three grids.
-		foreach (var p in tempPropsList) {
+		foreach (var p in propsList) {
 			DataProps dp = DataCache.GetPropsById(p.EditId);
 			for (int i = 0; i < p.Number; i++) {
-				Item temp = new Item(dp);
-				propsCounts.Add(temp);
+				Item unit = new Item(dp);
+				units.Add(unit);
 			}
 		}
 
-		int propsCount = propsCounts.Count;
+		int unitCount = units.Count;
 		int gridsCount = mGoodsGrids.Count;
 		// At least GridsNumMin grids are shown. For example, 7 units give 7 filled grids and 18
 		// empty ones.
-		int instCount = Mathf.Max(Mathf.Max(GridsNumMin, propsCount), gridsCount);
+		int instCount = Mathf.Max(Mathf.Max(GridsNumMin, unitCount), gridsCount);
 		GameObject gridPrefab = null;
 		if (instCount > gridsCount) {
 			gridPrefab = Resources.Load(Global.UIPrefabPath + "GoodsGrid") as GameObject;
@@ -105,19 +105,19 @@ public class CailiaoSelectDlg : MonoBehaviour {
 				if (gridPrefab != null) {
 					GameObject newGrid = GameObject.Instantiate(gridPrefab);
 					AddChild(newGrid);
-					GoodsGrid cg = newGrid.GetComponent<GoodsGrid>();
-					mGoodsGrids.Add(cg);
-					if (i < propsCount) {
-						cg.SetItem(propsCounts[i], i, gameObject, false, 1.0f, 0.2f);
+					GoodsGrid grid = newGrid.GetComponent<GoodsGrid>();
+					mGoodsGrids.Add(grid);
+					if (i < unitCount) {
+						grid.SetItem(units[i], i, gameObject, false, 1.0f, 0.2f);
 					}
 					else {
-						cg.SetItem(null, i, gameObject, false, 1.0f, 0.2f);
+						grid.SetItem(null, i, gameObject, false, 1.0f, 0.2f);
 					}
 				}
 			}
 			else {
-				if (i < propsCount) {
-					mGoodsGrids[i].SetItem(propsCounts[i], i, gameObject, false, 1.0f, 0.2f);
+				if (i < unitCount) {
+					mGoodsGrids[i].SetItem(units[i], i, gameObject, false, 1.0f, 0.2f);
 				}
 				else {
 					mGoodsGrids[i].SetItem(null, i, gameObject, false, 1.0f, 0.2f);
