@@ -75,9 +75,9 @@ public class ExpPanel : MonoBehaviour
 
             int counts = PlayerSelf.Instance.mBackPack.GetTotalNumById(id);
             Item item = new Item(id, counts);
-            GoodsGrid cg = newGrid.GetComponent<GoodsGrid>();
-            cg.SetItem(item, 0, gameObject, true, 1.0f, 0.2f);
-            m_GoodsList.Add(cg);
+            GoodsGrid grid = newGrid.GetComponent<GoodsGrid>();
+            grid.SetItem(item, 0, gameObject, true, 1.0f, 0.2f);
+            m_GoodsList.Add(grid);
         }
         // Moves the spacers to both ends so the new grids sit between them.
         m_LeftSpace.SetAsFirstSibling();
