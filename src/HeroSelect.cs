@@ -388,8 +388,7 @@ public class HeroSelect : MonoBehaviour
 
         if (needShowTip)
         {
-            string tmp = Global.ShangZhenTip;
-            FunctionUtility.ShowMessageBox(tmp, string.Empty,
+            FunctionUtility.ShowMessageBox(Global.ShangZhenTip, string.Empty,
                 (UIMessageBox.CallbackData data) =>
                 {
                     if (data.mResult.Equals(UIMessageBox.OKString))

@@ -104,8 +104,7 @@ public class TabPanel:MonoBehaviour, EquipUpdateNotify.Listener, SkillUpdateNoti
     {
         // Throws when no tab exists, because mCurTab indexes partnerIds.
         int pId = partnerIds[mCurTab];
-        PartnerInfo partner = PlayerSelf.Instance.GetPartnerInfo(pId);
-        return partner;
+        return PlayerSelf.Instance.GetPartnerInfo(pId);
     }
 
     public GameObject GetTargetEquipGridObj(EPartType type)
