@@ -106,16 +106,16 @@ public class HeroSelect : MonoBehaviour
             }
         }
 
-        List<int> list1 = PlayerSelf.Instance.GetPartnersIdByLevel();
+        List<int> idsByLevel = PlayerSelf.Instance.GetPartnersIdByLevel();
         for (
 
-            int i = 0; i < list1.Count;
+            int i = 0; i < idsByLevel.Count;
             ++i
         )
         {
-            if (!resultList.Contains(list1[i]))
+            if (!resultList.Contains(idsByLevel[i]))
             {
-                resultList.Add(list1[i]);
+                resultList.Add(idsByLevel[i]);
             }
         }
 
@@ -413,7 +413,7 @@ public class HeroSelect : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void OnResetClick(GameObject goo)
+    private void OnResetClick(GameObject go)
     {
         for (int i = 0; i < mSelectHeroIds.Length; ++i)
         {
@@ -437,8 +437,8 @@ public class HeroSelect : MonoBehaviour
         // to SWDialogCallback in BuyHeroCbData.
         if (item.GetCanSW())
         {
-            string str = string.Empty;
-            string str2 = string.Empty;
+            string content1 = string.Empty;
+            string content2 = string.Empty;
 
             int eid = item.GetId();
             DataHero hero = DataCache.GetHeroById(eid);
@@ -448,12 +448,12 @@ public class HeroSelect : MonoBehaviour
                 return;
             }
 
-            BuyHeroCbData dat = new BuyHeroCbData();
-            dat.eid = eid;
+            BuyHeroCbData cbData = new BuyHeroCbData();
+            cbData.eid = eid;
 
-            str = hero.resourceDes;
+            content1 = hero.resourceDes;
 
-            FunctionUtility.ShowShiwanBox(str, str2, SWDialogCallback, dat);
+            FunctionUtility.ShowShiwanBox(content1, content2, SWDialogCallback, cbData);
         }
         else
         {
