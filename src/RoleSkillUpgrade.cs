@@ -129,11 +129,11 @@ public class RoleSkillUpgrade : MonoBehaviour
             height = 520.0f;
         }
 
-        RectTransform rt1 = mContent.GetComponent<RectTransform>();
-        if (rt1 != null)
+        RectTransform contentRect = mContent.GetComponent<RectTransform>();
+        if (contentRect != null)
         {
-            rt1.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
-            rt1.anchoredPosition = Vector2.zero;
+            contentRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
+            contentRect.anchoredPosition = Vector2.zero;
         }
         
         GuideManagerNew.Instance.OnUIActive(name);
