@@ -122,7 +122,7 @@ public class UIJiuGuan : UIWindow
             mAttackValue.text = attack.ToString();
             int def = GameCalculate.Instance.GetRoleValue(Global.HeroMaxLevel, data.defRatio, data.defense);
             mDefValue.text = def.ToString();
-            float crit = 100 * GameCalculate.Instance.GetRoleValue(Global.HeroMaxLevel, (float)data.critRatio, data.crit);
+            float crit = 100 * GameCalculate.Instance.GetRoleValue(Global.HeroMaxLevel, data.critRatio, data.crit);
 
             mCritValue.text = crit.ToString("0.00") + "%";
             mPrice.text = data.price.ToString();
