@@ -77,26 +77,26 @@ public class UIJiuGuan : UIWindow
 
     void Display()
     {
-        GameObject goItem = Resources.Load(Global.UIPrefabPath + "JiuGuanItem") as GameObject;
-        if (goItem == null)
+        GameObject itemPrefab = Resources.Load(Global.UIPrefabPath + "JiuGuanItem") as GameObject;
+        if (itemPrefab == null)
         {
             return;
         }
         int index = 0;
-        Dictionary<int, DataHero> dic = DataCache.GetAllHeros();
-        foreach(var kvp in dic)
+        Dictionary<int, DataHero> allHeroes = DataCache.GetAllHeros();
+        foreach(var kvp in allHeroes)
         {
-            GameObject goNew = GameObject.Instantiate(goItem);
-            JiuGuanItem jiuGuanItem = goNew.GetComponent<JiuGuanItem>();
+            GameObject itemObj = GameObject.Instantiate(itemPrefab);
+            JiuGuanItem jiuGuanItem = itemObj.GetComponent<JiuGuanItem>();
             if (jiuGuanItem == null)
             {
-                jiuGuanItem = goNew.AddComponent<JiuGuanItem>();
+                jiuGuanItem = itemObj.AddComponent<JiuGuanItem>();
             }
             if (jiuGuanItem != null)
             {
                 jiuGuanItem.SetItem(kvp.Key, index, gameObject);
                 jiuGuanItem.SetSelect(false);
-                RectTransform rt = goNew.GetComponent<RectTransform>();
+                RectTransform rt = itemObj.GetComponent<RectTransform>();
                 rt.SetParent(mGridRoot.GetComponent<RectTransform>());
                 rt.anchoredPosition3D = Vector3.zero;
                 rt.localScale = Vector3.one;
