@@ -307,9 +307,9 @@ public class RoleEquipStrengthNew : MonoBehaviour {
                 effectObject.transform.localScale = Vector3.one;
                 effectObject.transform.localEulerAngles = Vector3.zero;
                 float time = 1f;
-                ObjKiller ok = effectObject.AddComponent<ObjKiller>();
+                ObjKiller killer = effectObject.AddComponent<ObjKiller>();
                 // The effect object is destroyed 0.2 s before the 1 s move ends.
-                ok.mAliveTime = time - 0.2f;
+                killer.mAliveTime = time - 0.2f;
                 Hashtable ht = new Hashtable();
                 List<Vector3> vecs = new List<Vector3>();
                 Vector3 allStart = effectObject.transform.position;
