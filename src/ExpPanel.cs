@@ -46,7 +46,7 @@ public class ExpPanel : MonoBehaviour
 
     public void Display()
     {
-        List<int> expIds = DataCache.GetTargetTypeIds(1, 0);
+        List<int> expIds = DataCache.GetTargetTypeIds((int)ItemBigType.Cailiao, 0);
         List<Item> expItems = PlayerSelf.Instance.mBackPack.GetAllPropsByType(ItemBigType.Cailiao, 0);
 
         // With no such items in the bag, the panel closes and the existing grids are left as they
@@ -75,9 +75,9 @@ public class ExpPanel : MonoBehaviour
 
             int counts = PlayerSelf.Instance.mBackPack.GetTotalNumById(id);
             Item item = new Item(id, counts);
-            GoodsGrid cg = newGrid.GetComponent<GoodsGrid>();
-            cg.SetItem(item, 0, gameObject, true, 1.0f, 0.2f);
-            m_GoodsList.Add(cg);
+            GoodsGrid grid = newGrid.GetComponent<GoodsGrid>();
+            grid.SetItem(item, 0, gameObject, true, 1.0f, 0.2f);
+            m_GoodsList.Add(grid);
         }
         // Moves the spacers to both ends so the new grids sit between them.
         m_LeftSpace.SetAsFirstSibling();

@@ -219,10 +219,8 @@ public class RoleEquipStrengthNew : MonoBehaviour {
     /// Updates material counts first so spent materials fly to the bar, waits one second for that
     /// effect, then starts the bar animation.
     /// </summary>
-    IEnumerator refreshUI(Equipment olde, Equipment newe)
+    IEnumerator refreshUI(Equipment oldEquip, Equipment newEquip)
     {
-        Equipment oldEquip = olde;
-        Equipment newEquip = newe;
         UpdateCaiLiao(false);
         yield return new WaitForSeconds(1f);
         StartCoroutine(refreshExp(oldEquip, newEquip));
@@ -302,16 +300,16 @@ public class RoleEquipStrengthNew : MonoBehaviour {
                 }
 
 
-                GameObject effectobj = Resources.Load("Perfabs/Effects/fx_ui/" + powerEffect) as GameObject;
-                GameObject effectObject = Instantiate(effectobj) as GameObject;
+                GameObject effectPrefab = Resources.Load("Perfabs/Effects/fx_ui/" + powerEffect) as GameObject;
+                GameObject effectObject = Instantiate(effectPrefab);
                 effectObject.transform.SetParent(this.transform);
                 effectObject.transform.position = mCLGrids[i].transform.position;
                 effectObject.transform.localScale = Vector3.one;
                 effectObject.transform.localEulerAngles = Vector3.zero;
                 float time = 1f;
-                ObjKiller ok = effectObject.AddComponent<ObjKiller>();
+                ObjKiller killer = effectObject.AddComponent<ObjKiller>();
                 // The effect object is destroyed 0.2 s before the 1 s move ends.
-                ok.mAliveTime = time - 0.2f;
+                killer.mAliveTime = time - 0.2f;
                 Hashtable ht = new Hashtable();
                 List<Vector3> vecs = new List<Vector3>();
                 Vector3 allStart = effectObject.transform.position;
@@ -328,8 +326,8 @@ public class RoleEquipStrengthNew : MonoBehaviour {
                 {
                     zOff = allStart.z - 0.2f;
                 }
-                Vector3 all_cc1 = new Vector3(allStart.x, Mathf.Lerp(allStart.y, allEnd.y, 0.7f), zOff);
-                vecs.Add(all_cc1);
+                Vector3 midPoint = new Vector3(allStart.x, Mathf.Lerp(allStart.y, allEnd.y, 0.7f), zOff);
+                vecs.Add(midPoint);
                 vecs.Add(allEnd);
                 ht.Add("path", vecs.ToArray());
                 ht.Add("islocal", false);
@@ -446,7 +444,7 @@ public class RoleEquipStrengthNew : MonoBehaviour {
         int maxLevel = equipData.levelMax;
         int oldExpCur = oldEquip.ExpCur;
         int newExpCur = newEquip.ExpCur;
-        float tempExpCur = (float)oldExpCur;
+        float tempExpCur = oldExpCur;
         // 获得经验总和，包括升级用的和新增的
         float sumExpGet = 0.0f;
         // 保存每个等级需要多少经验
