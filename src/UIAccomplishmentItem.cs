@@ -33,7 +33,7 @@ public class UIAccomplishmentItem : MonoBehaviour
         {
             itemPrefab = Resources.Load<GameObject>(Global.UIPrefabPath + "UIAccomplishmentItem");
         }
-        GameObject go = Instantiate(itemPrefab) as GameObject;
+        GameObject go = Instantiate(itemPrefab);
         // SetParent keeps the world transform by default, so scale, rotation and z are reset to
         // local values afterwards.
         go.transform.SetParent(parent);

@@ -109,7 +109,7 @@ public class UIMall : UIWindow
         }
         foreach (var item in listMalls)
         {
-            GameObject grid = GameObject.Instantiate(prefab) as GameObject;
+            GameObject grid = GameObject.Instantiate(prefab);
             AddChild(grid);
             MallItem mi = grid.GetComponent<MallItem>();
             mMallList.Add(mi);

@@ -186,7 +186,7 @@ public class UIRecharge : UIWindow
         {
             if (i < goldlist.Count)
             {
-                GameObject item = GameObject.Instantiate(tPrefab) as GameObject;
+                GameObject item = GameObject.Instantiate(tPrefab);
                 AddChild(item, i * 2);
                 ChargeItem chargeItem = item.GetComponent<ChargeItem>();
                 if (chargeItem != null)
@@ -198,7 +198,7 @@ public class UIRecharge : UIWindow
 
             if (i < diamondlist.Count)
             {
-                GameObject item = GameObject.Instantiate(tPrefab) as GameObject;
+                GameObject item = GameObject.Instantiate(tPrefab);
                 AddChild(item, i * 2 + 1);
                 ChargeItem chargeItem = item.GetComponent<ChargeItem>();
                 if (chargeItem != null)
