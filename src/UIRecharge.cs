@@ -223,7 +223,7 @@ public class UIRecharge : UIWindow
     private Sprite GetCoinSprite(CoinType type, int iconIndex)
     {
         // Type 0 is gold; iconIndex must lie within the matching sprite array or this throws.
-        if (type == 0)
+        if (type == CoinType.Gold)
         {
             return mGoldIcons[iconIndex];
         }
