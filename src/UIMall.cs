@@ -30,8 +30,7 @@ public class MallItem : MonoBehaviour
             return;
         }
 
-        int id = data.eid;
-        DataProps item = DataCache.GetPropsById(id);
+        DataProps item = DataCache.GetPropsById(data.eid);
         if (item == null)
         {
             return;
