@@ -227,17 +227,17 @@ public class UILottery : UIWindow
     /// </summary>
     private bool checkSameWeek(DateTime lastTime)
     {
-        var span = DateTime.Now;
+        var now = DateTime.Now;
         //周日是0，改为7
         int lastDay = (int)lastTime.DayOfWeek;
         if (lastDay == 0)
             lastDay = 7;
-        int nowDay = (int)span.DayOfWeek;
+        int nowDay = (int)now.DayOfWeek;
         if (nowDay == 0)
             nowDay = 7;
         Debug.Log("lastDay:" + lastDay);
         // Whole days between the two dates. A last time in the future counts as a new week.
-        int dayDelta = (span.Date - lastTime.Date).Days;
+        int dayDelta = (now.Date - lastTime.Date).Days;
         if (dayDelta >= 7 || dayDelta < 0)
             return false;
         if (nowDay >= lastDay)
