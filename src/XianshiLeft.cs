@@ -19,9 +19,9 @@ public class XianshiLeft : MonoBehaviour
     {
         // The cast applies before dividing, so fractions drop: 3725.8 s shows "01:02:05".
         int h = (int)time / 3600;
-        int m = (int)time % 3600;
-        int min = m / 60;
-        int sec = m % 60;
+        int secInHour = (int)time % 3600;
+        int min = secInHour / 60;
+        int sec = secInHour % 60;
 
         Color c = Color.green;
 
