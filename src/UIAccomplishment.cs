@@ -46,7 +46,6 @@ public class UIAccomplishment : UIWindow
         curContent = contents[0];
     }
 
-    static Dictionary<string, int> ld;
     public void showTips(List<int> tipsIndexs)
     {
         // Tab numbers start at 1, so toggle i shows its "Tips" badge when tab i+1 is listed. For
