@@ -30,8 +30,7 @@ public class MallItem : MonoBehaviour
             return;
         }
 
-        int id = data.eid;
-        DataProps item = DataCache.GetPropsById(id);
+        DataProps item = DataCache.GetPropsById(data.eid);
         if (item == null)
         {
             return;
@@ -109,7 +108,7 @@ public class UIMall : UIWindow
         }
         foreach (var item in listMalls)
         {
-            GameObject grid = GameObject.Instantiate(prefab) as GameObject;
+            GameObject grid = GameObject.Instantiate(prefab);
             AddChild(grid);
             MallItem mi = grid.GetComponent<MallItem>();
             mMallList.Add(mi);
