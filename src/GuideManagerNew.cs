@@ -218,10 +218,10 @@ public class GuideManagerNew
             int id = 0;
             int.TryParse(item.m_ActionData, out id);
 
-            GameObject selectHeroGo = UIRole.Instance.GetTargetDragObj(id);
-            if (selectHeroGo != null)
+            GameObject dragGo = UIRole.Instance.GetTargetDragObj(id);
+            if (dragGo != null)
             {
-                FunctionUtility.ShowGuide(selectHeroGo, item);
+                FunctionUtility.ShowGuide(dragGo, item);
             }
             else
             {
@@ -253,10 +253,10 @@ public class GuideManagerNew
             int id = 0;
             int.TryParse(item.m_ActionData, out id);
 
-            GameObject selectHeroGo = UIActFbModeSel.Instance.GetTargetModeItemObj(id);
-            if (selectHeroGo != null)
+            GameObject modeItemGo = UIActFbModeSel.Instance.GetTargetModeItemObj(id);
+            if (modeItemGo != null)
             {
-                FunctionUtility.ShowGuide(selectHeroGo, item);
+                FunctionUtility.ShowGuide(modeItemGo, item);
             }
             else
             {
@@ -537,12 +537,12 @@ public class GuideManagerNew
                     // On victory, this picks 22 once stage 10002 is passed and 3 before that. In
                     // the lobby it picks 7 or 30 depending on whether Global.JSId is owned, or 21
                     // if the stage is not passed yet.
-                    bool isTargetFb = ToolUtility.CheckFbIsPassed(10002);
+                    bool fb10002Passed = ToolUtility.CheckFbIsPassed(10002);
                     if (trigger == GuideTrigger.UIActive
                         && triggerData.Equals("Victory3Stars"))
                     {
                         int targetGID = 0;
-                        if (isTargetFb)
+                        if (fb10002Passed)
                         {
                             targetGID = 22;
                         }
@@ -567,7 +567,7 @@ public class GuideManagerNew
                         && triggerData.Equals("UILobby"))
                     {
                         int targetGID = 0;
-                        if (isTargetFb)
+                        if (fb10002Passed)
                         {
                             bool hasJS = PlayerSelf.Instance.HasTargetPartner(Global.JSId);
                             if (hasJS)
@@ -601,12 +601,12 @@ public class GuideManagerNew
                 else if (m_GuideStep == 8)
                 {
                     m_CurProcessGuideId = 6;
-                    bool isTargetFb = ToolUtility.CheckFbIsPassed(10003);
+                    bool fb10003Passed = ToolUtility.CheckFbIsPassed(10003);
                     if (trigger == GuideTrigger.UIActive
                         && triggerData.Equals("Victory3Stars"))
                     {
                         int targetGID = 0;
-                        if (isTargetFb)
+                        if (fb10003Passed)
                         {
                             targetGID = 22;
                         }
@@ -631,7 +631,7 @@ public class GuideManagerNew
                         && triggerData.Equals("UILobby"))
                     {
                         int targetGID = 0;
-                        if (isTargetFb)
+                        if (fb10003Passed)
                         {
                             targetGID = 5;
                         }
@@ -679,12 +679,12 @@ public class GuideManagerNew
                 else if (m_GuideStep == 31)
                 {
                     m_CurProcessGuideId = 13;
-                    bool isTargetFb1004 = ToolUtility.CheckFbIsPassed(10004);
+                    bool fb10004Passed = ToolUtility.CheckFbIsPassed(10004);
 
                     // Before 10004 is passed, only bridge 21 runs, from the lobby. After that,
                     // victory picks 9 inside stage 10004 and 11 elsewhere, and the lobby picks 12
                     // or 10 depending on whether 60001 is passed.
-                    if (!isTargetFb1004)
+                    if (!fb10004Passed)
                     {
                         if (trigger == GuideTrigger.UIActive
                         && triggerData.Equals("UILobby"))
@@ -710,9 +710,9 @@ public class GuideManagerNew
                         && triggerData.Equals("Victory3Stars"))
                         {
 
-                            bool isFb60001Gid0Play = ToolUtility.CheckInTargetFB(10004);
+                            bool inFb10004 = ToolUtility.CheckInTargetFB(10004);
                             int targetGID = 9;
-                            if (isFb60001Gid0Play)
+                            if (inFb10004)
                             {
                                 targetGID = 9;
                             }
@@ -737,9 +737,9 @@ public class GuideManagerNew
                         if (trigger == GuideTrigger.UIActive
                             && triggerData.Equals("UILobby"))
                         {
-                            bool isTargetFb = ToolUtility.CheckFbIsPassed(60001);
+                            bool fb60001Passed = ToolUtility.CheckFbIsPassed(60001);
                             int targetGID = 0;
-                            if (isTargetFb)
+                            if (fb60001Passed)
                             {
                                 targetGID = 12;
                             }
