@@ -358,8 +358,7 @@ public class GuideManagerNew
 
     bool CheckSingleGuideIsDone(int id)
     {
-        bool closed = PlayerSelf.Instance.ClosedSingleGuides.Contains(id);
-        return closed;
+        return PlayerSelf.Instance.ClosedSingleGuides.Contains(id);
     }
 
     /// <summary>
