@@ -19,10 +19,7 @@ public class UseDialog : MonoBehaviour
     public Button   mUseBtn;
 
     Item            mItem;
-    /// <summary>
-    /// Used as the amount to use despite its name.
-    /// </summary>
-    int             mCurSellNum;
+    int             mCurUseNum;
 
     void Awake()
     {
@@ -44,39 +41,39 @@ public class UseDialog : MonoBehaviour
         mNumber.text = mItem.Number.ToString();
 
         // Every open starts at a quantity of 1.
-        mCurSellNum = 1;
-        SetSellNumber();
+        mCurUseNum = 1;
+        SetUseNumber();
     }
 
     void ChangeNum(bool add)
     {
         if (add)
         {
-            mCurSellNum++;
+            mCurUseNum++;
         }
         else
         {
-            mCurSellNum--;
+            mCurUseNum--;
         }
 
-        SetSellNumber();
+        SetUseNumber();
     }
 
-    void SetSellNumber()
+    void SetUseNumber()
     {
         // Keeps the amount between 1 and the owned count; with 0 owned, Mathf.Clamp returns the
         // minimum, so 1 remains.
-        mCurSellNum = Mathf.Clamp(mCurSellNum, 1, mItem.Number);
-        mUseNum.text = mCurSellNum.ToString();
+        mCurUseNum = Mathf.Clamp(mCurUseNum, 1, mItem.Number);
+        mUseNum.text = mCurUseNum.ToString();
         // The minus and plus buttons are disabled at the bounds so clicks cannot go past them.
-        this.mMinus.interactable = mCurSellNum > 1;
-        this.mAdd.interactable = mCurSellNum < mItem.Number;
+        this.mMinus.interactable = mCurUseNum > 1;
+        this.mAdd.interactable = mCurUseNum < mItem.Number;
     }
 
     void OnMaxNumberClick(GameObject go)
     {
-        mCurSellNum = mItem.Number;
-        SetSellNumber();
+        mCurUseNum = mItem.Number;
+        SetUseNumber();
     }
 
     void OnAddClick(GameObject go)
@@ -96,7 +93,7 @@ public class UseDialog : MonoBehaviour
 
     void OnUseClick(GameObject go)
     {
-        GameBrain.Instance.UseProps(mItem, mCurSellNum);
+        GameBrain.Instance.UseProps(mItem, mCurUseNum);
         this.gameObject.SetActive(false);
     }
 }
