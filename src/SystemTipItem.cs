@@ -9,8 +9,8 @@ public class SystemTipItem : MonoBehaviour
     public Text mText;
 
     private SystemTip mBelongTo;
-    private CanvasRenderer mCanvasRender1;
-    private CanvasRenderer mCanvasRender2;
+    private CanvasRenderer mBgRenderer;
+    private CanvasRenderer mTextRenderer;
 
     private float mEllapsed;
     private float mTotalTime;
@@ -22,8 +22,8 @@ public class SystemTipItem : MonoBehaviour
     {
         // Fades the background and text through their own CanvasRenderers, not through a
         // CanvasGroup.
-        mCanvasRender1 = mBg.GetComponent<CanvasRenderer>();
-        mCanvasRender2 = mText.GetComponent<CanvasRenderer>();
+        mBgRenderer = mBg.GetComponent<CanvasRenderer>();
+        mTextRenderer = mText.GetComponent<CanvasRenderer>();
     }
 
 
@@ -66,8 +66,8 @@ public class SystemTipItem : MonoBehaviour
         }
 
         float curVal = mAlphaCurve.Evaluate(mEllapsed);
-        mCanvasRender1.SetAlpha(curVal);
-        mCanvasRender2.SetAlpha(curVal);
+        mBgRenderer.SetAlpha(curVal);
+        mTextRenderer.SetAlpha(curVal);
 
         if (Mathf.Approximately(mEllapsed, mTotalTime))
         {
