@@ -40,8 +40,8 @@ public class UIMessageBox : UIWindow
     /// <summary>
     /// Only one callback and data are kept; each InitContent with a message replaces them.
     /// </summary>
-    private Callback mCallback1;
-    private System.Object mData1;
+    private Callback mMsgCallback;
+    private System.Object mMsgData;
 
     public override void InitWindowOnAwake()
     {
@@ -59,8 +59,8 @@ public class UIMessageBox : UIWindow
         {
             mContent2.text = msg.mContext2;
             mContent1.text = msg.mContext1;
-            mCallback1 = msg.mCallback;
-            mData1 = msg.mData;
+            mMsgCallback = msg.mCallback;
+            mMsgData = msg.mData;
         }
 
         // The two icons are exact complements: the buy icon shows only when the switch is on and
@@ -73,24 +73,24 @@ public class UIMessageBox : UIWindow
     {
         // The box is hidden before the callback runs; both buttons pass the stored data along.
         UIWindowManager.Instance.HideUIWindow(WinId);
-        if (null != mCallback1)
+        if (null != mMsgCallback)
         {
             CallbackData data = new CallbackData();
             data.mResult = OKString;
-            data.mData = mData1;
-            mCallback1(data);
+            data.mData = mMsgData;
+            mMsgCallback(data);
         }
     }
 
     public void OnButtonCancel(GameObject go)
     {
         UIWindowManager.Instance.HideUIWindow(WinId);
-        if (null != mCallback1)
+        if (null != mMsgCallback)
         {
             CallbackData data = new CallbackData();
             data.mResult = CancelString;
-            data.mData = mData1;
-            mCallback1(data);
+            data.mData = mMsgData;
+            mMsgCallback(data);
         }
     }
 }
