@@ -54,7 +54,7 @@ public class UIActFbModeSel : UIWindow
 		// Builds one tile for each of the FBType values 1, 2 and 3.
 		for(int i = 0,max = 3;i < max;i ++)
 		{
-			GameObject newobj = GameObject.Instantiate(selItem) as GameObject;
+			GameObject newobj = GameObject.Instantiate(selItem);
 			newobj.transform.SetParent(m_ItemRoot.transform);
 			RectTransform rt = newobj.GetComponent<RectTransform>();
 

@@ -122,7 +122,7 @@ public class UIActFbSel : UIWindow
 		List<int> allIds = DataCache.GetAllFubenIdByType(m_FbType);
 		foreach(int id in allIds)
 		{
-			GameObject itemNew = GameObject.Instantiate(item) as GameObject;
+			GameObject itemNew = GameObject.Instantiate(item);
 			RectTransform rt = itemNew.GetComponent<RectTransform>();
 			rt.SetParent(m_ItemRoot.GetComponent<RectTransform>());
 			

@@ -186,7 +186,7 @@ public class UIBag : UIWindow, BackPackUpdateNotify.Listener
             {
                 if (prefab != null)
                 {
-                    GameObject go = (GameObject)Object.Instantiate(prefab);
+                    GameObject go = Object.Instantiate(prefab);
 
                     AddChild(go);
 
@@ -273,7 +273,7 @@ public class UIBag : UIWindow, BackPackUpdateNotify.Listener
             {           
                 for (int i = 0; i < num; i++)
                 {
-                    GameObject go = (GameObject)Object.Instantiate(src);
+                    GameObject go = Object.Instantiate(src);
 
                     AddChild(go);
 

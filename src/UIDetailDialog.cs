@@ -76,7 +76,7 @@ public class UIDetailDialog : UIWindow
             List<int> ids = item.SourceIds;                
             for (int i = 0; i < ids.Count; i++)
             {
-                GameObject go = (GameObject)Object.Instantiate(src);
+                GameObject go = Object.Instantiate(src);
 
                 BagItemSrcItem script = go.GetComponent<BagItemSrcItem>();
                 // Instances lacking a BagItemSrcItem component are left unparented and untracked.
