@@ -141,8 +141,8 @@ public class UIBag : UIWindow, BackPackUpdateNotify.Listener
     public void OnTabClick(int index)
     {
         // The clicked tab is shown and every other tab is deselected.
-        int num = mTabs.Length;
-        for (int i = 0; i < num; i++)
+        int tabCount = mTabs.Length;
+        for (int i = 0; i < tabCount; i++)
         {
             if(i == index)
             {
@@ -262,16 +262,16 @@ public class UIBag : UIWindow, BackPackUpdateNotify.Listener
 
             List<Item> itemList = ToolUtility.GetAllPropsByType(type);
 
-            int num = itemList.Count;
+            int gridCount = itemList.Count;
             // Raises the count to at least GridsNumMin; for example 3 items gives 16 cells and 20
             // items gives 20.
-            num = Mathf.Clamp(num, GridsNumMin, num);
+            gridCount = Mathf.Clamp(gridCount, GridsNumMin, gridCount);
 
             GameObject src = Resources.Load(Global.UIPrefabPath + "GoodsGrid") as GameObject;
 
             if (src != null)
             {           
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < gridCount; i++)
                 {
                     GameObject go = Object.Instantiate(src);
 
