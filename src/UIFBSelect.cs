@@ -364,18 +364,18 @@ public class UIFBSelect : UIWindow
                 string dropItems = data.dropItems;
                 // Drop list format is "id,count" pairs separated by ';'. Entries that do not
                 // parse, including those made from an empty string, are skipped.
-                string[] ret1 = dropItems.Split(';');
-                foreach (var str1 in ret1)
+                string[] entries = dropItems.Split(';');
+                foreach (var entry in entries)
                 {
-                    string[] ret2 = str1.Split(',');
-                    int i = 0, number = 1;
-                    if (ret2 != null && ret2.Length >= 2 && int.TryParse(ret2[0], out i) && int.TryParse(ret2[1], out number))
+                    string[] idAndCount = entry.Split(',');
+                    int propsId = 0, count = 1;
+                    if (idAndCount != null && idAndCount.Length >= 2 && int.TryParse(idAndCount[0], out propsId) && int.TryParse(idAndCount[1], out count))
                     {
-                        DataProps props = DataCache.GetPropsById(i);
+                        DataProps props = DataCache.GetPropsById(propsId);
                         if (props != null)
                         {
                             Item item = new Item(props);
-                            item.Number = number;
+                            item.Number = count;
                             itemList.Add(item);
                         }
                     }
