@@ -301,15 +301,15 @@ public class UIFBSelect : UIWindow
             {
                 // Lays cells out row by row, ColCount per row; y goes negative so rows run
                 // downward from the root's anchor.
-                int j = number % ColCount;
-                int i = number / ColCount;
+                int col = number % ColCount;
+                int row = number / ColCount;
 
-                int x = j * (ItemWidth + WVal);
-                int y = 0 - i * (ItemHeight + HVal);
+                int x = col * (ItemWidth + WVal);
+                int y = 0 - row * (ItemHeight + HVal);
 
-                GameObject temp = GameObject.Instantiate(gridItem);
-                AddChildGrid(temp, mItemRoot, x, y);
-                SelectItem script = temp.GetComponent<SelectItem>();
+                GameObject gridObj = GameObject.Instantiate(gridItem);
+                AddChildGrid(gridObj, mItemRoot, x, y);
+                SelectItem script = gridObj.GetComponent<SelectItem>();
                 mSelectGrids.Add(script);
                 script.SetItem(item, number, base.gameObject);
                 number++;
@@ -319,8 +319,8 @@ public class UIFBSelect : UIWindow
         // The arrows read mCurChapter rather than targetChapter, so callers set mCurChapter before
         // calling.
         mArrowLeft.gameObject.SetActive(mCurChapter > 0);
-        int cur = PlayerSelf.Instance.fbManager.GetMaxChapter();
-        mArrowRight.gameObject.SetActive(mCurChapter < cur);
+        int maxChapter = PlayerSelf.Instance.fbManager.GetMaxChapter();
+        mArrowRight.gameObject.SetActive(mCurChapter < maxChapter);
     }
 
     //添加子对象
@@ -449,9 +449,9 @@ public class UIFBSelect : UIWindow
         mCurSelectedItem.SetSelected(true);
         int index = item.GetIndex();
         // Row index of the item; its top edge lies at row * 152 pixels below the root.
-        int i = index / ColCount;
+        int row = index / ColCount;
 
-        int anchoredY = i * (ItemHeight + HVal);
+        int anchoredY = row * (ItemHeight + HVal);
 
         RectTransform trans = mItemRoot.GetComponent<RectTransform>();
         float top = trans.anchoredPosition.y;
