@@ -512,22 +512,22 @@ public class UIFBSelect : UIWindow
 			m_Stars[0].SetActive(true);
 			m_StarConditions[0].color = Color.green;
 
-			bool flag = false;
+			bool starEarned = false;
 			// timeMin of 0 means no recorded clear time, so it does not earn the time star.
 			if (fubenItem.timeMin > 0 && fubenItem.timeMin <= fuben.star2)
 			{
-				flag = true;
+				starEarned = true;
 			}
-			m_Stars[1].SetActive(flag);
-			m_StarConditions[1].color = flag ? Color.green : Color.red;
+			m_Stars[1].SetActive(starEarned);
+			m_StarConditions[1].color = starEarned ? Color.green : Color.red;
 
-			flag = false;
+			starEarned = false;
 			if (fubenItem.deadCount <= fuben.star3)
 			{
-				flag = true;
+				starEarned = true;
 			}
-			m_Stars[2].SetActive(flag);
-			m_StarConditions[2].color = flag ? Color.green : Color.red;
+			m_Stars[2].SetActive(starEarned);
+			m_StarConditions[2].color = starEarned ? Color.green : Color.red;
 		}
 	}
 
