@@ -177,9 +177,8 @@ public class UILobby : UIWindow, RActivityHandleNotify.Listener, BackPackUpdateN
 	/// </summary>
 	private void EnterLobbyDelayHandler()
 	{
-		int ct = LobbyDelayHandle.Instance.Count();
 		// Pending delayed lobby actions come before everything else, including the notice.
-		if (ct > 0)
+		if (LobbyDelayHandle.Instance.Count() > 0)
 		{
 			FunctionUtility.OpenLobbyDelayHandle();
 			return;
@@ -248,8 +247,7 @@ public class UILobby : UIWindow, RActivityHandleNotify.Listener, BackPackUpdateN
             if (FailedLast)
             {
                 FailedLast = false;
-                bool succ = TryShowFailedStrong();
-                if (succ)
+                if (TryShowFailedStrong())
                 {
                     return;
                 }
@@ -710,9 +708,7 @@ public class UILobby : UIWindow, RActivityHandleNotify.Listener, BackPackUpdateN
 
 	public bool CheckMarkNeedEventTip()
 	{
-		bool need = false;
-		need = !PlayerSelf.Instance.TodayHasGain;
-		return need;
+		return !PlayerSelf.Instance.TodayHasGain;
 	}
 
 	public bool CheckRouleeteNeedEventTip()
