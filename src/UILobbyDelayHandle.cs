@@ -50,8 +50,7 @@ public class UILobbyDelayHandle : UIWindow
         if (data != null)
         {
             // The first three placeholders of the tip text become line breaks.
-            string str = string.Format(data.des, "\n", "\n", "\n");
-            m_ContentDes.text = str;
+            m_ContentDes.text = string.Format(data.des, "\n", "\n", "\n");
         }
         else
         {
