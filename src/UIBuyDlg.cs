@@ -66,9 +66,9 @@ public class UIBuyDlg : UIWindow
 
     void UpdateComfirmTip()
     {
-        bool levelOk = mDataMall.coinType == 0 ? (mCurTotalMoney <= PlayerSelf.Instance.Gold) : (mCurTotalMoney <= PlayerSelf.Instance.Diamond);
-        mConfirmTip.gameObject.SetActive(!levelOk);
-        if (!levelOk)
+        bool moneyEnough = mDataMall.coinType == 0 ? (mCurTotalMoney <= PlayerSelf.Instance.Gold) : (mCurTotalMoney <= PlayerSelf.Instance.Diamond);
+        mConfirmTip.gameObject.SetActive(!moneyEnough);
+        if (!moneyEnough)
         {
             if (mDataMall.coinType == 0)
                 mConfirmTip.text = ToolUtility.GetJiFeiTipGold(mCurTotalMoney);
