@@ -38,9 +38,9 @@ public class GainFlyItem : MonoBehaviour
 
             transform.position = new Vector3(x, y, transform.position.z);
             
-            float x1 = Mathf.Lerp(transform.localScale.x, 0.5f, mSmoothing * Time.deltaTime);
-            float y1 = Mathf.Lerp(transform.localScale.y, 0.5f, mSmoothing * Time.deltaTime);
-            transform.localScale = new Vector3(x1, y1, transform.localScale.z);
+            float scaleX = Mathf.Lerp(transform.localScale.x, 0.5f, mSmoothing * Time.deltaTime);
+            float scaleY = Mathf.Lerp(transform.localScale.y, 0.5f, mSmoothing * Time.deltaTime);
+            transform.localScale = new Vector3(scaleX, scaleY, transform.localScale.z);
 
             // Ends once the scale nears 0.5; the exponential lerp never reaches 0.5 itself.
             if(transform.localScale.x < 0.51f)
