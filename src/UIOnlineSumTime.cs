@@ -9,11 +9,11 @@ public class UIOnlineSumTime : MonoBehaviour
 
     public Text timeCountdown;
 
-    private float lastTime = 0.0f;
+    private float secondsLeft = 0.0f;
 
     public bool needClick = false;
 
-    private float deltaTime = 0;
+    private float pollElapsed = 0;
 
     public static  UIOnlineSumTime Instance;
 
@@ -53,10 +53,10 @@ public class UIOnlineSumTime : MonoBehaviour
             else
             {
                 needClick = true;
-                lastTime = timer;
+                secondsLeft = timer;
                 // The shared timer counts down from the saved seconds; 125 shows "02:05".
-                OnlineTimer.instance.Ready(lastTime);
-                int timeGap = Mathf.FloorToInt(lastTime);
+                OnlineTimer.instance.Ready(secondsLeft);
+                int timeGap = Mathf.FloorToInt(secondsLeft);
                 int minutes = timeGap / 60;
                 int seconds = timeGap % 60;
                 timeCountdown.text = string.Format("<color=#00FF00FF>{0:00}:{1:00}</color>", minutes, seconds);
@@ -78,11 +78,11 @@ public class UIOnlineSumTime : MonoBehaviour
     {
         if(needClick)
         {
-            deltaTime += Time.deltaTime;
+            pollElapsed += Time.deltaTime;
             // The timer is polled about ten times a second rather than every frame.
-            if(deltaTime > 0.1f)
+            if(pollElapsed > 0.1f)
             {
-                deltaTime = 0;
+                pollElapsed = 0;
                 int time =OnlineTimer.instance.getTime();
                 if(time <= 0)
                 {
