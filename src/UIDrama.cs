@@ -113,8 +113,7 @@ public class UIDrama : UIWindow
 
         while (length <= count)
         {
-            string tip = text.Substring(0, length);
-            m_DramaText.text = tip;
+            m_DramaText.text = text.Substring(0, length);
             length++;
             yield return new WaitForEndOfFrame();
         }
