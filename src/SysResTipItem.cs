@@ -62,8 +62,7 @@ public class SysResTipItem : MonoBehaviour
             m_Ellapsed = m_TotalTime;
         }
 
-        float curVal = mAlphaCurve.Evaluate(m_Ellapsed);
-        m_CGroup.alpha = curVal;
+        m_CGroup.alpha = mAlphaCurve.Evaluate(m_Ellapsed);
 
         if (Mathf.Approximately(m_Ellapsed, m_TotalTime))
         {
