@@ -33,13 +33,13 @@ public class GoodsGrid : MonoBehaviour
 	/// Long-press timing is applied on every call, so the latest SetItem decides it. The selection
 	/// is cleared each time.
 	/// </summary>
-	public void SetItem(Item item,int index,GameObject go,bool showWithZeor = false, float longPressJudge = 1f, float longPressInterval = 0.2f)
+	public void SetItem(Item item,int index,GameObject belongTo,bool showWithZeor = false, float longPressJudge = 1f, float longPressInterval = 0.2f)
 	{
         EventTriggerListener.Get(mTouch.gameObject).SetLongPressData(longPressJudge, longPressInterval);
 
 		mIndex = index;
 		mItem = item;
-		mBelongTo = go;
+		mBelongTo = belongTo;
 
 		SetSelected(false);
 
