@@ -31,11 +31,11 @@ public class ProgressSample : MonoBehaviour {
     public void SetValue(float value)
     {
         // Example: range 0..200 and value 50 give 0.25 of the width captured in Awake.
-        float mul = (value - m_Min) / (m_Max - m_Min);
-        mul = Mathf.Clamp01(mul);
-        float w = mul * m_BaseWidth;
+        float fraction = (value - m_Min) / (m_Max - m_Min);
+        fraction = Mathf.Clamp01(fraction);
+        float width = fraction * m_BaseWidth;
 
-        m_Rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,  w);
+        m_Rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal,  width);
     }
 
     public void SetFull()
