@@ -66,11 +66,11 @@ public class UIBuyDlg : UIWindow
 
     void UpdateComfirmTip()
     {
-        bool moneyEnough = mDataMall.coinType == 0 ? (mCurTotalMoney <= PlayerSelf.Instance.Gold) : (mCurTotalMoney <= PlayerSelf.Instance.Diamond);
+        bool moneyEnough = mDataMall.coinType == (int)CoinType.Gold ? (mCurTotalMoney <= PlayerSelf.Instance.Gold) : (mCurTotalMoney <= PlayerSelf.Instance.Diamond);
         mConfirmTip.gameObject.SetActive(!moneyEnough);
         if (!moneyEnough)
         {
-            if (mDataMall.coinType == 0)
+            if (mDataMall.coinType == (int)CoinType.Gold)
                 mConfirmTip.text = ToolUtility.GetJiFeiTipGold(mCurTotalMoney);
             else
                 mConfirmTip.text = ToolUtility.GetJiFeiTip(mCurTotalMoney);
@@ -90,7 +90,7 @@ public class UIBuyDlg : UIWindow
         mIcon.color = new Color(1f, 1f, 1f, 1f);
         mName.text = dp.name;
         mSellPrice.text = mDataMall.price.ToString();
-        if (mDataMall.coinType == 0){
+        if (mDataMall.coinType == (int)CoinType.Gold){
             mCoinIcon.sprite = BattleResMgr.Instance.GetUISprite("gold");
             mCoinIcon2.sprite = BattleResMgr.Instance.GetUISprite("gold");
         }
@@ -126,7 +126,7 @@ public class UIBuyDlg : UIWindow
         mMinus.interactable = mCurBuyNum > 1;
         mAdd.interactable = mCurBuyNum < BuyMax;
         int tot = mCurBuyNum * mDataMall.price;
-        if ((mDataMall.coinType == 0 && tot > PlayerSelf.Instance.Gold) ||  (mDataMall.coinType == 1 && tot > PlayerSelf.Instance.Diamond))
+        if ((mDataMall.coinType == (int)CoinType.Gold && tot > PlayerSelf.Instance.Gold) ||  (mDataMall.coinType == (int)CoinType.Diamond && tot > PlayerSelf.Instance.Diamond))
         {
             mTotalGain.text = string.Format("<color=#ff0000ff>{0}</color>", tot);
         }
@@ -261,7 +261,7 @@ public class UIBuyDlg : UIWindow
     {
         if (mDataMall == null)
             return;
-        if (mDataMall.coinType == 0)
+        if (mDataMall.coinType == (int)CoinType.Gold)
         {
             if (mCurTotalMoney <= PlayerSelf.Instance.Gold)
             {
