@@ -58,7 +58,7 @@ public class UILobbyDelayHandle : UIWindow
         }
 
         // Id 2 gets its own icon, every other id the common one.
-        m_JSIcon.gameObject.SetActive(m_CurId == 2);
-        m_CommonIcon.gameObject.SetActive(m_CurId != 2);
+        m_JSIcon.gameObject.SetActive(m_CurId == (int)ELobbyDelayEvent.PassGuide8);
+        m_CommonIcon.gameObject.SetActive(m_CurId != (int)ELobbyDelayEvent.PassGuide8);
     }
 }
