@@ -10,14 +10,14 @@ using UnityEngine.UI;
 public class UIFBSelect : UIWindow
 {
     /// <summary>
-    /// Grid cell size in pixels; WVal and HVal are the horizontal and vertical gaps. Cell 5 (row 1,
+    /// Grid cell size in pixels; ColGap and RowGap are the horizontal and vertical gaps. Cell 5 (row 1,
     /// column 1) sits at x = 278, y = -152.
     /// </summary>
     private const int ItemWidth = 248;
     private const int ItemHeight = 142;
-    private const int WVal = 30;
+    private const int ColGap = 30;
 
-    private const int HVal = 10;
+    private const int RowGap = 10;
 
     //每行数量
     private const int ColCount = 4;
@@ -304,8 +304,8 @@ public class UIFBSelect : UIWindow
                 int col = number % ColCount;
                 int row = number / ColCount;
 
-                int x = col * (ItemWidth + WVal);
-                int y = 0 - row * (ItemHeight + HVal);
+                int x = col * (ItemWidth + ColGap);
+                int y = 0 - row * (ItemHeight + RowGap);
 
                 GameObject gridObj = GameObject.Instantiate(gridItem);
                 AddChildGrid(gridObj, mItemRoot, x, y);
@@ -451,7 +451,7 @@ public class UIFBSelect : UIWindow
         // Row index of the item; its top edge lies at row * 152 pixels below the root.
         int row = index / ColCount;
 
-        int anchoredY = row * (ItemHeight + HVal);
+        int anchoredY = row * (ItemHeight + RowGap);
 
         RectTransform trans = mItemRoot.GetComponent<RectTransform>();
         float top = trans.anchoredPosition.y;
