@@ -176,9 +176,8 @@ public class UIActFbSel : UIWindow
 		// Entries are split by ';' and each one is "itemId,count". For example, "1001,5;1002,1"
 		// gives two drops with counts 5 and 1. Entries that are not two integers are skipped, so
 		// an empty entry after a trailing ';' adds nothing.
-		string dropStr = fub.dropItems;
-		string[] all = dropStr.Split(';');
-		foreach(string s in all)
+		string[] entries = fub.dropItems.Split(';');
+		foreach(string s in entries)
 		{
 			string[] itemAndNums = s.Split(',');
 

@@ -361,10 +361,9 @@ public class UIFBSelect : UIWindow
                 mFubenDes.text = data.des;
 
                 List<Item> itemList = new List<Item>();
-                string dropItems = data.dropItems;
                 // Drop list format is "id,count" pairs separated by ';'. Entries that do not
                 // parse, including those made from an empty string, are skipped.
-                string[] entries = dropItems.Split(';');
+                string[] entries = data.dropItems.Split(';');
                 foreach (var entry in entries)
                 {
                     string[] idAndCount = entry.Split(',');
