@@ -10,14 +10,14 @@ using UnityEngine.UI;
 public class UIFBSelect : UIWindow
 {
     /// <summary>
-    /// Grid cell size in pixels; WVal and HVal are the horizontal and vertical gaps. Cell 5 (row 1,
+    /// Grid cell size in pixels; ColGap and RowGap are the horizontal and vertical gaps. Cell 5 (row 1,
     /// column 1) sits at x = 278, y = -152.
     /// </summary>
     private const int ItemWidth = 248;
     private const int ItemHeight = 142;
-    private const int WVal = 30;
+    private const int ColGap = 30;
 
-    private const int HVal = 10;
+    private const int RowGap = 10;
 
     //每行数量
     private const int ColCount = 4;
@@ -301,15 +301,15 @@ public class UIFBSelect : UIWindow
             {
                 // Lays cells out row by row, ColCount per row; y goes negative so rows run
                 // downward from the root's anchor.
-                int j = number % ColCount;
-                int i = number / ColCount;
+                int col = number % ColCount;
+                int row = number / ColCount;
 
-                int x = j * (ItemWidth + WVal);
-                int y = 0 - i * (ItemHeight + HVal);
+                int x = col * (ItemWidth + ColGap);
+                int y = 0 - row * (ItemHeight + RowGap);
 
-                GameObject temp = GameObject.Instantiate(gridItem);
-                AddChildGrid(temp, mItemRoot, x, y);
-                SelectItem script = temp.GetComponent<SelectItem>();
+                GameObject gridObj = GameObject.Instantiate(gridItem);
+                AddChildGrid(gridObj, mItemRoot, x, y);
+                SelectItem script = gridObj.GetComponent<SelectItem>();
                 mSelectGrids.Add(script);
                 script.SetItem(item, number, base.gameObject);
                 number++;
@@ -319,8 +319,8 @@ public class UIFBSelect : UIWindow
         // The arrows read mCurChapter rather than targetChapter, so callers set mCurChapter before
         // calling.
         mArrowLeft.gameObject.SetActive(mCurChapter > 0);
-        int cur = PlayerSelf.Instance.fbManager.GetMaxChapter();
-        mArrowRight.gameObject.SetActive(mCurChapter < cur);
+        int maxChapter = PlayerSelf.Instance.fbManager.GetMaxChapter();
+        mArrowRight.gameObject.SetActive(mCurChapter < maxChapter);
     }
 
     //添加子对象
@@ -361,21 +361,20 @@ public class UIFBSelect : UIWindow
                 mFubenDes.text = data.des;
 
                 List<Item> itemList = new List<Item>();
-                string dropItems = data.dropItems;
                 // Drop list format is "id,count" pairs separated by ';'. Entries that do not
                 // parse, including those made from an empty string, are skipped.
-                string[] ret1 = dropItems.Split(';');
-                foreach (var str1 in ret1)
+                string[] entries = data.dropItems.Split(';');
+                foreach (var entry in entries)
                 {
-                    string[] ret2 = str1.Split(',');
-                    int i = 0, number = 1;
-                    if (ret2 != null && ret2.Length >= 2 && int.TryParse(ret2[0], out i) && int.TryParse(ret2[1], out number))
+                    string[] idAndCount = entry.Split(',');
+                    int propsId = 0, count = 1;
+                    if (idAndCount != null && idAndCount.Length >= 2 && int.TryParse(idAndCount[0], out propsId) && int.TryParse(idAndCount[1], out count))
                     {
-                        DataProps props = DataCache.GetPropsById(i);
+                        DataProps props = DataCache.GetPropsById(propsId);
                         if (props != null)
                         {
                             Item item = new Item(props);
-                            item.Number = number;
+                            item.Number = count;
                             itemList.Add(item);
                         }
                     }
@@ -449,9 +448,9 @@ public class UIFBSelect : UIWindow
         mCurSelectedItem.SetSelected(true);
         int index = item.GetIndex();
         // Row index of the item; its top edge lies at row * 152 pixels below the root.
-        int i = index / ColCount;
+        int row = index / ColCount;
 
-        int anchoredY = i * (ItemHeight + HVal);
+        int anchoredY = row * (ItemHeight + RowGap);
 
         RectTransform trans = mItemRoot.GetComponent<RectTransform>();
         float top = trans.anchoredPosition.y;
@@ -512,22 +511,22 @@ public class UIFBSelect : UIWindow
 			m_Stars[0].SetActive(true);
 			m_StarConditions[0].color = Color.green;
 
-			bool flag = false;
+			bool starEarned = false;
 			// timeMin of 0 means no recorded clear time, so it does not earn the time star.
 			if (fubenItem.timeMin > 0 && fubenItem.timeMin <= fuben.star2)
 			{
-				flag = true;
+				starEarned = true;
 			}
-			m_Stars[1].SetActive(flag);
-			m_StarConditions[1].color = flag ? Color.green : Color.red;
+			m_Stars[1].SetActive(starEarned);
+			m_StarConditions[1].color = starEarned ? Color.green : Color.red;
 
-			flag = false;
+			starEarned = false;
 			if (fubenItem.deadCount <= fuben.star3)
 			{
-				flag = true;
+				starEarned = true;
 			}
-			m_Stars[2].SetActive(flag);
-			m_StarConditions[2].color = flag ? Color.green : Color.red;
+			m_Stars[2].SetActive(starEarned);
+			m_StarConditions[2].color = starEarned ? Color.green : Color.red;
 		}
 	}
 

@@ -50,8 +50,7 @@ public class UILobbyDelayHandle : UIWindow
         if (data != null)
         {
             // The first three placeholders of the tip text become line breaks.
-            string str = string.Format(data.des, "\n", "\n", "\n");
-            m_ContentDes.text = str;
+            m_ContentDes.text = string.Format(data.des, "\n", "\n", "\n");
         }
         else
         {
@@ -59,7 +58,7 @@ public class UILobbyDelayHandle : UIWindow
         }
 
         // Id 2 gets its own icon, every other id the common one.
-        m_JSIcon.gameObject.SetActive(m_CurId == 2);
-        m_CommonIcon.gameObject.SetActive(m_CurId != 2);
+        m_JSIcon.gameObject.SetActive(m_CurId == (int)ELobbyDelayEvent.PassGuide8);
+        m_CommonIcon.gameObject.SetActive(m_CurId != (int)ELobbyDelayEvent.PassGuide8);
     }
 }
